@@ -1,0 +1,11 @@
+namespace GARVINOR.Games.Gladiabots
+{
+	using GARVINOR.Plugins.UI;
+	
+	public class AINodeActionUIList : ToggleList<AINodeAction>
+	{
+		public AINodeActionUIList() : base()
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using GARVINOR.Plugins.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GARVINOR.Games.Gladiabots {
+	public class AINodeTargetFilterCategoryUIList : UIList<AINodeTargetFilterCategory> {
+		
+	}
+	
+}

@@ -1,0 +1,10 @@
+using GARVINOR.Plugins.UI;
+using UnityEngine;
+
+namespace GARVINOR.Games.Gladiabots {
+
+	public class AINodeTargetFilterUIList : ToggleList<AINodeTargetFilter> {
+		
+	}
+	
+}

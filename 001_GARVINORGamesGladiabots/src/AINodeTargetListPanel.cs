@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GARVINOR.Plugins.UI;
+
+namespace GARVINOR.Games.Gladiabots {
+	public class AINodeTargetListPanel : UIPanel {
+
+	}
+
+}

@@ -1,0 +1,11 @@
+using GARVINOR.Plugins.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GARVINOR.Games.Gladiabots
+{
+	public class AINodeTargetTypeUIList : ToggleList<AINodeTargetType>
+	{
+        
+	}
+}

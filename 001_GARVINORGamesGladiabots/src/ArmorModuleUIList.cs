@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GARVINOR.Plugins.UI;
+
+namespace GARVINOR.Games.Gladiabots {
+	public class ArmorModuleUIList : ModuleUIList<ArmorModule> { }
+}

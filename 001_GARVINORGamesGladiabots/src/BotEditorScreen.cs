@@ -1,0 +1,11 @@
+using GARVINOR.Games.Gladiabots.Bits;
+using GARVINOR.Plugins.Camera;
+using GARVINOR.Plugins.UI;
+using UnityEngine;
+
+namespace GARVINOR.Games.Gladiabots
+{
+    public class BotEditorScreen : GladiabotsUIScreen
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GARVINOR.Plugins.UI;
+using GARVINOR.Plugins.Enum;
+
+namespace GARVINOR.Games.Gladiabots {
+	public class CapacityModuleUIList : ModuleUIList<CapacityModule> { }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using GARVINOR.Plugins.UI;
+using GARVINOR.Plugins.Enum;
+
+namespace GARVINOR.Games.Gladiabots {
+	public class ModuleUIList<MODULE_T> : ToggleList<MODULE_T> {
+		
+	}
+}

@@ -1,0 +1,7 @@
+namespace GARVINOR.Games.Gladiabots
+{
+    public class TitleScreen : GladiabotsUIScreen
+    {
+
+    }
+}

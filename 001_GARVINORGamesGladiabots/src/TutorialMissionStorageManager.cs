@@ -1,0 +1,14 @@
+using GARVINOR.Plugins.DataStorage;
+
+namespace GARVINOR.Games.Gladiabots
+{
+	public class TutorialMissionStorageManager : MissionStorageManager
+	{
+		public static TutorialMissionStorageManager Instance { get; private set; }
+
+		public TutorialMissionStorageManager()
+		{
+			Instance = this;
+		}
+	}
+}

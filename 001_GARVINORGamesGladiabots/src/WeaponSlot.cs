@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace GARVINOR.Games.Gladiabots
+{
+    public class WeaponSlot : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace GARVINOR.Plugins.Color{
+using UnityEngine;
+
+public static class ColorExtensions {
+
+	public static string ToHex (this Color color) {
+		return ColorTools.ToHex (color);
+	}
+}
+}

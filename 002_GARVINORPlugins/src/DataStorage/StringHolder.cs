@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace GARVINOR.Plugins.DataStorage{
+[CreateAssetMenu]
+public class StringHolder : ScriptableObject {
+
+	public string str;
+}
+}

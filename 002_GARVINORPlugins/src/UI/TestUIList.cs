@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace GARVINOR.Plugins.UI
+{
+    public class TestUIList : UIList<object>
+    {
+    }
+}
