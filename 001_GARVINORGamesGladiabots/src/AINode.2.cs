@@ -1,5 +1,4 @@
 using System;
-using GARVINOR.Plugins.ScriptableObject;
 using GARVINOR.Plugins.Vector;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using GARVINOR;
-using GARVINOR.AI;
 using GARVINOR.Plugins.UI;
 
 namespace GARVINOR.Games.Gladiabots {

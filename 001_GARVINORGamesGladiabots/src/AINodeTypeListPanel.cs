@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using GARVINOR;
-using GARVINOR.AI;
 using GARVINOR.Plugins.UI;
 
 namespace GARVINOR.Games.Gladiabots {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using GARVINOR.Plugins.UI;
-using GARVINOR.Plugins.Serialization;
 using UnityEngine;
 using UnityEngine.UI;
-using GARVINOR.Plugins.Sound;
 
 namespace GARVINOR.Games.Gladiabots
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GARVINOR.Plugins.Misc;
 using GARVINOR.Plugins.Vector;
 using GARVINOR.Plugins.Collection;
 using GARVINOR.Plugins.DeterministGame;

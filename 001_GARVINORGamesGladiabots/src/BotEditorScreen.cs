@@ -1,4 +1,3 @@
-using GARVINOR.Games.Gladiabots.Bits;
 using GARVINOR.Plugins.Camera;
 using GARVINOR.Plugins.UI;
 using UnityEngine;

@@ -82,7 +82,7 @@ namespace GARVINOR.Games.Gladiabots
 					Debug.LogFormat("Tutorial: Reseting AI to '{0}'", mission.PlayerTutorialAIName);
 					TutorialPlayerAIStorageManager.Instance.DeleteAllObjects(false);
 
-					var defaultPlayerAI = DefaultTutorialPlayerAIStorageManager.Instance.GetObject( mission.PlayerTutorialAIName , trueIfNewInstance: true);
+					var defaultPlayerAI = DefaultTutorialPlayerAIStorageManager.Instance.GetObject( mission.PlayerTutorialAIName );
 					var tutorialPlayerAI = new AI( defaultPlayerAI.Name );
 					tutorialPlayerAI.CopyData(defaultPlayerAI);
 					TutorialPlayerAIStorageManager.Instance.AddObject( tutorialPlayerAI, true);
@@ -95,7 +95,7 @@ namespace GARVINOR.Games.Gladiabots
 
 			if (!mission.CPUAIName.IsNullOrEmpty())
 			{
-				Player2AI = CPUAIStorageManager.Instance.GetObject( mission.CPUAIName, trueIfNewInstance: true);
+				Player2AI = CPUAIStorageManager.Instance.GetObject( mission.CPUAIName);
 			}
 			else
 			{

@@ -8,7 +8,6 @@
  * hide.
  */
 using UnityEngine;
-using GARVINOR.Plugins.Utils;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using GARVINOR.Plugins.UI;

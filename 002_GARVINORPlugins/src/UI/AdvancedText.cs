@@ -5,7 +5,6 @@
  * code that writes a new key into the label sees it translated in the same frame's late update.
  */
 using UnityEngine;
-using GARVINOR.Plugins.Utils;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using GARVINOR.Plugins.UI;

@@ -6,7 +6,6 @@
  * toggle raise OnToggleClick, play the sound and count the click in player stats.
  */
 using UnityEngine;
-using GARVINOR.Plugins.Utils;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using GARVINOR.Plugins.UI;

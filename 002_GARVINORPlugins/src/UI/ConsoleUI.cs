@@ -34,7 +34,7 @@ namespace GARVINOR.Plugins.UI
         {
             base.Awake();
             label = GetComponent<Text>();
-            Application.logMessageReceived += HandleLog;
+            UnityEngine.Application.logMessageReceived += HandleLog;
         }
 
         /// <summary>

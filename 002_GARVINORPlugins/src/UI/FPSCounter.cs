@@ -45,12 +45,12 @@ namespace GARVINOR.Plugins.UI
         /// The color to display when the FPS is above the desired value.
         /// </summary>
         [SerializeField]
-        private Color okColor = Color.green;
+        private UnityEngine.Color okColor = UnityEngine.Color.green;
         /// <summary>
         /// The color to display when the FPS is below the desired value.
         /// </summary>
         [SerializeField]
-        private Color koColor = Color.red;
+        private UnityEngine.Color koColor = UnityEngine.Color.red;
 
         /// <summary>
         /// Awake method to grab the Text component.
@@ -80,9 +80,9 @@ namespace GARVINOR.Plugins.UI
             accumulatedFrames++;
             if (accumulatedTime >= fpsUpdateInterval)
             {
-                float minValidFPS = Application.targetFrameRate * koFPSRatio;
+                float minValidFPS = UnityEngine.Application.targetFrameRate * koFPSRatio;
                 float fps = accumulatedFrames / accumulatedTime;
-                Color fpsColor = (fps > minValidFPS) ? okColor : koColor;
+                UnityEngine.Color fpsColor = (fps > minValidFPS) ? okColor : koColor;
                 label.text = fps.ToString(format);
                 label.color = fpsColor;
 

@@ -2,7 +2,6 @@
  * Keeps a UI rectangle covering its parent canvas by copying the canvas position and size delta.
  * The copy runs on enable, after changes while shown, and from the inspector.
  */
-using GARVINOR.Plugins.RectTransformExtensions;
 using HeavyDutyInspector;
 using UnityEngine;
 

@@ -301,7 +301,7 @@ namespace GARVINOR.Plugins.UI
         /// <summary>
         /// The camera used at the start of the drag event. This is so that changing cameras mid dragging does not affect dragging.
         /// </summary>
-        private Camera dragEventCamera;
+        private UnityEngine.Camera dragEventCamera;
 
         /// <summary>
         /// Called by the event system when a drag event starts.

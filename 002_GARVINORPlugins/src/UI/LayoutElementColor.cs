@@ -12,12 +12,12 @@ namespace GARVINOR.Plugins.UI
         /// The color of the elements when the sibling index is odd.
         /// </summary>
         [SerializeField]
-        private Color oddColor;
+        private UnityEngine.Color oddColor;
         /// <summary>
         /// The color of the elements when the sibling index is even.
         /// </summary>
         [SerializeField]
-        private Color evenColor;
+        private UnityEngine.Color evenColor;
 
         /// <summary>
         /// The reference of the sibling Button component.

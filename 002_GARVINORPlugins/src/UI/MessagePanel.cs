@@ -3,7 +3,6 @@
  * sets the texts and callback, shows the panel, hides the button and stores the moment the button
  * may appear. Update reveals the button once that moment has passed.
  */
-using GARVINOR.Plugins.RectTransformExtensions;
 using UnityEngine;
 using UnityEngine.UI;
 

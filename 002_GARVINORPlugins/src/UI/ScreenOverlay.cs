@@ -38,7 +38,7 @@ namespace GARVINOR.Plugins.UI
 
 			if (alpha >= 0)
 			{
-				image.color = new Color(
+				image.color = new UnityEngine.Color(
 					image.color.r
 				,	image.color.g
 				,	image.color.b

@@ -39,9 +39,9 @@ namespace GARVINOR.Plugins.UI
 		[SerializeField]
 		private InputField inputField;
 		[SerializeField]
-		private Color invalidColor;
+		private UnityEngine.Color invalidColor;
 		[SerializeField]
-		private Color validColor;
+		private UnityEngine.Color validColor;
 		[SerializeField]
 		private Text invalidInputLabel;
 		[SerializeField]
@@ -70,7 +70,7 @@ namespace GARVINOR.Plugins.UI
 			Instance = this;
 		}
 
-        public void ShowFor(string title, string placeholder, string initialInput, int minLength, int maxLength, List<string> forbidenInputs, string forbidenInputErrMsg, OKCallback okCallback, CancelCallback cancelCallback, string forbidenChars = SQL_UNSAFE_CHARS)
+        public void ShowFor(string title, string placeholder, string initialInput, int minLength, int maxLength, List<string> forbidenInputs, string forbidenInputErrMsg, OKCallback okCallback, CancelCallback cancelCallback = null, string forbidenChars = SQL_UNSAFE_CHARS)
         {
             Show();
 

@@ -12,7 +12,6 @@ using HeavyDutyInspector;
 using GARVINOR.Plugins.Pooling;
 using GARVINOR.Plugins.Transform;
 using GARVINOR.Plugins.Vector;
-using GARVINOR.Plugins.RectTransformExtensions;
 
 namespace GARVINOR.Plugins.UI
 {
@@ -47,7 +46,7 @@ public class UIList<T_DATA> : AdvancedUIMonoBehaviour
 
         // Removes children placed under the table beforehand, so the table holds only the elements
         // tracked in uiElements.
-        foreach (Transform child in elementTableRT.GetChildren())
+        foreach (UnityEngine.Transform child in elementTableRT.GetChildren())
         {
             Destroy(child.gameObject);
         }

@@ -12,7 +12,7 @@ namespace GARVINOR.Plugins.UI
 		[SerializeField]
 		private Vector3 worldOffset;
 		[SerializeField]
-		private Camera referenceCamera;
+		private UnityEngine.Camera referenceCamera;
 		
 		#region Public
 
@@ -45,7 +45,7 @@ namespace GARVINOR.Plugins.UI
 
 			if (referenceCamera == null)
 			{
-				referenceCamera = Camera.main;
+				referenceCamera = UnityEngine.Camera.main;
 			}
 
 			synchedRectTfm.anchorMin = .5f * Vector2.one;
