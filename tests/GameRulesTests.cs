@@ -5,6 +5,7 @@ using GARVINOR.Games.Gladiabots;
 using GARVINOR.Plugins.Analytics;
 using GARVINOR.Plugins.DataStorage;
 using GARVINOR.Plugins.DeterministGame;
+using GARVINOR.Plugins.UI;
 using GARVINOR.Plugins.Vector;
 using UnityEngine;
 using Xunit;
@@ -44,12 +45,12 @@ public class GameRulesTests
 		throw new ArgumentException(field);
 	}
 
-	// Gives each unset component field of c a child object holding such a component, as the scene would.
+	// Gives each unset serialized component field of c a child object holding such a component, as the scene would.
 	static void Wire(Component c)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 		{
-			if (typeof(Component).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null)
+			if (f.IsDefined(typeof(SerializeField)) && typeof(Component).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null)
 			{
 				GameObject go = new GameObject(f.Name, typeof(RectTransform));
 				go.transform.SetParent(c.transform);
@@ -71,6 +72,7 @@ public class GameRulesTests
 				Wire(new GameObject("Map").AddComponent<MapManager>());
 				new GameObject("Stats").AddComponent<GladiabotsPlayerStatManager>();
 				new GameObject("Analytics").AddComponent<AnalyticsManager>();
+				new GameObject("Overlay", typeof(RectTransform)).AddComponent<ScreenOverlay>();
 			}
 		});
 		return game;

@@ -1,9 +1,110 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Opencoding.CommandHandlerSystem;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
 namespace GARVINOR.Games.Gladiabots
 {
+    /// <summary>
+    /// The start: sets the scenes going on the engine stand-in, as the engine does, then plays the
+    /// typed input: click PATH, type PATH TEXT, key KEYCODE, wait SECONDS, show; any other line is a
+    /// command of the in-game console.
+    /// </summary>
     public static class Program
     {
         public static void Main(string[] args)
         {
+            Start();
+            Play(Console.In);
+        }
+
+        public static void Start()
+        {
+            StandInEngine.RegisterScene("Boot", BootScene.Build);
+            StandInEngine.RegisterScene("Game", GameScene.Build);
+            SceneManager.LoadScene("Boot");
+            WaitForScene("Game", 10f);
+        }
+
+        /// <summary>Runs frames until the scene is loaded (boot may wait for the player data server).</summary>
+        public static void WaitForScene(string sceneName, float timeoutSeconds)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (SceneManager.GetActiveScene().name != sceneName && !StandInEngine.QuitRequested && clock.Elapsed.TotalSeconds < timeoutSeconds)
+            {
+                StandInEngine.RunFrame();
+                Thread.Sleep(1);
+            }
+            StandInEngine.RunFrames(2);
+        }
+
+        public static void Play(TextReader input)
+        {
+            string line;
+            while (!StandInEngine.QuitRequested && (line = input.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0)
+                {
+                    continue;
+                }
+                Console.WriteLine("> " + line);
+                Execute(line);
+                StandInEngine.RunFrames(2);
+            }
+        }
+
+        public static void Execute(string line)
+        {
+            int space = line.IndexOf(' ');
+            string command = space < 0 ? line : line.Substring(0, space);
+            string argument = space < 0 ? "" : line.Substring(space + 1).Trim();
+            switch (command.ToLowerInvariant())
+            {
+                case "click":
+                    Report(StandInEngine.Click(argument), argument);
+                    break;
+                case "type":
+                    // type PATH TEXT, or type "PATH WITH SPACES" TEXT
+                    int end = argument.StartsWith("\"") ? argument.IndexOf('"', 1) : argument.IndexOf(' ');
+                    string path = end < 0 ? argument : argument.Substring(0, end).Trim('"');
+                    string text = end < 0 ? "" : argument.Substring(end + 1).Trim();
+                    Report(StandInEngine.Type(path, text), path);
+                    break;
+                case "key":
+                    KeyCode key;
+                    if (Enum.TryParse(argument, true, out key))
+                    {
+                        StandInEngine.PressKey(key);
+                    }
+                    else
+                    {
+                        Console.WriteLine("No such key: " + argument);
+                    }
+                    break;
+                case "wait":
+                    float seconds;
+                    float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds);
+                    StandInEngine.RunSeconds(seconds);
+                    break;
+                case "show":
+                    Console.Write(StandInEngine.Show());
+                    break;
+                default:
+                    CommandHandlers.RunCommand(line);
+                    break;
+            }
+        }
+
+        private static void Report(bool done, string path)
+        {
+            if (!done)
+            {
+                Console.WriteLine("Nothing active at " + path);
+            }
         }
     }
 }

@@ -7,24 +7,11 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        [SerializeField]
-        private AudioClip m_Clip;
+        [SerializeField] private AudioClip m_Clip;
+        [SerializeField] private float m_Pitch = 1f;
 
-        [SerializeField]
-        private float m_Pitch = 1f;
-
-        public AudioClip clip
-        {
-            get { return m_Clip; }
-            set { m_Clip = value; }
-        }
-
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set { m_Pitch = value; }
-        }
-
+        public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
+        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public bool isPlaying { get; private set; }
 
         public void Play()

@@ -41,14 +41,9 @@ namespace UnityEngine
     // Stand-in shape: a collider is the plane through its position, facing its up direction (a ground).
     public class Collider : Component
     {
-        [SerializeField]
-        private bool m_Enabled = true;
+        [SerializeField] private bool m_Enabled = true;
 
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
@@ -67,14 +62,9 @@ namespace UnityEngine
     {
         private static readonly List<Camera> s_Cameras = new List<Camera>();
 
-        [SerializeField]
-        private bool m_Orthographic;
-
-        [SerializeField]
-        private float m_OrthographicSize = 5f;
-
-        [SerializeField]
-        private float m_FieldOfView = 60f;
+        [SerializeField] private bool m_Orthographic;
+        [SerializeField] private float m_OrthographicSize = 5f;
+        [SerializeField] private float m_FieldOfView = 60f;
 
         public Camera()
         {
@@ -91,17 +81,8 @@ namespace UnityEngine
             }
         }
 
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
-
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
+        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 
         private float Aspect()
         {

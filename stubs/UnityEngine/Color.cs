@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 namespace UnityEngine
 {
     [Serializable, JsonObject(MemberSerialization.Fields)]
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         public float r;
         public float g;
@@ -53,14 +53,9 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public bool Equals(Color other)
-        {
-            return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
-        }
-
         public override bool Equals(object other)
         {
-            return other is Color && Equals((Color)other);
+            return other is Color o && r.Equals(o.r) && g.Equals(o.g) && b.Equals(o.b) && a.Equals(o.a);
         }
 
         public override int GetHashCode()

@@ -23,15 +23,9 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
 
-        public static int touchCount
-        {
-            get { return 0; }
-        }
+        public static int touchCount { get { return 0; } }
 
-        public static bool anyKeyDown
-        {
-            get { return s_Keys.Count > 0 || Array.IndexOf(s_Down, true) >= 0; }
-        }
+        public static bool anyKeyDown { get { return s_Keys.Count > 0 || Array.IndexOf(s_Down, true) >= 0; } }
 
         public static bool GetKeyDown(KeyCode key)
         {

@@ -1,12 +1,11 @@
 // Stand-in for the game engine: rotation quaternion (left-handed, Y up, euler order Z, X, then Y).
 using System;
-using System.Globalization;
 using Newtonsoft.Json;
 
 namespace UnityEngine
 {
     [Serializable, JsonObject(MemberSerialization.Fields)]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -94,30 +93,16 @@ namespace UnityEngine
                 r = Math.Abs(f.y) < 0.999f ? Vector3.Cross(Vector3.up, f).normalized : Vector3.right;
             }
             Vector3 u = Vector3.Cross(f, r);
-            float m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z;
-            float t = m00 + m11 + m22;
-            Quaternion q;
-            if (t > 0f)
-            {
-                float s = (float)Math.Sqrt(t + 1f) * 2f;
-                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            else if (m11 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            else
-            {
-                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-            }
-            return q;
+            float w = (float)Math.Sqrt(Math.Max(0f, 1f + r.x + u.y + f.z)) / 2f;
+            float x = (float)Math.Sqrt(Math.Max(0f, 1f + r.x - u.y - f.z)) / 2f;
+            float y = (float)Math.Sqrt(Math.Max(0f, 1f - r.x + u.y - f.z)) / 2f;
+            float z = (float)Math.Sqrt(Math.Max(0f, 1f - r.x - u.y + f.z)) / 2f;
+            return new Quaternion(Sign(x, u.z - f.y), Sign(y, f.x - r.z), Sign(z, r.y - u.x), w);
+        }
+
+        private static float Sign(float value, float sign)
+        {
+            return sign < 0f ? -value : value;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -134,36 +119,6 @@ namespace UnityEngine
             Vector3 u = new Vector3(q.x, q.y, q.z);
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Quaternion other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Quaternion && Equals((Quaternion)other);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z, w);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
     }
 }

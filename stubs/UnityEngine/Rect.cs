@@ -5,19 +5,12 @@ using Newtonsoft.Json;
 namespace UnityEngine
 {
     [Serializable, JsonObject(MemberSerialization.Fields)]
-    public struct Rect : IEquatable<Rect>
+    public struct Rect
     {
-        [SerializeField]
-        private float m_XMin;
-
-        [SerializeField]
-        private float m_YMin;
-
-        [SerializeField]
-        private float m_Width;
-
-        [SerializeField]
-        private float m_Height;
+        [SerializeField] private float m_XMin;
+        [SerializeField] private float m_YMin;
+        [SerializeField] private float m_Width;
+        [SerializeField] private float m_Height;
 
         public Rect(float x, float y, float width, float height)
         {
@@ -36,14 +29,9 @@ namespace UnityEngine
         public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
         public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
 
-        public bool Equals(Rect other)
-        {
-            return m_XMin == other.m_XMin && m_YMin == other.m_YMin && m_Width == other.m_Width && m_Height == other.m_Height;
-        }
-
         public override bool Equals(object other)
         {
-            return other is Rect && Equals((Rect)other);
+            return other is Rect o && m_XMin == o.m_XMin && m_YMin == o.m_YMin && m_Width == o.m_Width && m_Height == o.m_Height;
         }
 
         public override int GetHashCode()

@@ -27,11 +27,7 @@ namespace UnityEngine
 
         public float duration { get; set; }
         public AudioClip audioClip { get; set; }
-
-        public bool isPlaying
-        {
-            get { return m_Playing && Elapsed() < duration; }
-        }
+        public bool isPlaying { get { return m_Playing && Elapsed() < duration; } }
 
         private float Elapsed()
         {
@@ -62,24 +58,13 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField]
-        private bool m_Enabled = true;
+        [SerializeField] private bool m_Enabled = true;
+        [SerializeField] private Material m_Material;
 
-        [SerializeField]
-        private Material m_Material;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
         // As in the engine, a renderer always has a material to change.
-        public Material material
-        {
-            get { return m_Material ?? (m_Material = new Material { name = "Default-Material" }); }
-            set { m_Material = value; }
-        }
+        public Material material { get { return m_Material ?? (m_Material = new Material { name = "Default-Material" }); } set { m_Material = value; } }
     }
 
     public class MeshRenderer : Renderer
@@ -88,14 +73,9 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        [SerializeField]
-        private List<Vector3> m_Positions = new List<Vector3>();
-
-        [SerializeField]
-        private Color m_StartColor = Color.white;
-
-        [SerializeField]
-        private Color m_EndColor = Color.white;
+        [SerializeField] private List<Vector3> m_Positions = new List<Vector3>();
+        [SerializeField] private Color m_StartColor = Color.white;
+        [SerializeField] private Color m_EndColor = Color.white;
 
         public void SetColors(Color start, Color end)
         {
@@ -122,23 +102,11 @@ namespace UnityEngine
 
     public sealed class Light : Behaviour
     {
-        [SerializeField]
-        private Color m_Color = Color.white;
+        [SerializeField] private Color m_Color = Color.white;
+        [SerializeField] private LightShadows m_Shadows;
 
-        [SerializeField]
-        private LightShadows m_Shadows;
-
-        public Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
-
-        public LightShadows shadows
-        {
-            get { return m_Shadows; }
-            set { m_Shadows = value; }
-        }
+        public Color color { get { return m_Color; } set { m_Color = value; } }
+        public LightShadows shadows { get { return m_Shadows; } set { m_Shadows = value; } }
     }
 
     public sealed class ParticleSystem : Component
@@ -154,13 +122,9 @@ namespace UnityEngine
     // Keeps its parameters; a trigger is a bool parameter set to true.
     public sealed class Animator : Behaviour
     {
-        [NonSerialized]
-        private Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+        [NonSerialized] private Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
-        public bool isInitialized
-        {
-            get { return true; }
-        }
+        public bool isInitialized { get { return true; } }
 
         private Dictionary<string, object> Parameters()
         {
@@ -185,9 +149,6 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour
     {
-        public float scaleFactor
-        {
-            get { return 1f; }
-        }
+        public float scaleFactor { get { return 1f; } }
     }
 }

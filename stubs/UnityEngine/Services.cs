@@ -103,7 +103,7 @@ namespace UnityEngine
 
         private static string Format(string format, object[] args)
         {
-            return string.Format(CultureInfo.InvariantCulture, format, args);
+            return args == null || args.Length == 0 ? format : string.Format(CultureInfo.InvariantCulture, format, args);
         }
 
         private static void Write(LogType type, string message, string stackTrace)

@@ -22,7 +22,7 @@ namespace UnityEngine
         private static readonly List<Object> s_PendingDestroys = new List<Object>();
         private static readonly List<KeyValuePair<int, AsyncOperation>> s_PendingLoads = new List<KeyValuePair<int, AsyncOperation>>();
         private static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
-        private static readonly Dictionary<KeyValuePair<System.Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<System.Type, string>, MethodInfo>();
+        private static readonly Dictionary<(System.Type, string), MethodInfo> s_Methods = new Dictionary<(System.Type, string), MethodInfo>();
         private static List<Component> s_Deferred = new List<Component>();
         private static int s_Suspend;
         private static int s_ActiveScene = -1;
@@ -445,15 +445,14 @@ namespace UnityEngine
 
         private static MethodInfo FindMethod(System.Type type, string name)
         {
-            KeyValuePair<System.Type, string> key = new KeyValuePair<System.Type, string>(type, name);
             MethodInfo method;
-            if (!s_Methods.TryGetValue(key, out method))
+            if (!s_Methods.TryGetValue((type, name), out method))
             {
                 for (System.Type t = type; t != null && method == null; t = t.BaseType)
                 {
                     method = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
                 }
-                s_Methods[key] = method;
+                s_Methods[(type, name)] = method;
             }
             return method;
         }

@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 namespace UnityEngine
 {
     [Serializable, JsonObject(MemberSerialization.Fields)]
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float x;
         public float y;
@@ -55,14 +55,9 @@ namespace UnityEngine
         public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 
-        public bool Equals(Vector2 other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y);
-        }
-
         public override bool Equals(object other)
         {
-            return other is Vector2 && Equals((Vector2)other);
+            return other is Vector2 o && x.Equals(o.x) && y.Equals(o.y);
         }
 
         public override int GetHashCode()

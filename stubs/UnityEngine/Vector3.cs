@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 namespace UnityEngine
 {
     [Serializable, JsonObject(MemberSerialization.Fields)]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -91,14 +91,9 @@ namespace UnityEngine
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
-        public bool Equals(Vector3 other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
-        }
-
         public override bool Equals(object other)
         {
-            return other is Vector3 && Equals((Vector3)other);
+            return other is Vector3 o && x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z);
         }
 
         public override int GetHashCode()

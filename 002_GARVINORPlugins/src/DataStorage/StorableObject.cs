@@ -55,5 +55,11 @@ public abstract class StorableObject
 		{
 				StorageManager = null;
 		}
+
+		// List elements are named after their data.
+		public override string ToString ()
+		{
+				return Name;
+		}
     }
 }

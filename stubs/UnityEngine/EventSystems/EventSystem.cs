@@ -13,11 +13,7 @@ namespace UnityEngine.EventSystems
     {
         private static EventSystem s_Current;
 
-        public static EventSystem current
-        {
-            get { return s_Current; }
-            set { s_Current = value; }
-        }
+        public static EventSystem current { get { return s_Current; } set { s_Current = value; } }
 
         private void OnEnable()
         {

@@ -12,11 +12,8 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         // Persistent listeners (what a scene wires): serialized so Instantiate rebinds targets to the copies.
-        [SerializeField]
-        private List<Delegate> m_PersistentCalls = new List<Delegate>();
-
-        [NonSerialized]
-        private List<Delegate> m_RuntimeCalls = new List<Delegate>();
+        [SerializeField] private List<Delegate> m_PersistentCalls = new List<Delegate>();
+        [NonSerialized] private List<Delegate> m_RuntimeCalls = new List<Delegate>();
 
         public void AddPersistentListener(UnityAction call)
         {

@@ -5,19 +5,10 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField]
-        private Color m_Color = Color.white;
+        [SerializeField] private Color m_Color = Color.white;
 
-        public virtual Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
-
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform; }
-        }
+        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -26,76 +17,35 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        [SerializeField]
-        private Sprite m_Sprite;
+        [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private float m_FillAmount = 1f;
 
-        [SerializeField]
-        private float m_FillAmount = 1f;
-
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
-
-        public float fillAmount
-        {
-            get { return m_FillAmount; }
-            set { m_FillAmount = Mathf.Clamp01(value); }
-        }
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
     public class RawImage : MaskableGraphic
     {
-        [SerializeField]
-        private Texture m_Texture;
+        [SerializeField] private Texture m_Texture;
 
-        public Texture texture
-        {
-            get { return m_Texture; }
-            set { m_Texture = value; }
-        }
+        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
     }
 
     public class Text : MaskableGraphic
     {
-        [SerializeField]
-        private string m_Text = "";
+        [SerializeField] private string m_Text = "";
+        [SerializeField] private bool m_RichText = true;
 
-        [SerializeField]
-        private bool m_RichText = true;
-
-        public virtual string text
-        {
-            get { return m_Text; }
-            set { m_Text = value ?? ""; }
-        }
-
-        public bool supportRichText
-        {
-            get { return m_RichText; }
-            set { m_RichText = value; }
-        }
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public bool supportRichText { get { return m_RichText; } set { m_RichText = value; } }
     }
 
     public class LayoutElement : UIBehaviour
     {
-        [SerializeField]
-        private bool m_IgnoreLayout;
+        [SerializeField] private bool m_IgnoreLayout;
+        [SerializeField] private float m_PreferredHeight = -1f;
 
-        [SerializeField]
-        private float m_PreferredHeight = -1f;
-
-        public bool ignoreLayout
-        {
-            get { return m_IgnoreLayout; }
-            set { m_IgnoreLayout = value; }
-        }
-
-        public float preferredHeight
-        {
-            get { return m_PreferredHeight; }
-            set { m_PreferredHeight = value; }
-        }
+        public bool ignoreLayout { get { return m_IgnoreLayout; } set { m_IgnoreLayout = value; } }
+        public float preferredHeight { get { return m_PreferredHeight; } set { m_PreferredHeight = value; } }
     }
 }

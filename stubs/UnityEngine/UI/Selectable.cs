@@ -14,23 +14,11 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        [SerializeField]
-        private bool m_Interactable = true;
+        [SerializeField] private bool m_Interactable = true;
+        [SerializeField] private ColorBlock m_Colors = new ColorBlock { normalColor = Color.white };
 
-        [SerializeField]
-        private ColorBlock m_Colors = new ColorBlock { normalColor = Color.white };
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        public ColorBlock colors
-        {
-            get { return m_Colors; }
-            set { m_Colors = value; }
-        }
+        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        public ColorBlock colors { get { return m_Colors; } set { m_Colors = value; } }
 
         public virtual bool IsInteractable()
         {
@@ -45,13 +33,9 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField]
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-        }
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -69,25 +53,12 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField]
-        private bool m_IsOn;
+        [SerializeField] private bool m_IsOn;
+        [SerializeField] private ToggleGroup m_Group;
+        [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
 
-        [SerializeField]
-        private ToggleGroup m_Group;
-
-        [SerializeField]
-        private ToggleEvent m_OnValueChanged = new ToggleEvent();
-
-        public ToggleEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-        }
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set { SetToggleGroup(value, true); }
-        }
+        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } }
+        public ToggleGroup group { get { return m_Group; } set { SetToggleGroup(value, true); } }
 
         // Within an active group, the last toggle on stays on (unless the group allows switching off).
         public bool isOn
@@ -154,17 +125,10 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField]
-        private bool m_AllowSwitchOff;
+        [SerializeField] private bool m_AllowSwitchOff;
+        [NonSerialized] private List<Toggle> m_Toggles = new List<Toggle>();
 
-        [NonSerialized]
-        private List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff
-        {
-            get { return m_AllowSwitchOff; }
-            set { m_AllowSwitchOff = value; }
-        }
+        public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
 
         private List<Toggle> Toggles()
         {
@@ -215,24 +179,12 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField]
-        private string m_Text = "";
+        [SerializeField] private string m_Text = "";
+        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
 
-        [SerializeField]
-        private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-
-        [SerializeField]
-        private SubmitEvent m_OnEndEdit = new SubmitEvent();
-
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-        }
-
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-        }
+        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } }
+        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } }
 
         public string text
         {
@@ -252,22 +204,10 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        [SerializeField]
-        private float m_Value;
+        [SerializeField] private float m_Value;
+        [SerializeField] private float m_Size = 0.2f;
 
-        [SerializeField]
-        private float m_Size = 0.2f;
-
-        public float value
-        {
-            get { return m_Value; }
-            set { m_Value = Mathf.Clamp01(value); }
-        }
-
-        public float size
-        {
-            get { return m_Size; }
-            set { m_Size = Mathf.Clamp01(value); }
-        }
+        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
+        public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
     }
 }
