@@ -4,7 +4,6 @@ using System.Reflection;
 using GARVINOR.Games.Gladiabots;
 using GARVINOR.Plugins.Analytics;
 using GARVINOR.Plugins.DataStorage;
-using GARVINOR.Plugins.DeterministGame;
 using GARVINOR.Plugins.UI;
 using GARVINOR.Plugins.Vector;
 using UnityEngine;

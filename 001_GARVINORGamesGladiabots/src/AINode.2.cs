@@ -28,6 +28,7 @@ namespace GARVINOR.Games.Gladiabots
 
     public enum AINodeTargetSelector
     {
+        Undefined = -1,
         Any = 0,
         Closest,
         Furthest,

@@ -162,7 +162,7 @@ namespace GARVINOR.Games.Gladiabots {
 				}
 				((Graphic) targetTypeIcon).rectTransform.SetVisibility(isTargetTypeIconVisible && targetTypeIcon.sprite != null);
 
-				if (Node.TargetType != AINodeTargetType.Self) {
+				if (Node.TargetSelector != AINodeTargetSelector.Undefined) {
 					targetSelectorIcon.sprite = GladiabotsGame.Instance.GetTargetSelectorSprite(Node.TargetSelector);
 					targetSelectorIconContainer.SetVisibility(targetSelectorIcon.sprite != null);
 				} else {

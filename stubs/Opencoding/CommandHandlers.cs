@@ -60,7 +60,14 @@ namespace Opencoding.CommandHandlerSystem
                 UnityEngine.Debug.LogError(string.Format("Wrong argument for command {0}: {1}", words[0], e.Message));
                 return false;
             }
-            method.Invoke(null, args);
+            try
+            {
+                method.Invoke(null, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                UnityEngine.Debug.LogException(e.InnerException);
+            }
             return true;
         }
     }

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Reflection;
+using GARVINOR.Games.Gladiabots;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The jobs of the start (boot, scene guard, menus, mission lists, console), played through the
+// start's own scene builders and typed input.
+[Collection("Engine")]
+public class StartTests : IDisposable
+{
+	public StartTests()
+	{
+		StandInEngine.Reset();
+		PlayerPrefs.DeleteAll();
+		typeof(DebugConsoleCommands).GetField("adminMode", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("GLADIABOTS_SERVER_URL", null);
+	}
+
+	static void Launch()
+	{
+		StandInEngine.Reset();
+		Program.Start();
+		Assert.Equal("Game", SceneManager.GetActiveScene().name);
+	}
+
+	static string Play(string input)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			Program.Play(new StringReader(input));
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	[Fact]
+	public void FirstLaunchCopiesDefaultsAndLaterLaunchesKeepThePlayersData()
+	{
+		Launch();
+		Assert.Equal(DefaultPlayerAIStorageManager.Instance.GetObjectsCount(), PlayerAIStorageManager.Instance.GetObjectsCount());
+		Assert.Equal(DefaultPlayerBlueprintStorageManager.Instance.GetObjectsCount(), PlayerBlueprintStorageManager.Instance.GetObjectsCount());
+		Assert.Equal(1, GladiabotsPlayerStatManager.Instance.GetStatInt("GameLaunchCount"));
+		Assert.Equal("Alpha 3.2", GladiabotsPlayerStatManager.Instance.GetObject("GameVersion").Value);
+		PlayerAIStorageManager.Instance.DeleteObject(PlayerAIStorageManager.Instance.GetObjects()[0]);
+		int aiCount = PlayerAIStorageManager.Instance.GetObjectsCount();
+
+		Launch();
+		Assert.Equal(aiCount, PlayerAIStorageManager.Instance.GetObjectsCount());
+		Assert.Equal(2, GladiabotsPlayerStatManager.Instance.GetStatInt("GameLaunchCount"));
+	}
+
+	[Fact]
+	public void PlayerDataComesBackFromTheSyncServer()
+	{
+		GameServer server = new GameServer();
+		Environment.SetEnvironmentVariable("GLADIABOTS_SERVER_URL", server.Start());
+		try
+		{
+			Launch();
+			StandInEngine.RunSeconds(1f);
+			PlayerPrefs.DeleteAll();
+
+			Launch();
+			Assert.Equal(2, GladiabotsPlayerStatManager.Instance.GetStatInt("GameLaunchCount"));
+			Assert.Equal(DefaultPlayerAIStorageManager.Instance.GetObjectsCount(), PlayerAIStorageManager.Instance.GetObjectsCount());
+
+			Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nResetPlayerData\nwait 1");
+			Assert.True(StandInEngine.QuitRequested);
+			Assert.Null(server.GetPlayerData(SystemInfo.deviceUniqueIdentifier, "PlayerStats_0"));
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void GameSceneWithoutBootGoesBackToBoot()
+	{
+		StandInEngine.RegisterScene("Boot", BootScene.Build);
+		StandInEngine.RegisterScene("Game", GameScene.Build);
+		SceneManager.LoadScene("Game");
+		Assert.Equal("Boot", SceneManager.GetActiveScene().name);
+		Program.WaitForScene("Game", 10f);
+		Assert.True(GameInitializer.Instance.IsInitialized);
+	}
+
+	[Fact]
+	public void MainMenuLocksFollowTeamplayAndDebugModeAndQuitAsksFirst()
+	{
+		Launch();
+		Play("click Canvas/TitleScreen/PlayButton");
+		Assert.False(Button("Canvas/MainMenuScreen/AIEditorButton").interactable);
+		Assert.False(Button("Canvas/MainMenuScreen/BlueprintsButton").interactable);
+
+		OfflineGameMissionStorageManager.Instance.GetObject("Teamplay").OnGameOver(true, 0, 0, 0);
+		GladiabotsGame.Instance.ToggleDebugMode();
+		Play("click Canvas/MainMenuScreen/TutorialMissionsButton\nclick Canvas/TutorialMissionsScreen/BackButton");
+		Assert.True(Button("Canvas/MainMenuScreen/AIEditorButton").interactable);
+		Assert.True(Button("Canvas/MainMenuScreen/BlueprintsButton").interactable);
+
+		Play("click Canvas/MainMenuScreen/QuitButton");
+		Assert.False(StandInEngine.QuitRequested);
+		Play("click Canvas/ABQuestionPanel/AButton");
+		Assert.True(StandInEngine.QuitRequested);
+	}
+
+	[Fact]
+	public void MissionListsShowLockedAndUnlockedMissions()
+	{
+		Launch();
+		Play("click Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton");
+		Assert.True(Button("Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button").interactable);
+		Assert.False(Button("Canvas/OfflineMissionsScreen/MissionList/Table/Teamplay/Button").interactable);
+		Assert.Null(StandInEngine.Find("Canvas/OfflineMissionsScreen/MissionList/Table/Test: Hotspots"));
+
+		GladiabotsGame.Instance.ToggleDebugMode();
+		Play("click Canvas/OfflineMissionsScreen/BackButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton");
+		Assert.NotNull(StandInEngine.Find("Canvas/OfflineMissionsScreen/MissionList/Table/Test: Hotspots"));
+
+		Play("click Canvas/OfflineMissionsScreen/BackButton\nclick Canvas/MainMenuScreen/TutorialMissionsButton");
+		Assert.True(Button("Canvas/TutorialMissionsScreen/MissionList/Table/Tutorial: Grab/Button").interactable);
+		Assert.False(Button("Canvas/TutorialMissionsScreen/MissionList/Table/Tutorial: Score/Button").interactable);
+	}
+
+	[Fact]
+	public void ConsoleCommandsNeedAdminRightsAndConfirmation()
+	{
+		Launch();
+		int quality = QualitySettings.GetQualityLevel();
+		string output = Play("DecreaseQuality\nDebug\nAdmin wrong\nDebug\nResetPlayerStats");
+		Assert.Equal(quality - 1, QualitySettings.GetQualityLevel());
+		Assert.Contains("Wrong password!", output);
+		Assert.False(GladiabotsGame.Instance.DebugMode);
+		Assert.Contains("Need admin rights!", output);
+
+		output = Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nResetPlayerStats NOW\nUnlockMissions");
+		Assert.True(GladiabotsGame.Instance.DebugMode);
+		Assert.Contains("not confirmed", output);
+		Assert.True(OfflineGameMissionStorageManager.Instance.AreAllMissionsComplete());
+
+		Play("ResetMissions\nResetPlayerStats CONFIRM");
+		Assert.False(OfflineGameMissionStorageManager.Instance.GetObject("First Ball").IsComplete());
+		Assert.Equal(0, GladiabotsPlayerStatManager.Instance.GetObjectsCount());
+
+		Play("ResetPlayerPrefs");
+		Assert.True(StandInEngine.QuitRequested);
+		Assert.Null(PlayerPrefs.GetString("PlayerAIs_0", null));
+	}
+
+	static UnityEngine.UI.Button Button(string path)
+	{
+		return StandInEngine.Find(path).GetComponent<UnityEngine.UI.Button>();
+	}
+}
