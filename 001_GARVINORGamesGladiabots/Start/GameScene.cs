@@ -50,12 +50,16 @@ namespace GARVINOR.Games.Gladiabots
             BuildAIEditor();
             BuildBlueprints();
             BuildPanels();
+            BuildTutorials();
+            BuildExtras();
         }
 
         static partial void BuildAudio(UnityEngine.Transform managers);
         static partial void BuildPlay();
         static partial void BuildAIEditor();
         static partial void BuildBlueprints();
+        static partial void BuildTutorials();
+        static partial void BuildExtras();
 
         private static BotConfig[] BotConfigs()
         {
