@@ -1,0 +1,92 @@
+using GARVINOR.Plugins.Audio;
+using GARVINOR.Plugins.Color;
+using GARVINOR.Plugins.Culling;
+using GARVINOR.Plugins.UI;
+using ProBuilder2.Examples;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GARVINOR.Games.Gladiabots
+{
+    /// <summary>
+    /// Plugin parts no screen places: debug widgets, shortcuts, click sounds, state colours of the
+    /// message texts, quality and platform filters, decoration and the mesh-tool example.
+    /// </summary>
+    public static partial class GameScene
+    {
+        static partial void BuildExtras()
+        {
+            // Debug widgets on the canvas: the FPS counter toggled by debug mode, the log console by Space.
+            Text fps = SceneKit.Label(Canvas, "FPSCounter");
+            SceneKit.Add<FPSCounter>(fps.gameObject, "hideOnStart", true);
+            Text console = SceneKit.Label(Canvas, "ConsoleUI");
+            SceneKit.Add<ConsoleUI>(console.gameObject, "hideOnStart", true);
+            SceneKit.Add<UIHideTest>(Canvas.gameObject, "rectTfm", console.rectTransform);
+            Canvas.Find("ScreenOverlay").gameObject.AddComponent<FillScreen>();
+
+            UnityEngine.Transform title = Canvas.Find("TitleScreen");
+            SceneKit.Label(title, "GameVersion").gameObject.AddComponent<GameVersionLabel>();
+            SceneKit.Set(title.Find("PlayButton").GetComponent<AdvancedButton>(), "shortcut", KeyCode.Return);
+            foreach (string list in new[] { "OfflineMissionsScreen", "TutorialMissionsScreen" })
+            {
+                SceneKit.Set(Canvas.Find(list + "/BackButton").GetComponent<AdvancedButton>(), "shortcut", KeyCode.Escape);
+            }
+
+            // Click sounds (clip names of the audio manager) on every button and toggle, prefabs included.
+            foreach (UnityEngine.Transform root in new[] { Canvas, Prefabs.transform })
+            {
+                foreach (AdvancedButton button in root.GetComponentsInChildren<AdvancedButton>(true))
+                {
+                    SceneKit.Set(button, "sfxName", "Click");
+                }
+                foreach (AdvancedToggle toggle in root.GetComponentsInChildren<AdvancedToggle>(true))
+                {
+                    SceneKit.Set(toggle, "sfxName", "Toggle");
+                }
+            }
+
+            // Messages written with [State] tags get the colours of the "Text" category.
+            foreach (string label in new[] { "MessagePanel/Message", "ABQuestionPanel/Message" })
+            {
+                Graphic graphic = Canvas.Find(label).GetComponent<Text>();
+                SceneKit.Add<UIColorSetter>(graphic.gameObject, "graphicsColors",
+                    new[] { new UIColorSetter.GraphicsColor { Category = "Text", Graphics = new[] { graphic } } });
+            }
+
+            // No quit button on platforms whose stores forbid it (filters apply when the menu shows).
+            GameObject mainMenu = Canvas.Find("MainMenuScreen").gameObject;
+            SceneKit.Add<GameObjectFilter>(mainMenu, "go", mainMenu.transform.Find("QuitButton").gameObject,
+                "filterProvider", SceneKit.Add<PlatformFilterProvider>(mainMenu,
+                    "validPlatforms", new[] { RuntimePlatform.WindowsPlayer, RuntimePlatform.OSXPlayer, RuntimePlatform.LinuxPlayer, RuntimePlatform.Android,
+                        RuntimePlatform.WindowsEditor, RuntimePlatform.OSXEditor, RuntimePlatform.LinuxEditor, RuntimePlatform.WebGLPlayer },
+                    "invalidPlatforms", new[] { RuntimePlatform.IPhonePlayer }));
+
+            // World decoration by quality level (filters apply each time the game screen shows the world).
+            UnityEngine.Transform world = MapManager.Instance.MapTfm.parent;
+            GameObject decor = SceneKit.Node("Decor", world, false);
+            GameObject props = SceneKit.Node("Props", decor.transform, false);
+            props.AddComponent<MeshRenderer>();
+            SceneKit.Add<AnimParamRandomizer>(props, "animator", props.AddComponent<Animator>(), "animParams", AnimParams());
+            SceneKit.Add<GameObjectFilter>(decor, "go", props,
+                "filterProvider", SceneKit.Add<QualityLevelFilterProvider>(decor, "minLevelName", "Good", "maxLevelName", ""));
+            GameObject sun = SceneKit.Node("Sun", world, false);
+            Light light = sun.AddComponent<Light>();
+            light.shadows = LightShadows.Soft;
+            SceneKit.Add<LightShadowFilter>(sun, "light", light,
+                "filterProvider", SceneKit.Add<QualityLevelFilterProvider>(sun, "minLevelName", "Beautiful", "maxLevelName", ""));
+
+            SceneKit.Node("HueCube", null, false).AddComponent<HueCube>();
+        }
+
+        // The decoration's animator float parameters, randomised each time it is enabled.
+        private static object AnimParams()
+        {
+            System.Type type = typeof(AnimParamRandomizer).GetNestedType("ParamConfig", System.Reflection.BindingFlags.NonPublic);
+            System.Array configs = System.Array.CreateInstance(type, 1);
+            object config = System.Activator.CreateInstance(type);
+            SceneKit.Set(config, "Name", "Speed", "Min", 0.8f, "Max", 1.2f);
+            configs.SetValue(config, 0);
+            return configs;
+        }
+    }
+}
