@@ -161,6 +161,49 @@ public class StartTests : IDisposable
 		Assert.Null(PlayerPrefs.GetString("PlayerAIs_0", null));
 	}
 
+	const string FirstBall = "click Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton\nclick Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button";
+
+	static string Label(string path)
+	{
+		return StandInEngine.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+	}
+
+	[Fact]
+	public void AMissionStartsWithItsMapInDeploymentAndRemembersTheChosenAI()
+	{
+		Launch();
+		Play(FirstBall);
+		Assert.Equal("First Ball", GladiabotsGame.Instance.Mission.Name);
+		Assert.Equal(System.Array.FindAll(MapStorageManager.Instance.GetMap(GladiabotsGame.Instance.Mission.MapID).Entities, e => e.Type == EntityType.Bot).Length, GladiabotsGame.Instance.GetEntities<Bot>().Count);
+		Assert.True(Button("Canvas/GameScreen/DeploymentPhase/ReadyButton").interactable);
+		Assert.Equal("Gladiator", Label("World/EntityViewers/P1Bot1/UI/AIName"));
+
+		Play("click World/EntityViewers/P1Bot1\nclick Canvas/GameScreen/GameScreenAIListPanel/List/Table/Collector");
+		Assert.Equal("Collector", Label("World/EntityViewers/P1Bot1/UI/AIName"));
+		Play("click Canvas/GameScreen/BackButton\nclick Canvas/ABQuestionPanel/AButton\nclick Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button");
+		Assert.Equal("Collector", Label("World/EntityViewers/P1Bot1/UI/AIName"));
+	}
+
+	[Fact]
+	public void ControlsFollowTheGameStateAndGameOverUnlocksTheNextMission()
+	{
+		Launch();
+		Play(FirstBall + "\nclick Canvas/GameScreen/DeploymentPhase/ReadyButton\nclick Canvas/GameScreen/Playback/PauseButton");
+		Assert.False(Button("Canvas/GameScreen/Playback/PauseButton").interactable);
+		Assert.True(Button("Canvas/GameScreen/Playback/PlayButton").interactable);
+
+		Play("click Canvas/GameScreen/Playback/FastForwardButton\nwait 10");
+		long endTime = GladiabotsGame.Instance.GetCurrentTurnTime();
+		Assert.True(GladiabotsGame.Instance.IsGameOver);
+		Assert.Equal("VICTORY", Label("Canvas/GameOverPanel/Title"));
+		Assert.True(OfflineGameMissionStorageManager.Instance.GetObject("Teamplay").IsUnlocked());
+
+		// Same input, same match.
+		Play("click Canvas/GameOverPanel/ReplayButton\nclick Canvas/GameScreen/DeploymentPhase/ReadyButton\nclick Canvas/GameScreen/Playback/FastForwardButton\nwait 10");
+		Assert.True(GladiabotsGame.Instance.IsGameOver);
+		Assert.Equal(endTime, GladiabotsGame.Instance.GetCurrentTurnTime());
+	}
+
 	static UnityEngine.UI.Button Button(string path)
 	{
 		return StandInEngine.Find(path).GetComponent<UnityEngine.UI.Button>();

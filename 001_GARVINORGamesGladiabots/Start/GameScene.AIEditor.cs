@@ -103,7 +103,7 @@ namespace GARVINOR.Games.Gladiabots
         static partial void BuildAIEditor()
         {
             MainMenuScreen mainMenu = Canvas.Find("MainMenuScreen").GetComponent<MainMenuScreen>();
-            AIEditorScreen screen = Screen<AIEditorScreen>("AI EDITOR");
+            AIEditorScreen screen = Screen<AIEditorScreen>("AI EDITOR", "bgmName", "AIEditor", "tutorialBGMName", "Tutorial");
             UnityEngine.Transform s = screen.transform;
 
             AIViewer viewer = AIViewer(s, "AIViewer", false);

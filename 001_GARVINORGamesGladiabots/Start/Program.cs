@@ -10,8 +10,8 @@ namespace GARVINOR.Games.Gladiabots
 {
     /// <summary>
     /// The start: sets the scenes going on the engine stand-in, as the engine does, then plays the
-    /// typed input: click PATH, type PATH TEXT, key KEYCODE, wait SECONDS, show; any other line is a
-    /// command of the in-game console.
+    /// typed input: click PATH, drag FROM TO, hover PATH, type PATH TEXT, key KEYCODE, wait SECONDS, show;
+    /// any other line is a command of the in-game console.
     /// </summary>
     public static class Program
     {
@@ -68,11 +68,15 @@ namespace GARVINOR.Games.Gladiabots
                     Report(StandInEngine.Click(argument), argument);
                     break;
                 case "type":
-                    // type PATH TEXT, or type "PATH WITH SPACES" TEXT
+                case "drag":
+                case "hover":
+                    // type PATH TEXT, drag FROM TO, hover PATH; a path with spaces is written "IN QUOTES"
                     int end = argument.StartsWith("\"") ? argument.IndexOf('"', 1) : argument.IndexOf(' ');
                     string path = end < 0 ? argument : argument.Substring(0, end).Trim('"');
                     string text = end < 0 ? "" : argument.Substring(end + 1).Trim();
-                    Report(StandInEngine.Type(path, text), path);
+                    string kind = command.ToLowerInvariant();
+                    Report(kind == "type" ? StandInEngine.Type(path, text) : kind == "hover" ? StandInEngine.Hover(path)
+                        : StandInEngine.Drag(path, text.Trim('"')), kind == "drag" ? path + " or " + text : path);
                     break;
                 case "key":
                     KeyCode key;

@@ -262,7 +262,7 @@ namespace GARVINOR.Games.Gladiabots {
 				SetTooltipVisibility(false);
 				AINodeEditorPanel.Instance.EditNode(Node, delegate(AINode node) {
 					SetNode(node);
-					AINodeViewer nodeViewer = aiViewer.GetNodeViewer(Node.ID);
+					AINodeViewer nodeViewer = aiViewer.GetNodeViewer(node.ID);
 
 					nodeViewer.Select();
 

@@ -1,5 +1,6 @@
 // Stand-in for the game engine: Time, Debug, Application, PlayerPrefs, QualitySettings, SystemInfo, Screen, Analytics, CrashReporting.
 using System;
+using System.Diagnostics;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -83,17 +84,17 @@ namespace UnityEngine
 
         public static void LogError(object message)
         {
-            Write(LogType.Error, Text(message), "");
+            Write(LogType.Error, Text(message), new StackTrace(1).ToString());
         }
 
         public static void LogErrorFormat(string format, params object[] args)
         {
-            Write(LogType.Error, Format(format, args), "");
+            Write(LogType.Error, Format(format, args), new StackTrace(1).ToString());
         }
 
         public static void LogException(Exception exception)
         {
-            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, (exception.StackTrace ?? "") + Environment.NewLine);
         }
 
         private static string Text(object message)
@@ -109,7 +110,8 @@ namespace UnityEngine
         private static void Write(LogType type, string message, string stackTrace)
         {
             string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
-            Console.WriteLine(prefix + message + (stackTrace.Length > 0 ? Environment.NewLine + stackTrace : ""));
+            // Like the engine, errors and exceptions carry a stack trace for the log handlers; only exceptions print it.
+            Console.WriteLine(prefix + message + (type == LogType.Exception ? Environment.NewLine + stackTrace.TrimEnd() : ""));
             Application.LogCallback handler = Application.s_LogHandler;
             if (handler != null && !s_InCallback)
             {

@@ -1,6 +1,7 @@
-// Stand-in for the game engine: typed input of the stand-in (click, type, key press) and a text view of the active UI.
+// Stand-in for the game engine: typed input of the stand-in (click, drag, hover, type, key press) and a text view of the active UI.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.EventSystems;
@@ -10,9 +11,12 @@ namespace UnityEngine
 {
     public static partial class StandInEngine
     {
-        // A click as the engine's event system sends it: pointer down (and OnMouseDown on a 3D object), one frame with
-        // the button down, then pointer up, click (and OnMouseUp) and one frame with the button up.
-        // False when no active object has this path.
+        private const int DragFrames = 5;
+        private static GameObject s_PointerEnter;
+
+        // A click as the engine's event system sends it: pointer enter, pointer down (and OnMouseDown on a 3D object), one
+        // frame with the button down, then pointer up to the object that took the down, click (and OnMouseUp) and one frame
+        // with the button up. False when no active object has this path.
         public static bool Click(string path)
         {
             GameObject go = Find(path);
@@ -21,29 +25,112 @@ namespace UnityEngine
                 return false;
             }
             bool ui = go.transform is RectTransform;
-            Camera cam = Camera.main;
-            Input.pointerOverUI = ui;
-            Input.mousePosition = ui || cam == null ? go.transform.position : cam.WorldToScreenPoint(go.transform.position);
-            PointerEventData data = new PointerEventData(EventSystem.current)
-            {
-                button = PointerEventData.InputButton.Left,
-                position = Input.mousePosition,
-                pointerEnter = go,
-                pressEventCamera = ui ? null : cam,
-            };
+            PointerEventData data = PointAt(go);
             Input.SetMouseButton(0, true);
-            Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            GameObject press = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data)) ?? Handler<IPointerClickHandler>(go);
             SendMouseMessage(go, ui, "OnMouseDown");
             RunClickFrame();
             Input.SetMouseButton(0, false);
-            Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+            Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
             if (go != null && go.activeInHierarchy)
             {
-                Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+                if (press == Handler<IPointerClickHandler>(go))
+                {
+                    Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
+                }
                 SendMouseMessage(go, ui, "OnMouseUp");
             }
             RunClickFrame();
             return true;
+        }
+
+        // A drag as the engine's event system sends it: pointer down on FROM, begin drag on the first drag handler from FROM
+        // up (pointerDrag; the object that took the down gets its pointer up then), the pointer moved to TO over a few frames
+        // with a drag each frame, then pointer up, drop (first drop handler from TO up) and end drag; no click.
+        public static bool Drag(string fromPath, string toPath)
+        {
+            GameObject from = Find(fromPath), to = Find(toPath);
+            if (from == null || to == null)
+            {
+                return false;
+            }
+            PointerEventData data = PointAt(from);
+            Vector3 start = Input.mousePosition;
+            Input.SetMouseButton(0, true);
+            GameObject press = Execute<IPointerDownHandler>(from, h => h.OnPointerDown(data));
+            data.pointerDrag = Handler<IDragHandler>(from);
+            data.dragging = data.pointerDrag != null;
+            Send<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
+            if (data.dragging && press != data.pointerDrag)
+            {
+                Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+                press = null;
+            }
+            for (int i = 1; i <= DragFrames; i++)
+            {
+                data.position = Input.mousePosition = Vector3.Lerp(start, ScreenPoint(to), (float)i / DragFrames);
+                if (i == DragFrames)
+                {
+                    PointAt(to, data);
+                }
+                Send<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
+                RunClickFrame();
+            }
+            Input.SetMouseButton(0, false);
+            Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+            if (data.dragging)
+            {
+                Execute<IDropHandler>(to, h => h.OnDrop(data));
+                Send<IEndDragHandler>(data.pointerDrag, h => h.OnEndDrag(data));
+            }
+            RunClickFrame();
+            return true;
+        }
+
+        // The pointer moves onto the object (pointer exit / enter), then one frame runs.
+        public static bool Hover(string path)
+        {
+            GameObject go = Find(path);
+            if (go != null)
+            {
+                PointAt(go);
+                RunClickFrame();
+            }
+            return go != null;
+        }
+
+        private static Vector3 ScreenPoint(GameObject go)
+        {
+            Camera cam = Camera.main;
+            return go.transform is RectTransform || cam == null ? go.transform.position : cam.WorldToScreenPoint(go.transform.position);
+        }
+
+        // The pointer moves onto `go`. As the engine: pointer exit to the objects left, from the previous one up to the
+        // common parent, then enter to the objects reached, from `go` up to the common parent.
+        private static PointerEventData PointAt(GameObject go, PointerEventData data = null)
+        {
+            bool ui = go.transform is RectTransform;
+            data = data ?? new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pressEventCamera = ui ? null : Camera.main };
+            Input.pointerOverUI = ui;
+            data.position = Input.mousePosition = ScreenPoint(go);
+            List<Transform> left = new List<Transform>();
+            for (Transform t = s_PointerEnter == null ? null : s_PointerEnter.transform; t != null; t = t.parent)
+            {
+                left.Add(t);
+            }
+            Transform common = go.transform;
+            while (common != null && !left.Contains(common))
+            {
+                common = common.parent;
+            }
+            data.pointerEnter = s_PointerEnter;
+            left.TakeWhile(t => t != common).ToList().ForEach(t => Send<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(data)));
+            data.pointerEnter = s_PointerEnter = go;
+            for (Transform t = go.transform; t != common; t = t.parent)
+            {
+                Send<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(data));
+            }
+            return data;
         }
 
         private static void RunClickFrame()
@@ -154,25 +241,37 @@ namespace UnityEngine
         }
 
         // Like the engine: the first object from `go` up its parents with a handler gets the event, on each of its handlers.
-        private static void Execute<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
+        private static GameObject Execute<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
         {
-            for (Transform t = go.transform; t != null; t = t.parent)
+            GameObject target = Handler<T>(go);
+            Send(target, call);
+            return target;
+        }
+
+        private static GameObject Handler<T>(GameObject go) where T : class, IEventSystemHandler
+        {
+            for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
             {
-                List<T> handlers = new List<T>();
-                foreach (Component c in t.gameObject.GetComponents<Component>())
+                if (Handlers<T>(t.gameObject).Count > 0)
                 {
-                    Behaviour b = c as Behaviour;
-                    if (c is T && (b == null || b.isActiveAndEnabled))
-                    {
-                        handlers.Add(c as T);
-                    }
-                }
-                if (handlers.Count > 0)
-                {
-                    handlers.ForEach(h => Guarded(() => call(h)));
-                    return;
+                    return t.gameObject;
                 }
             }
+            return null;
+        }
+
+        // The event to each active handler on this object only.
+        private static void Send<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
+        {
+            if (go != null)
+            {
+                Handlers<T>(go).ForEach(h => Guarded(() => call(h)));
+            }
+        }
+
+        private static List<T> Handlers<T>(GameObject go) where T : class, IEventSystemHandler
+        {
+            return go.GetComponents<Component>().Where(c => c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)).Cast<T>().ToList();
         }
 
         // As in the engine, an exception in a handler is logged and the input goes on.

@@ -1,7 +1,6 @@
 /*
  * Hands out copies of prefabs, reusing recycled ones: Recycle deactivates a copy and keeps it under
- * the manager, and the next Instantiate of the same prefab takes the first one recycled back
- * instead of copying anew.
+ * the manager, and the next Instantiate of the same prefab takes it back instead of copying anew.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,8 +41,8 @@ namespace GARVINOR.Plugins.Pooling
             {
                 while (copy == null && freeCopies.Count > 0)
                 {
-                    copy = freeCopies[0];
-                    freeCopies.RemoveAt(0);
+                    copy = freeCopies[freeCopies.Count - 1];
+                    freeCopies.RemoveAt(freeCopies.Count - 1);
                 }
             }
             if (copy == null)

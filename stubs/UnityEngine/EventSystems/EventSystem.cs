@@ -31,7 +31,7 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        // True while the stand-in pointer (the last click) is over a UI object.
+        // True while the stand-in pointer (the last click, drag or hover) is over a UI object.
         public bool IsPointerOverGameObject()
         {
             return Input.pointerOverUI;

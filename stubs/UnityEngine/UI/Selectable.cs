@@ -12,7 +12,8 @@ namespace UnityEngine.UI
         public Color normalColor;
     }
 
-    public class Selectable : UIBehaviour
+    // Takes pointer down / up as the engine's does, so they do not reach its parents (its colour transitions are not drawn).
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
     {
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private ColorBlock m_Colors = new ColorBlock { normalColor = Color.white };
@@ -24,6 +25,11 @@ namespace UnityEngine.UI
         {
             return m_Interactable;
         }
+
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+        public virtual void OnPointerUp(PointerEventData eventData) { }
+        public virtual void OnPointerEnter(PointerEventData eventData) { }
+        public virtual void OnPointerExit(PointerEventData eventData) { }
     }
 
     public class Button : Selectable, IPointerClickHandler

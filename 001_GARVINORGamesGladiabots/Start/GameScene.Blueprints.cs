@@ -1,0 +1,102 @@
+using GARVINOR.Plugins.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GARVINOR.Games.Gladiabots
+{
+    public static partial class GameScene
+    {
+        private static readonly string[] StatNames = { "Mobility", "Armor", "Damages", "RateOfFire", "Precision" };
+
+        static partial void BuildBlueprints()
+        {
+            MainMenuScreen mainMenu = Canvas.Find("MainMenuScreen").GetComponent<MainMenuScreen>();
+            Screen<BotEditorScreen>("BOT EDITOR");
+            BlueprintsScreen screen = Screen<BlueprintsScreen>("BLUEPRINTS");
+            UnityEngine.Transform t = screen.transform;
+            SceneKit.Set(Canvas.Find("MainMenuScreen/BlueprintsButton").GetComponent<AdvancedButton>(), "screen", screen);
+
+            GameObject listPanel = SceneKit.Node("BlueprintListPanel", Canvas);
+            SceneKit.Add<BlueprintListPanel>(listPanel, "hideOnStart", true,
+                "blueprintList", GroupedList<BlueprintUIList>(listPanel.transform, "BlueprintList", BlueprintElement()));
+            SceneKit.Button(listPanel.transform, "AddButton", "ADD", screen.OnAddBlueprintButtonClick);
+
+            SceneKit.Set(screen, "nameLabel", SceneKit.Label(t, "BlueprintName"),
+                "locomotionModuleGroupCpnt", ModuleGroup<LocomotionModule, LocomotionModuleListPanel, LocomotionModuleUIListElement>(t, "Locomotion"),
+                "armorModuleGroupCpnt", ModuleGroup<ArmorModule, ArmorModuleListPanel, ArmorModuleUIListElement>(t, "Armor"),
+                "weaponModuleGroupCpnt", ModuleGroup<WeaponModule, WeaponModuleListPanel, WeaponModuleUIListElement>(t, "Weapon"),
+                "capacityModuleGroupCpnt", ModuleGroup<CapacityModule, CapacityModuleListPanel, CapacityModuleUIListElement>(t, "Capacity"),
+                "botContainerTfm", SceneKit.Node("BotContainer", t, false).transform);
+            StatBars(screen, t);
+            SceneKit.Button(t, "PreviousBlueprintButton", "<", screen.OnPreviousBlueprintButtonClick);
+            SceneKit.Button(t, "NextBlueprintButton", ">", screen.OnNextBlueprintButtonClick);
+            ScreenButton(t, "BlueprintListButton", "BLUEPRINTS", null, listPanel.GetComponent<BlueprintListPanel>());
+            ScreenButton(t, "BackButton", "BACK", mainMenu);
+        }
+
+        private static GameObject BlueprintElement()
+        {
+            BlueprintUIListElement element = ToggleElement<BlueprintUIListElement>("BlueprintUIListElement");
+            SceneKit.Set(element, "nameLabel", SceneKit.Label(element.transform, "Name"));
+            StatBars(element, element.transform);
+            SceneKit.Button(element.transform, "RenameButton", "RENAME", element.OnRenameButtonClick);
+            SceneKit.Button(element.transform, "DuplicateButton", "DUPLICATE", element.OnDuplicateButtonClick);
+            SceneKit.Button(element.transform, "DeleteButton", "DELETE", element.OnDeleteButtonClick);
+            return element.gameObject;
+        }
+
+        /// <summary>A toggle list whose table groups its toggles (one selected).</summary>
+        private static T GroupedList<T>(UnityEngine.Transform parent, string name, GameObject elementPfb) where T : Component
+        {
+            T list = List<T>(parent, name, elementPfb);
+            list.transform.Find("Table").gameObject.AddComponent<ToggleGroup>();
+            return list;
+        }
+
+        /// <summary>The five stat bars (fields mobilityStatBar ...), each a table of 8 cells: -4..-1, 1..4.</summary>
+        private static void StatBars(Component owner, UnityEngine.Transform parent)
+        {
+            foreach (string stat in StatNames)
+            {
+                GameObject bar = SceneKit.Node(stat + "StatBar", parent);
+                GameObject table = SceneKit.Node("Bar", bar.transform);
+                for (int i = 0; i < 8; i++)
+                {
+                    SceneKit.Node("Cell" + i, table.transform).AddComponent<Image>();
+                }
+                SceneKit.Set(owner, char.ToLowerInvariant(stat[0]) + stat.Substring(1) + "StatBar", SceneKit.Add<StatBar>(bar,
+                    "barTable", table.GetComponent<RectTransform>(), "onColor", UnityEngine.Color.white, "offColor", UnityEngine.Color.gray,
+                    "bonusColor", UnityEngine.Color.green, "malusColor", UnityEngine.Color.red));
+            }
+        }
+
+        /// <summary>A module group (previous / module list / next) with its list panel and element prefab.</summary>
+        private static BlueprintModuleGroupComponent ModuleGroup<TModule, TPanel, TElement>(UnityEngine.Transform parent, string kind)
+            where TPanel : ModuleListPanel<TModule> where TElement : ModuleUIListElement<TModule>
+        {
+            TElement element = ToggleElement<TElement>(typeof(TElement).Name);
+            UnityEngine.Transform e = element.transform;
+            SceneKit.Set(element, "nameLabel", SceneKit.Label(e, "Name"));
+            if (element is StatsModifyingModuleUIListElement<TModule>)
+            {
+                foreach (string stat in StatNames)
+                {
+                    SceneKit.Set(element, char.ToLowerInvariant(stat[0]) + stat.Substring(1) + "ModLabel", SceneKit.Label(e, stat + "Mod"));
+                }
+                SceneKit.Set(element, "bonusColor", UnityEngine.Color.green, "malusColor", UnityEngine.Color.red, "neutralColor", UnityEngine.Color.white);
+            }
+            element.GetComponent<Toggle>().onValueChanged.AddPersistentListener(element.OnValueChanged);
+
+            GameObject panel = SceneKit.Node(kind + "ModuleListPanel", Canvas);
+            SceneKit.Add<TPanel>(panel, "hideOnStart", true);
+            GroupedList<ModuleUIList<TModule>>(panel.transform, "ModuleList", null);
+
+            GameObject group = SceneKit.Node(kind + "ModuleGroup", parent);
+            BlueprintModuleGroupComponent cpnt = group.AddComponent<BlueprintModuleGroupComponent>();
+            return SceneKit.Set(cpnt, "listElementPfb", element.gameObject, "moduleListPanelGO", panel,
+                "previousButton", SceneKit.Button(group.transform, "PreviousButton", "<", cpnt.OnPreviousModuleButtonClick),
+                "nameLabel", SceneKit.Button(group.transform, "ModuleButton", "", cpnt.OnModuleButtonClick).GetComponentInChildren<Text>(),
+                "nextButton", SceneKit.Button(group.transform, "NextButton", ">", cpnt.OnNextModuleButtonClick));
+        }
+    }
+}
