@@ -204,6 +204,65 @@ public class StartTests : IDisposable
 		Assert.Equal(endTime, GladiabotsGame.Instance.GetCurrentTurnTime());
 	}
 
+	const string AIEditor = "Admin ADMIN_PASSWORD_PLACEHOLDER\nUnlockMissions\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/AIEditorButton";
+	const string Nodes = "Canvas/AIEditorScreen/AIViewer/Nodes/";
+
+	// The player's AI as saved in PlayerPrefs.
+	static AI SavedAI(string name)
+	{
+		AI[] ais = Newtonsoft.Json.JsonConvert.DeserializeObject<AI[]>(PlayerPrefs.GetString("PlayerAIs_0"), new GARVINOR.Plugins.JsonDotNet.Vector2Converter());
+		return System.Array.Find(ais, ai => ai.Name == name);
+	}
+
+	[Fact]
+	public void AIListAddsACheckedNameAndDeletesAfterAsking()
+	{
+		Launch();
+		Play(AIEditor + "\nclick Canvas/AIEditorScreen/AIListPanel/AddAIButton\ntype Canvas/TextInputPanel/InputField Fighter");
+		Assert.False(Button("Canvas/TextInputPanel/OKButton").interactable);
+		Play("type Canvas/TextInputPanel/InputField My\"Bot\nclick Canvas/TextInputPanel/OKButton");
+		Assert.NotNull(SavedAI("MyBot"));
+
+		Play("click Canvas/AIEditorScreen/AIListPanel/AIList/Table/MyBot\nclick Canvas/AIEditorScreen/AIListPanel/DeleteAIButton");
+		Assert.NotNull(PlayerAIStorageManager.Instance.GetObject("MyBot", false));
+		Play("click Canvas/ABQuestionPanel/AButton");
+		Assert.Null(SavedAI("MyBot"));
+	}
+
+	[Fact]
+	public void NodeGraphAddsAndLinksNodesAndTheEditorAppliesAChange()
+	{
+		Launch();
+		Play(AIEditor + "\nclick Canvas/AIEditorScreen/AIListPanel/AIList/Table/Fighter\n" +
+			"drag " + Nodes + "AINodeViewer_1/Outputs/AINodeOutput(Clone)/DragZone Canvas/AIEditorScreen/AIViewer\n" +
+			"click Canvas/AINodeTypeListPanel/NeutralToggle");
+		AI fighter = SavedAI("Fighter");
+		AINode added = fighter.Nodes[fighter.Nodes.Count - 1];
+		Assert.Contains(added.ID, fighter.GetNode(1).OutputIDs);
+
+		Play("drag " + Nodes + "AINodeViewer_" + added.ID + "/Outputs/AINodeOutput(Clone)/DragZone " + Nodes + "AINodeViewer_3");
+		Assert.Equal(new[] { 3 }, SavedAI("Fighter").GetNode(added.ID).OutputIDs.ToArray());
+		Assert.False(StandInEngine.Find("Canvas/AINodeTypeListPanel") != null);
+
+		Play("click Canvas/AIEditorScreen/AIListPanel/AIList/Table/Gladiator\nclick " + Nodes + "AINodeViewer_2\n" +
+			"click Canvas/AIEditorScreen/SelectionMenu/EditNodeButton\nclick Canvas/AINodeEditorPanel/ConditionGroup/NegativeConditionToggle\n" +
+			"click Canvas/AINodeEditorPanel/ApplyButton");
+		Assert.True(SavedAI("Gladiator").GetNode(2).NegativeCondition);
+	}
+
+	[Fact]
+	public void BlueprintsAreAddedAndTheirModulesChanged()
+	{
+		Launch();
+		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/BlueprintsButton\n" +
+			"click Canvas/BlueprintListPanel/AddButton\ntype Canvas/TextInputPanel/InputField Sniper\nclick Canvas/TextInputPanel/OKButton\n" +
+			"click Canvas/BlueprintListPanel/BlueprintList/Table/Sniper\nclick Canvas/BlueprintsScreen/LocomotionModuleGroup/NextButton");
+		Assert.Equal("Sniper", Label("Canvas/BlueprintsScreen/BlueprintName"));
+		Blueprint sniper = System.Array.Find(Newtonsoft.Json.JsonConvert.DeserializeObject<Blueprint[]>(PlayerPrefs.GetString("PlayerBlueprints_0")), b => b.Name == "Sniper");
+		Assert.Equal(Label("Canvas/BlueprintsScreen/LocomotionModuleGroup/ModuleButton/Label"), sniper.locomotionModule.ToString());
+		Assert.NotEqual(default(LocomotionModule), sniper.locomotionModule);
+	}
+
 	static UnityEngine.UI.Button Button(string path)
 	{
 		return StandInEngine.Find(path).GetComponent<UnityEngine.UI.Button>();
