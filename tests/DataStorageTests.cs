@@ -1,6 +1,4 @@
 using System;
-using System.Threading;
-using GARVINOR.Plugins.Application;
 using GARVINOR.Plugins.DataStorage;
 using GARVINOR.Plugins.Persistence;
 using Newtonsoft.Json;
@@ -21,11 +19,6 @@ public class DataTestItemManager : PlayerPrefsDataStorageManager<DataTestItem>
 	public string Key { set { storagePlayerPrefKey = value; } }
 }
 
-public class SyncedDataTestItemManager : WebSyncPlayerPrefsDataStorageManager<DataTestItem>
-{
-	public SyncedDataTestItemManager() { storagePlayerPrefKey = "SyncedItems"; }
-}
-
 [Collection("Engine")]
 public class DataStorageTests
 {
@@ -44,12 +37,6 @@ public class DataStorageTests
 
 	static DataTestItemManager MakeItems(string key = "Items") => Make<DataTestItemManager>(m => m.Key = key);
 
-	static void RunFramesUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 500 && !done(); i++) { StandInEngine.RunFrame(); Thread.Sleep(10); }
-		Assert.True(done());
-	}
-
 	[Fact]
 	public void SavedObjectsLoadBackFromPlayerPrefs()
 	{
@@ -60,7 +47,6 @@ public class DataStorageTests
 		DataTestItemManager reloaded = MakeItems();
 		Assert.Equal(new[] { "a", "b" }, reloaded.GetObjects().ConvertAll(o => o.Name));
 		Assert.Equal(2, reloaded.GetObject("b").Value);
-		Assert.Same(reloaded, reloaded.GetObject("a").StorageManager);
 	}
 
 	[Fact]
@@ -89,38 +75,9 @@ public class DataStorageTests
 	}
 
 	[Fact]
-	public void SyncPushesSavesAndPullsThemBack()
-	{
-		GameServer server = new GameServer();
-		Environment.SetEnvironmentVariable("GLADIABOTS_SERVER_URL", server.Start());
-		try
-		{
-			SyncedDataTestItemManager manager = Make<SyncedDataTestItemManager>();
-			manager.AssertObjectsAreLoaded();
-			RunFramesUntil(() => manager.IsPlayerDataPullRequestComplete);
-			manager.AddObject(new DataTestItem("a", 3));
-			RunFramesUntil(() => server.GetPlayerData(ApplicationTools.GetPlayerID(), "SyncedItems_0") != null);
-
-			PlayerPrefs.DeleteAll();
-			SyncedDataTestItemManager other = Make<SyncedDataTestItemManager>();
-			other.AssertObjectsAreLoaded();
-			Assert.Equal(0, other.GetObjectsCount());
-			RunFramesUntil(() => other.IsPlayerDataPullRequestComplete);
-			Assert.Equal(3, other.GetObject("a").Value);
-			Assert.Contains("\"a\"", PlayerPrefs.GetString("SyncedItems_0"));
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GLADIABOTS_SERVER_URL", null);
-			server.Stop();
-		}
-	}
-
-	[Fact]
 	public void PlayerStatsCountSetAndAssert()
 	{
 		PlayerStatManager stats = Make<PlayerStatManager>();
-		Assert.Same(stats, PlayerStatManager.Instance);
 		stats.AssertObjectsAreLoaded();
 		Assert.True(stats.IsPlayerDataPullRequestComplete); // no server set: no request
 

@@ -33,17 +33,6 @@ public class GameRulesTests
 		return so;
 	}
 
-	// What the scene does for a serialized field: sets it (reflection, as the field is private).
-	static void Set(object target, string field, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(field);
-	}
-
 	// Gives each unset serialized component field of c a child object holding such a component, as the scene would.
 	static void Wire(Component c)
 	{
@@ -64,7 +53,7 @@ public class GameRulesTests
 		StandInEngine.Build(() =>
 		{
 			game = new GameObject("Game", typeof(RectTransform)).AddComponent<GladiabotsGame>();
-			Set(game, "config", Load<GameConfig>(GameConfigJson));
+			SceneKit.Set(game, "config", Load<GameConfig>(GameConfigJson));
 			if (wired)
 			{
 				Wire(game);
@@ -186,8 +175,8 @@ public class GameRulesTests
 		{
 			new GameObject("Stats").AddComponent<GladiabotsPlayerStatManager>();
 			new GameObject("Analytics").AddComponent<AnalyticsManager>();
-			Set(offline = new GameObject("Offline").AddComponent<OfflineGameMissionStorageManager>(), "serialHolder", Load<StringHolder>("{\"str\":" + Newtonsoft.Json.JsonConvert.ToString(missions) + "}"));
-			Set(test = new GameObject("Test").AddComponent<TestMissionStorageManager>(), "serialHolder", Load<StringHolder>("{\"str\":" + Newtonsoft.Json.JsonConvert.ToString(missions) + "}"));
+			SceneKit.Set(offline = new GameObject("Offline").AddComponent<OfflineGameMissionStorageManager>(), "serialHolder", Load<StringHolder>("{\"str\":" + Newtonsoft.Json.JsonConvert.ToString(missions) + "}"));
+			SceneKit.Set(test = new GameObject("Test").AddComponent<TestMissionStorageManager>(), "serialHolder", Load<StringHolder>("{\"str\":" + Newtonsoft.Json.JsonConvert.ToString(missions) + "}"));
 		});
 		List<Mission> list = offline.GetObjects();
 		Assert.Equal(new[] { true, false, false }, list.ConvertAll(m => m.IsUnlocked()));

@@ -218,7 +218,14 @@ public class StartTests : IDisposable
 	public void AIListAddsACheckedNameAndDeletesAfterAsking()
 	{
 		Launch();
-		Play(AIEditor + "\nclick Canvas/AIEditorScreen/AIListPanel/AddAIButton\ntype Canvas/TextInputPanel/InputField Fighter");
+		Play(AIEditor + "\nclick Canvas/AIEditorScreen/AIListPanel/AddAIButton");
+		Assert.False(Button("Canvas/TextInputPanel/OKButton").interactable);
+		Play("type Canvas/TextInputPanel/InputField ab");
+		Assert.Equal("Input is too short! (3 chars min)", Label("Canvas/TextInputPanel/InvalidInput"));
+		Play("type Canvas/TextInputPanel/InputField " + new string('a', 31));
+		Assert.Equal("Input is too long! (30 chars max)", Label("Canvas/TextInputPanel/InvalidInput"));
+		Play("type Canvas/TextInputPanel/InputField Fighter");
+		Assert.Equal("Name already used!", Label("Canvas/TextInputPanel/InvalidInput"));
 		Assert.False(Button("Canvas/TextInputPanel/OKButton").interactable);
 		Play("type Canvas/TextInputPanel/InputField My\"Bot\nclick Canvas/TextInputPanel/OKButton");
 		Assert.NotNull(SavedAI("MyBot"));
@@ -242,7 +249,7 @@ public class StartTests : IDisposable
 
 		Play("drag " + Nodes + "AINodeViewer_" + added.ID + "/Outputs/AINodeOutput(Clone)/DragZone " + Nodes + "AINodeViewer_3");
 		Assert.Equal(new[] { 3 }, SavedAI("Fighter").GetNode(added.ID).OutputIDs.ToArray());
-		Assert.False(StandInEngine.Find("Canvas/AINodeTypeListPanel") != null);
+		Assert.Null(StandInEngine.Find("Canvas/AINodeTypeListPanel"));
 
 		Play("click Canvas/AIEditorScreen/AIListPanel/AIList/Table/Gladiator\nclick " + Nodes + "AINodeViewer_2\n" +
 			"click Canvas/AIEditorScreen/SelectionMenu/EditNodeButton\nclick Canvas/AINodeEditorPanel/ConditionGroup/NegativeConditionToggle\n" +

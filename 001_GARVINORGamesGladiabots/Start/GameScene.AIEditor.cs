@@ -107,7 +107,7 @@ namespace GARVINOR.Games.Gladiabots
             UnityEngine.Transform s = screen.transform;
 
             AIViewer viewer = AIViewer(s, "AIViewer", false);
-            GameObject aiElement = AIListElement();
+            GameObject aiElement = NamedElement<AIUIListElement>("AIUIListElement").gameObject;
             GameObject panelGO = SceneKit.Node("AIListPanel", s);
             AIListPanel listPanel = SceneKit.Add<AIListPanel>(panelGO, "aiList", List<AIUIList>(panelGO.transform, "AIList", aiElement),
                 "useOverlay", false, "overridePositionOnShow", false);
@@ -132,7 +132,6 @@ namespace GARVINOR.Games.Gladiabots
             selection.SetActive(false);
 
             Button aiEditorButton = Canvas.Find("MainMenuScreen/AIEditorButton").GetComponent<Button>();
-            SceneKit.Set(aiEditorButton.GetComponent<AdvancedButton>(), "screen", screen);
             aiEditorButton.onClick.AddPersistentListener(screen.ShowForAIList);
 
             AIsScreen aisScreen = Screen<AIsScreen>("AIS");
@@ -142,34 +141,11 @@ namespace GARVINOR.Games.Gladiabots
             NodeEditorPanels();
         }
 
-        private static GameObject AIListElement()
-        {
-            AIUIListElement element = ToggleElement<AIUIListElement>("AIUIListElement");
-            SceneKit.Set(element, "nameLabel", SceneKit.Label(element.transform, "Name"));
-            return element.gameObject;
-        }
-
-        /// <summary>A list element prefab: Toggle + AdvancedToggle + the element class.</summary>
-        private static T ToggleElement<T>(string name) where T : Component
-        {
-            GameObject go = SceneKit.Node(name, Prefabs.transform);
-            go.AddComponent<Toggle>();
-            AdvancedToggle toggle = SceneKit.Add<AdvancedToggle>(go, "onMarkers", new RectTransform[0], "offMarkers", new RectTransform[0]);
-            return SceneKit.Add<T>(go, "advancedToggle", toggle);
-        }
-
         private static GameObject LabelIconElement<T>(string name) where T : Component
         {
             T element = ToggleElement<T>(name);
             SceneKit.Set(element, "label", SceneKit.Label(element.transform, "Label"), "icon", Icon(element.transform, "Icon"));
             return element.gameObject;
-        }
-
-        private static T List<T>(UnityEngine.Transform parent, string name, GameObject elementPfb) where T : Component
-        {
-            GameObject go = SceneKit.Node(name, parent);
-            return SceneKit.Add<T>(go, "elementTableRT", SceneKit.Node("Table", go.transform).GetComponent<RectTransform>(),
-                "elementPfb", elementPfb, "scrollRectRT", go.GetComponent<RectTransform>());
         }
 
         private static void NodeEditorPanels()

@@ -4,6 +4,10 @@ using UnityEngine.UI;
 
 namespace GARVINOR.Games.Gladiabots
 {
+    /// <summary>
+    /// The blueprints part of the Game scene: BlueprintsScreen (module groups, stat bars), its
+    /// BlueprintListPanel, the module list panels with their element prefabs, and BotEditorScreen.
+    /// </summary>
     public static partial class GameScene
     {
         private static readonly string[] StatNames = { "Mobility", "Armor", "Damages", "RateOfFire", "Precision" };
@@ -36,21 +40,12 @@ namespace GARVINOR.Games.Gladiabots
 
         private static GameObject BlueprintElement()
         {
-            BlueprintUIListElement element = ToggleElement<BlueprintUIListElement>("BlueprintUIListElement");
-            SceneKit.Set(element, "nameLabel", SceneKit.Label(element.transform, "Name"));
+            BlueprintUIListElement element = NamedElement<BlueprintUIListElement>("BlueprintUIListElement");
             StatBars(element, element.transform);
             SceneKit.Button(element.transform, "RenameButton", "RENAME", element.OnRenameButtonClick);
             SceneKit.Button(element.transform, "DuplicateButton", "DUPLICATE", element.OnDuplicateButtonClick);
             SceneKit.Button(element.transform, "DeleteButton", "DELETE", element.OnDeleteButtonClick);
             return element.gameObject;
-        }
-
-        /// <summary>A toggle list whose table groups its toggles (one selected).</summary>
-        private static T GroupedList<T>(UnityEngine.Transform parent, string name, GameObject elementPfb) where T : Component
-        {
-            T list = List<T>(parent, name, elementPfb);
-            list.transform.Find("Table").gameObject.AddComponent<ToggleGroup>();
-            return list;
         }
 
         /// <summary>The five stat bars (fields mobilityStatBar ...), each a table of 8 cells: -4..-1, 1..4.</summary>
@@ -64,24 +59,29 @@ namespace GARVINOR.Games.Gladiabots
                 {
                     SceneKit.Node("Cell" + i, table.transform).AddComponent<Image>();
                 }
-                SceneKit.Set(owner, char.ToLowerInvariant(stat[0]) + stat.Substring(1) + "StatBar", SceneKit.Add<StatBar>(bar,
+                SceneKit.Set(owner, LowerFirst(stat) + "StatBar", SceneKit.Add<StatBar>(bar,
                     "barTable", table.GetComponent<RectTransform>(), "onColor", UnityEngine.Color.white, "offColor", UnityEngine.Color.gray,
                     "bonusColor", UnityEngine.Color.green, "malusColor", UnityEngine.Color.red));
             }
+        }
+
+        // The field name of a stat: "RateOfFire" -> "rateOfFire".
+        private static string LowerFirst(string stat)
+        {
+            return char.ToLowerInvariant(stat[0]) + stat.Substring(1);
         }
 
         /// <summary>A module group (previous / module list / next) with its list panel and element prefab.</summary>
         private static BlueprintModuleGroupComponent ModuleGroup<TModule, TPanel, TElement>(UnityEngine.Transform parent, string kind)
             where TPanel : ModuleListPanel<TModule> where TElement : ModuleUIListElement<TModule>
         {
-            TElement element = ToggleElement<TElement>(typeof(TElement).Name);
+            TElement element = NamedElement<TElement>(typeof(TElement).Name);
             UnityEngine.Transform e = element.transform;
-            SceneKit.Set(element, "nameLabel", SceneKit.Label(e, "Name"));
             if (element is StatsModifyingModuleUIListElement<TModule>)
             {
                 foreach (string stat in StatNames)
                 {
-                    SceneKit.Set(element, char.ToLowerInvariant(stat[0]) + stat.Substring(1) + "ModLabel", SceneKit.Label(e, stat + "Mod"));
+                    SceneKit.Set(element, LowerFirst(stat) + "ModLabel", SceneKit.Label(e, stat + "Mod"));
                 }
                 SceneKit.Set(element, "bonusColor", UnityEngine.Color.green, "malusColor", UnityEngine.Color.red, "neutralColor", UnityEngine.Color.white);
             }

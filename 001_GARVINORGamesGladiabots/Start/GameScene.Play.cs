@@ -18,12 +18,9 @@ namespace GARVINOR.Games.Gladiabots
         private static readonly string[] BGMNames = { "Menu", "Game", "Tutorial", "AIEditor" };
         private static readonly string[] SFXNames = { "Click", "Toggle", "Player1Score", "Player2Score" };
 
-        private static UnityEngine.Transform managersTfm;
-
-        static partial void BuildAudio(UnityEngine.Transform managers)
+        static partial void BuildAudio()
         {
-            managersTfm = managers;
-            GameObject go = SceneKit.Node("AudioManager", managers, false);
+            GameObject go = SceneKit.Node("AudioManager", Managers, false);
             AudioSource timeScaled = SceneKit.Node("TimeScaledSFX", go.transform, false).AddComponent<AudioSource>();
             timeScaled.gameObject.AddComponent<AudioSourceController>();
             SceneKit.Add<GladiabotsAudioManager>(go,
@@ -42,15 +39,11 @@ namespace GARVINOR.Games.Gladiabots
         static partial void BuildPlay()
         {
             PlaceholderArt(Game.Config);
-            foreach (string menu in new[] { "TitleScreen", "MainMenuScreen", "OfflineMissionsScreen", "TutorialMissionsScreen" })
-            {
-                SceneKit.Set(Canvas.Find(menu).GetComponent<UIScreen>(), "bgmName", "Menu");
-            }
 
-            ModuleManager modules = SceneKit.Node("ModuleManager", managersTfm, false).AddComponent<ModuleManager>();
+            ModuleManager modules = SceneKit.Node("ModuleManager", Managers, false).AddComponent<ModuleManager>();
             JsonUtility.FromJsonOverwrite(SceneKit.ReadData("Modules.json"), modules);
             ModuleModels(modules);
-            SceneKit.Add<TutorialManager>(SceneKit.Node("TutorialManager", managersTfm, false), "missionTutorials", new MissionTutorial[0]);
+            SceneKit.Add<TutorialManager>(SceneKit.Node("TutorialManager", Managers, false), "missionTutorials", new MissionTutorial[0]);
 
             // The world: camera rig, ground, map markers and entity viewers.
             GameObject world = SceneKit.Node("World", null, false);
@@ -69,7 +62,7 @@ namespace GARVINOR.Games.Gladiabots
                 "minCamOrthoSize", 3f, "maxCamOrthoSize", 30f, "mouseWheelZoomSpeed", -5f, "rightClickRotateSpeed", 0.5f);
             GameObject markerPfb = SceneKit.Node("EntityMarker", Prefabs.transform, false);
             markerPfb.AddComponent<EntityMarker>();
-            SceneKit.Add<MapManager>(SceneKit.Node("MapManager", managersTfm, false),
+            SceneKit.Add<MapManager>(SceneKit.Node("MapManager", Managers, false),
                 "mapTfm", SceneKit.Node("Map", world.transform, false).transform, "entityMarkerPfb", markerPfb, "gameCamera", cam);
             UnityEngine.Transform viewers = SceneKit.Node("EntityViewers", world.transform, false).transform;
 
@@ -100,12 +93,8 @@ namespace GARVINOR.Games.Gladiabots
             SceneKit.Button(container.transform, "EditButton", "EDIT", screen.OnAIDebuggerClick);
             GameObject aiListPanel = SceneKit.Node("GameScreenAIListPanel", s);
             SceneKit.Set(screen, "aiListPanel", aiListPanel.GetComponent<RectTransform>());
-            GameObject list = SceneKit.Node("List", aiListPanel.transform);
-            GameObject table = SceneKit.Node("Table", list.transform);
-            table.AddComponent<ToggleGroup>();
-            GameScreenAIUIList aiList = SceneKit.Add<GameScreenAIUIList>(list,
-                "elementTableRT", table.GetComponent<RectTransform>(), "elementPfb", AIElement(),
-                "scrollRectRT", list.GetComponent<RectTransform>());
+            GameScreenAIUIList aiList = GroupedList<GameScreenAIUIList>(aiListPanel.transform, "List",
+                NamedElement<GameScreenAIUIListElement>("GameScreenAIUIListElement").gameObject);
 
             SceneKit.Set(Game,
                 "aiDebugger", debugger,
@@ -254,13 +243,6 @@ namespace GARVINOR.Games.Gladiabots
                 "bodyTfm", body,
                 "hitBodyBackwardOffsetAmount", 0.1f, "hitBodyRightOffsetAmount", 0.05f, "hitBodyRecoverySpeed", 10f);
             return go;
-        }
-
-        private static GameObject AIElement()
-        {
-            GameScreenAIUIListElement element = ToggleElement<GameScreenAIUIListElement>("GameScreenAIUIListElement");
-            SceneKit.Set(element, "nameLabel", SceneKit.Label(element.transform, "Name"));
-            return element.gameObject;
         }
 
         private static void BuildGameOverPanel()

@@ -75,9 +75,18 @@ namespace GARVINOR.Games.Gladiabots
             {
                 step.StartCallback.AddPersistentListener(() => tutorials.ShowMessage(message));
             }
-            if (start != null) step.StartCallback.AddPersistentListener(start);
-            if (late != null) step.LateStartCallback.AddPersistentListener(late);
-            if (exit != null) step.ExitCallback.AddPersistentListener(exit);
+            if (start != null)
+            {
+                step.StartCallback.AddPersistentListener(start);
+            }
+            if (late != null)
+            {
+                step.LateStartCallback.AddPersistentListener(late);
+            }
+            if (exit != null)
+            {
+                step.ExitCallback.AddPersistentListener(exit);
+            }
             return step;
         }
 

@@ -16,6 +16,7 @@ namespace GARVINOR.Games.Gladiabots
         public static GladiabotsGame Game;
         public static UnityEngine.Transform Canvas;
         public static GameObject Prefabs;
+        public static UnityEngine.Transform Managers;
 
         public static void Build()
         {
@@ -25,11 +26,11 @@ namespace GARVINOR.Games.Gladiabots
             Prefabs = SceneKit.Node("Prefabs", null, false);
             Prefabs.SetActive(false);
 
-            GameObject managers = SceneKit.Node("Managers", null, false);
-            SceneKit.Add<FeatureLockManager>(SceneKit.Node("FeatureLockManager", managers.transform, false));
-            SceneKit.Add<ColorManager>(SceneKit.Node("ColorManager", managers.transform, false),
+            Managers = SceneKit.Node("Managers", null, false).transform;
+            SceneKit.Add<FeatureLockManager>(SceneKit.Node("FeatureLockManager", Managers, false));
+            SceneKit.Add<ColorManager>(SceneKit.Node("ColorManager", Managers, false),
                 "config", SceneKit.Asset<ColorsConfig>("Colors", "Colors.json"));
-            BuildAudio(managers.transform);
+            BuildAudio();
 
             Game = SceneKit.Add<GladiabotsGame>(SceneKit.Node("GladiabotsGame", null, false),
                 "config", SceneKit.Asset<GameConfig>("GameConfig", "GameConfig.json"),
@@ -54,7 +55,7 @@ namespace GARVINOR.Games.Gladiabots
             BuildExtras();
         }
 
-        static partial void BuildAudio(UnityEngine.Transform managers);
+        static partial void BuildAudio();
         static partial void BuildPlay();
         static partial void BuildAIEditor();
         static partial void BuildBlueprints();
@@ -97,10 +98,10 @@ namespace GARVINOR.Games.Gladiabots
 
         private static void BuildTitleAndMenus()
         {
-            TitleScreen title = Screen<TitleScreen>(null, "defaultScreen", true);
-            MainMenuScreen mainMenu = Screen<MainMenuScreen>("MAIN MENU");
-            OfflineMissionsScreen offlineMissions = Screen<OfflineMissionsScreen>("MISSIONS");
-            TutorialMissionsScreen tutorialMissions = Screen<TutorialMissionsScreen>("TUTORIALS");
+            TitleScreen title = Screen<TitleScreen>(null, "defaultScreen", true, "bgmName", "Menu");
+            MainMenuScreen mainMenu = Screen<MainMenuScreen>("MAIN MENU", "bgmName", "Menu");
+            OfflineMissionsScreen offlineMissions = Screen<OfflineMissionsScreen>("MISSIONS", "bgmName", "Menu");
+            TutorialMissionsScreen tutorialMissions = Screen<TutorialMissionsScreen>("TUTORIALS", "bgmName", "Menu");
             ScreenButton(title.transform, "PlayButton", "PLAY", mainMenu);
 
             UnityEngine.Transform menu = mainMenu.transform;
@@ -130,14 +131,41 @@ namespace GARVINOR.Games.Gladiabots
 
         private static void MissionList(MissionsScreen screen, GameObject elementPfb, UIScreen backScreen)
         {
-            GameObject scrollRect = SceneKit.Node("MissionList", screen.transform);
-            GameObject table = SceneKit.Node("Table", scrollRect.transform);
-            MissionUIList list = SceneKit.Add<MissionUIList>(scrollRect,
-                "elementTableRT", table.GetComponent<RectTransform>(),
-                "elementPfb", elementPfb,
-                "scrollRectRT", scrollRect.GetComponent<RectTransform>());
-            SceneKit.Set(screen, "missionList", list);
+            SceneKit.Set(screen, "missionList", List<MissionUIList>(screen.transform, "MissionList", elementPfb));
             ScreenButton(screen.transform, "BackButton", "BACK", backScreen);
+        }
+
+        /// <summary>A list element prefab: Toggle + AdvancedToggle + the element class.</summary>
+        private static T ToggleElement<T>(string name) where T : Component
+        {
+            GameObject go = SceneKit.Node(name, Prefabs.transform);
+            go.AddComponent<Toggle>();
+            AdvancedToggle toggle = SceneKit.Add<AdvancedToggle>(go, "onMarkers", new RectTransform[0], "offMarkers", new RectTransform[0]);
+            return SceneKit.Add<T>(go, "advancedToggle", toggle);
+        }
+
+        /// <summary>A toggle list element prefab whose "Name" label is its nameLabel.</summary>
+        private static T NamedElement<T>(string name) where T : Component
+        {
+            T element = ToggleElement<T>(name);
+            SceneKit.Set(element, "nameLabel", SceneKit.Label(element.transform, "Name"));
+            return element;
+        }
+
+        /// <summary>A UI list (scroll rect) whose "Table" child holds the copies of elementPfb.</summary>
+        private static T List<T>(UnityEngine.Transform parent, string name, GameObject elementPfb) where T : Component
+        {
+            GameObject go = SceneKit.Node(name, parent);
+            return SceneKit.Add<T>(go, "elementTableRT", SceneKit.Node("Table", go.transform).GetComponent<RectTransform>(),
+                "elementPfb", elementPfb, "scrollRectRT", go.GetComponent<RectTransform>());
+        }
+
+        /// <summary>A toggle list whose table groups its toggles (one selected).</summary>
+        private static T GroupedList<T>(UnityEngine.Transform parent, string name, GameObject elementPfb) where T : Component
+        {
+            T list = List<T>(parent, name, elementPfb);
+            list.transform.Find("Table").gameObject.AddComponent<ToggleGroup>();
+            return list;
         }
 
         private static void BuildPanels()

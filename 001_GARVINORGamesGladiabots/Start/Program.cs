@@ -65,18 +65,18 @@ namespace GARVINOR.Games.Gladiabots
             switch (command.ToLowerInvariant())
             {
                 case "click":
-                    Report(StandInEngine.Click(argument), argument);
+                    Report(StandInEngine.Click(argument.Trim('"')), argument);
+                    break;
+                case "hover":
+                    Report(StandInEngine.Hover(argument.Trim('"')), argument);
                     break;
                 case "type":
                 case "drag":
-                case "hover":
-                    // type PATH TEXT, drag FROM TO, hover PATH; a path with spaces is written "IN QUOTES"
+                    // type PATH TEXT, drag FROM TO; a first path with spaces is written "IN QUOTES"
                     int end = argument.StartsWith("\"") ? argument.IndexOf('"', 1) : argument.IndexOf(' ');
                     string path = end < 0 ? argument : argument.Substring(0, end).Trim('"');
-                    string text = end < 0 ? "" : argument.Substring(end + 1).Trim();
-                    string kind = command.ToLowerInvariant();
-                    Report(kind == "type" ? StandInEngine.Type(path, text) : kind == "hover" ? StandInEngine.Hover(path)
-                        : StandInEngine.Drag(path, text.Trim('"')), kind == "drag" ? path + " or " + text : path);
+                    string rest = end < 0 ? "" : argument.Substring(end + 1).Trim();
+                    Report(command.ToLowerInvariant() == "type" ? StandInEngine.Type(path, rest) : StandInEngine.Drag(path, rest.Trim('"')), path);
                     break;
                 case "key":
                     KeyCode key;
