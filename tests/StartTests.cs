@@ -204,6 +204,24 @@ public class StartTests : IDisposable
 		Assert.Equal(endTime, GladiabotsGame.Instance.GetCurrentTurnTime());
 	}
 
+	[Theory]
+	[InlineData("First Ball", "VICTORY")]
+	[InlineData("Teamplay", "VICTORY")]
+	[InlineData("Skirmish", "VICTORY")]
+	[InlineData("Best Score", "DEFEAT")]
+	[InlineData("Clean Sweep", "VICTORY")]
+	public void EachVictoryConditionEndsItsMission(string mission, string result)
+	{
+		Launch();
+		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nUnlockMissions\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton\n" +
+			"click Canvas/OfflineMissionsScreen/MissionList/Table/" + mission + "/Button\nclick Canvas/GameScreen/DeploymentPhase/ReadyButton\n" +
+			"click Canvas/GameScreen/Playback/FastForwardButton\nwait 60");
+		Assert.True(GladiabotsGame.Instance.IsGameOver);
+		Assert.Equal(result, Label("Canvas/GameOverPanel/Title"));
+		string victories = OfflineGameMissionStorageManager.Instance.GetObject(mission).GetVictoryCountStatKey();
+		Assert.Equal(result == "VICTORY" ? 2 : 1, GladiabotsPlayerStatManager.Instance.GetStatInt(victories));
+	}
+
 	const string AIEditor = "Admin ADMIN_PASSWORD_PLACEHOLDER\nUnlockMissions\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/AIEditorButton";
 	const string Nodes = "Canvas/AIEditorScreen/AIViewer/Nodes/";
 
