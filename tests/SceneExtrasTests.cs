@@ -41,7 +41,7 @@ public class SceneExtrasTests
 			new Map.EntityData { Type = EntityType.Bot, PlayerID = 1, Position = new GARVINOR.Plugins.Vector.Vector3L(2000, 0, 3000) },
 			new Map.EntityData { Type = EntityType.Ball, PlayerID = 0, Position = new GARVINOR.Plugins.Vector.Vector3L(0, 0, 0) } })
 		{
-			GameObject marker = Object.Instantiate(MapManager.Instance.EntityMarkerPfb);
+			GameObject marker = (GameObject)Object.Instantiate(MapManager.Instance.EntityMarkerPfb, Vector3.zero, Quaternion.identity);
 			marker.transform.SetParent(map);
 			marker.GetComponent<EntityMarker>().Init(data);
 		}

@@ -45,16 +45,6 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return m_GameObject.GetComponentInChildren<T>(includeInactive);
@@ -100,11 +90,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return StandInEngine.StartCoroutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            StandInEngine.StopCoroutines(this);
         }
 
         // Calls the named method of this behaviour after `time` seconds of scaled time.

@@ -18,10 +18,6 @@ namespace UnityEngine
         [SerializeField]
         private bool m_IsActive = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, new Type[0])
         {
         }
@@ -105,11 +101,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_Components.Find(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
         }
 
         public T[] GetComponents<T>()

@@ -79,8 +79,11 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_PendingKeys.Clear();
-            BeginFrame();
-            BeginFrame();
+            s_Keys.Clear();
+            Array.Clear(s_PendingDown);
+            Array.Clear(s_PendingUp);
+            Array.Clear(s_Down);
+            Array.Clear(s_Up);
             mousePosition = Vector3.zero;
             pointerOverUI = false;
         }

@@ -24,16 +24,6 @@ namespace UnityEngine
             ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
         };
 
-        public static string ToJson(object obj, bool prettyPrint = false)
-        {
-            ISerializationCallbackReceiver receiver = obj as ISerializationCallbackReceiver;
-            if (receiver != null)
-            {
-                receiver.OnBeforeSerialize();
-            }
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_Settings);
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings);

@@ -69,17 +69,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)StandInEngine.Clone(original, null);
-        }
-
-        // Like the engine: local values are kept relative to the new parent.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)StandInEngine.Clone(original, parent);
-        }
-
         private static Transform CopyTransform(Object copy)
         {
             GameObject go = copy as GameObject;

@@ -5,7 +5,12 @@ namespace UnityEngine
     {
         private static System.Random s_Random = new System.Random(0);
 
-        // Inclusive range, as in the engine.
+        internal static void Reset()
+        {
+            s_Random = new System.Random(0);
+        }
+
+        // From min to max; unlike the engine's, max itself comes only by float rounding.
         public static float Range(float min, float max)
         {
             return min + (float)s_Random.NextDouble() * (max - min);

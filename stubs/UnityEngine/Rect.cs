@@ -20,8 +20,6 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public float x { get { return m_XMin; } }
-        public float y { get { return m_YMin; } }
         public float width { get { return m_Width; } }
         public float height { get { return m_Height; } }
         public Vector2 size { get { return new Vector2(m_Width, m_Height); } }

@@ -96,7 +96,6 @@ namespace UnityEngine
     public enum LightShadows
     {
         None = 0,
-        Hard = 1,
         Soft = 2,
     }
 
@@ -126,25 +125,10 @@ namespace UnityEngine
 
         public bool isInitialized { get { return true; } }
 
-        private Dictionary<string, object> Parameters()
-        {
-            return m_Parameters ?? (m_Parameters = new Dictionary<string, object>());
-        }
-
-        public void SetBool(string name, bool value) { Parameters()[name] = value; }
-        public void SetFloat(string name, float value) { Parameters()[name] = value; }
-        public void SetInteger(string name, int value) { Parameters()[name] = value; }
-        public void SetTrigger(string name) { Parameters()[name] = true; }
-
-        public bool GetBool(string name) { return Get<bool>(name); }
-        public float GetFloat(string name) { return Get<float>(name); }
-        public int GetInteger(string name) { return Get<int>(name); }
-
-        private T Get<T>(string name)
-        {
-            object value;
-            return Parameters().TryGetValue(name, out value) && value is T ? (T)value : default(T);
-        }
+        public void SetBool(string name, bool value) { m_Parameters[name] = value; }
+        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
+        public void SetInteger(string name, int value) { m_Parameters[name] = value; }
+        public void SetTrigger(string name) { m_Parameters[name] = true; }
     }
 
     public sealed class Canvas : Behaviour

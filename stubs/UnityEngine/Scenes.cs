@@ -22,6 +22,7 @@ namespace UnityEngine.SceneManagement
         }
 
         // Destroys every root object not kept by DontDestroyOnLoad, then runs the scene's builder.
+        // Immediate in the stand-in (the engine loads on the next frame).
         public static void LoadScene(string sceneName)
         {
             int index = StandInEngine.SceneIndex(sceneName);

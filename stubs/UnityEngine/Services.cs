@@ -50,7 +50,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
@@ -251,17 +250,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Values[key] = value;
-            Save();
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
             Save();
         }
 

@@ -31,12 +31,6 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; set; }
 
-        // Live objects in creation order (a snapshot).
-        public static IEnumerable<GameObject> AllObjects
-        {
-            get { return s_Objects.FindAll(o => !o.m_Destroyed); }
-        }
-
         internal static List<GameObject> GetRootObjects()
         {
             return s_Objects.FindAll(o => !o.m_Destroyed && o.transform.m_Parent == null);
@@ -208,7 +202,7 @@ namespace UnityEngine
             }
         }
 
-        // Destroys every object (kept ones too) and clears scenes, time, quit flag and input; PlayerPrefs reload from the file.
+        // Destroys every object (kept ones too) and clears scenes, time, quit flag and input; reseeds Random; PlayerPrefs reload from the file.
         public static void Reset()
         {
             s_PendingLoads.Clear();
@@ -232,6 +226,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
+            Random.Reset();
             Application.Reset();
             QualitySettings.Reset();
             PlayerPrefs.Reload();

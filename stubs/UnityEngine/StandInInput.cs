@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -283,7 +282,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
+                Debug.LogException(e);
             }
         }
 
@@ -295,14 +294,9 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
             {
-                MethodInfo m = null;
-                for (System.Type type = mb.GetType(); m == null && type != typeof(MonoBehaviour); type = type.BaseType)
+                if (mb.isActiveAndEnabled)
                 {
-                    m = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-                }
-                if (m != null && mb.isActiveAndEnabled)
-                {
-                    Guarded(() => m.Invoke(mb, null));
+                    SendMessage(mb, message);
                 }
             }
         }

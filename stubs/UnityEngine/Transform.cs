@@ -181,12 +181,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
@@ -220,11 +214,6 @@ namespace UnityEngine
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
         }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)

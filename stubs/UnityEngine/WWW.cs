@@ -17,17 +17,13 @@ namespace UnityEngine
     }
 
     // GET, or POST of the form's fields (application/x-www-form-urlencoded).
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
         private readonly Task m_Task;
         private string m_Text = "";
         private string m_Error;
-
-        public WWW(string url) : this(url, null)
-        {
-        }
 
         public WWW(string url, WWWForm form)
         {
@@ -85,10 +81,6 @@ namespace UnityEngine
         public string error
         {
             get { return isDone ? m_Error : null; }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

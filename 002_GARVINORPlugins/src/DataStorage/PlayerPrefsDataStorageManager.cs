@@ -9,7 +9,7 @@ public class PlayerPrefsDataStorageManager<T_DATA> : JsonDataStorageManager<T_DA
 		[SerializeField] protected int serializationVersion;
 		[SerializeField] bool differentForEditor = true;
 
-		string GetStoragePlayerPrefKey(){
+		protected string GetStoragePlayerPrefKey(){
 				string playerPrefKey = string.Format("{0}_{1}", storagePlayerPrefKey, serializationVersion);
 
 				return playerPrefKey;

@@ -26,7 +26,7 @@ public class WebSyncPlayerPrefsDataStorageManager<T_DATA> : PlayerPrefsDataStora
 		WWWForm NewPlayerDataForm(){
 				WWWForm form = new WWWForm ();
 				form.AddField ("id", ApplicationTools.GetPlayerID ());
-				form.AddField ("key", string.Format ("{0}_{1}", storagePlayerPrefKey, serializationVersion));
+				form.AddField ("key", GetStoragePlayerPrefKey ());
 				return form;
 		}
 

@@ -1,6 +1,7 @@
 /*
  * Hands out copies of prefabs, reusing recycled ones: Recycle deactivates a copy and keeps it under
- * the manager, and the next Instantiate of the same prefab takes it back instead of copying anew.
+ * the manager, and the next Instantiate of the same prefab takes the last one recycled back instead
+ * of copying anew.
  */
 using System.Collections.Generic;
 using UnityEngine;

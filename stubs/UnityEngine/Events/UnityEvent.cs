@@ -27,28 +27,19 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call)
         {
-            Calls().Add(call);
+            m_RuntimeCalls.Add(call);
         }
 
         protected void RemoveCall(Delegate call)
         {
-            Calls().Remove(call);
-        }
-
-        private List<Delegate> Calls()
-        {
-            return m_RuntimeCalls ?? (m_RuntimeCalls = new List<Delegate>());
+            m_RuntimeCalls.Remove(call);
         }
 
         // Persistent calls first, then runtime ones, on a snapshot (listeners may change while invoked).
         protected void InvokeAll(Action<Delegate> invoke)
         {
-            List<Delegate> all = new List<Delegate>();
-            if (m_PersistentCalls != null)
-            {
-                all.AddRange(m_PersistentCalls);
-            }
-            all.AddRange(Calls());
+            List<Delegate> all = new List<Delegate>(m_PersistentCalls);
+            all.AddRange(m_RuntimeCalls);
             foreach (Delegate call in all)
             {
                 if (call is UnityAction)
@@ -85,11 +76,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call)
-        {
-            AddCall(call);
-        }
-
         public void AddPersistentListener(UnityAction<T0> call)
         {
             AddPersistentCall(call);

@@ -138,7 +138,6 @@ namespace UnityEngine.UI
 
         private List<Toggle> Toggles()
         {
-            m_Toggles = m_Toggles ?? new List<Toggle>();
             m_Toggles.RemoveAll(t => t == null);
             return m_Toggles;
         }
