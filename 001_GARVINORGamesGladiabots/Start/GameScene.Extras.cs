@@ -2,6 +2,7 @@ using GARVINOR.Plugins.Audio;
 using GARVINOR.Plugins.Color;
 using GARVINOR.Plugins.Culling;
 using GARVINOR.Plugins.UI;
+using GARVINOR.Plugins.VFX;
 using ProBuilder2.Examples;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +11,8 @@ namespace GARVINOR.Games.Gladiabots
 {
     /// <summary>
     /// Plugin parts no screen places: debug widgets, shortcuts, click sounds, state colours of the
-    /// message texts, quality and platform filters, decoration and the mesh-tool example.
+    /// message texts, quality and platform filters, decoration, the mesh-tool example, and widgets
+    /// added to other builders' screens and prefabs (localised labels, hover, resize, movie, VFX).
     /// </summary>
     public static partial class GameScene
     {
@@ -76,6 +78,62 @@ namespace GARVINOR.Games.Gladiabots
                 "filterProvider", SceneKit.Add<QualityLevelFilterProvider>(sun, "minLevelName", "Beautiful", "maxLevelName", ""));
 
             SceneKit.Node("HueCube", null, false).AddComponent<HueCube>();
+            BuildWidgets();
+        }
+
+        // Widgets on the screens and prefabs the other builders make.
+        private static void BuildWidgets()
+        {
+            // Menu labels are localisation keys shown in capitals; the screen title localises each new title.
+            SceneKit.Add<AdvancedText>(Canvas.Find("ScreenTitle/Label").gameObject, "localizationCategory", "UI", "forceUpperCase", true);
+            foreach (string menu in new[] { "TitleScreen", "MainMenuScreen" })
+            {
+                foreach (Button button in Canvas.Find(menu).GetComponentsInChildren<Button>(true))
+                {
+                    SceneKit.Add<AdvancedText>(button.transform.Find("Label").gameObject, "localizationCategory", "UI", "forceUpperCase", true);
+                }
+            }
+
+            // A mission's victory condition shows while the pointer is over it.
+            UnityEngine.Transform mission = Prefabs.transform.Find("MissionUIListElement");
+            SceneKit.Add<HoverToggle>(mission.gameObject, "toggleRT", mission.Find("GameType"));
+
+            // The AI debugger's corners (shown while the game runs) resize it.
+            UnityEngine.Transform corners = Canvas.Find("GameScreen/AIDebugger/Corners");
+            Vector2 size = ((RectTransform)corners.parent).sizeDelta;
+            string[] cornerNames = { "TopLeft", "TopRight", "BottomLeft", "BottomRight" };
+            for (int i = 0; i < cornerNames.Length; i++)
+            {
+                float x = i % 2 == 0 ? -1f : 1f, y = i < 2 ? 1f : -1f;
+                GameObject corner = SceneKit.Node(cornerNames[i], corners);
+                corner.transform.localPosition = new Vector3(x * size.x / 2f, y * size.y / 2f, 0f);
+                corner.AddComponent<Image>();
+                SceneKit.Add<UIResizeHandle>(corner, "resizable", corners.parent, "xPositionMultiplier", 0.5f, "yPositionMultiplier", 0.5f,
+                    "xSizeDeltaMutiplier", x, "ySizeDeltaMutiplier", y);
+            }
+
+            // The title screen's movie (placeholder), hidden when it ends.
+            GameObject movie = SceneKit.Node("Movie", Canvas.Find("TitleScreen"));
+            movie.AddComponent<RawImage>();
+            movie.AddComponent<AudioSource>();
+            SceneKit.Add<VideoPlayer>(movie, "movie", new MovieTexture { name = "Intro", duration = 3f, audioClip = new AudioClip { name = "Intro" } },
+                "playOnStart", true, "hideOnEnd", true);
+
+            // Node tooltips: the background takes the size of its label; a long press on a node fills the shared icon.
+            GameObject node = Prefabs.transform.Find("AINodeViewer").gameObject;
+            UnityEngine.Transform tooltip = node.transform.Find("Tooltip");
+            SceneKit.Add<SizePropagator>(tooltip.Find("Label").gameObject, "propagationRectTfm", tooltip, "margin", new Vector2(20f, 10f));
+            node.AddComponent<LongTouch>();
+            GameObject icon = SceneKit.Node("LongTouchIcon", Canvas);
+            icon.AddComponent<Image>().fillAmount = 0f;
+            icon.AddComponent<LongTouchIcon>();
+
+            // Bot impacts and explosions play their particles.
+            foreach (string vfx in new[] { "ImpactVFX", "ExplosionVFX" })
+            {
+                GameObject go = Prefabs.transform.Find(vfx).gameObject;
+                SceneKit.Add<VFXController>(go, "vfxs", new[] { go.AddComponent<ParticleSystem>() });
+            }
         }
 
         // The decoration's animator float parameters, randomised each time it is enabled.

@@ -1,0 +1,111 @@
+using System.IO;
+using GARVINOR.Games.Gladiabots;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The plugin parts the game runs through (jobs 16, 17, 19, 20, 21, 23), played through typed input.
+[Collection("Engine")]
+public class WidgetJobTests
+{
+	const string FirstBall = "click Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton\nclick Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button";
+
+	public WidgetJobTests()
+	{
+		StandInEngine.Reset();
+		PlayerPrefs.DeleteAll();
+		typeof(DebugConsoleCommands).GetField("adminMode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		Program.Start();
+	}
+
+	static void Play(string input)
+	{
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(new StringWriter());
+		try
+		{
+			Program.Play(new StringReader(input));
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+	}
+
+	static T Get<T>(string path) where T : Component
+	{
+		return StandInEngine.Find(path).GetComponent<T>();
+	}
+
+	[Fact]
+	public void AGroundClickUnselectsTheBotAndADragPansTheCamera()
+	{
+		Play(FirstBall + "\nclick World/EntityViewers/P1Bot1");
+		Assert.NotNull(GladiabotsGame.Instance.SelectedBotViewer);
+		Vector3 camera = StandInEngine.Find("World/CameraSupport").transform.position;
+		Play("drag World/Ground World/EntityViewers/P1Bot1");
+		Assert.NotEqual(camera, StandInEngine.Find("World/CameraSupport").transform.position);
+		Assert.NotNull(GladiabotsGame.Instance.SelectedBotViewer);
+		Play("click World/Ground");
+		Assert.Null(GladiabotsGame.Instance.SelectedBotViewer);
+	}
+
+	[Fact]
+	public void TheMusicFollowsTheScreenAndButtonsClick()
+	{
+		AudioSource bgm = Get<AudioSource>("Managers/AudioManager/BGM");
+		Assert.Equal("Menu", bgm.clip.name);
+		Play(FirstBall);
+		Assert.Equal("Game", bgm.clip.name);
+		Assert.True(bgm.isPlaying);
+		AudioSource sfx = Get<AudioSource>("Managers/AudioManager/SFX");
+		Assert.Equal("Click", sfx.clip.name);
+		Assert.True(sfx.isPlaying);
+	}
+
+	[Fact]
+	public void StateTagsOfAMessageTakeTheirColours()
+	{
+		OfflineGameMissionStorageManager.Instance.GetObject("First Ball").OnGameOver(true, 0, 0, 0);
+		Play(FirstBall.Replace("First Ball", "Teamplay"));
+		Assert.Contains("<color=#FFCC33>a specific AI</color>", Get<Text>("Canvas/MessagePanel/Message").text);
+	}
+
+	[Fact]
+	public void DebugModeShowsTheFPSCounterAndShortcutsAndHoverWork()
+	{
+		Assert.Null(StandInEngine.Find("Canvas/FPSCounter"));
+		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nkey Return");
+		Assert.NotNull(StandInEngine.Find("Canvas/FPSCounter"));
+		Assert.NotNull(StandInEngine.Find("Canvas/MainMenuScreen"));
+
+		Play("click Canvas/MainMenuScreen/OfflineMissionsButton");
+		Assert.Null(StandInEngine.Find("Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/GameType"));
+		Play("hover \"Canvas/OfflineMissionsScreen/MissionList/Table/First Ball\"");
+		Assert.Equal("[GetTheBall]", Get<Text>("Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/GameType").text);
+	}
+
+	[Fact]
+	public void ScreensAndButtonsAreCountedAndTheSecondLaunchOfAMissionShowsAds()
+	{
+		Play(FirstBall + "\nclick Canvas/GameScreen/BackButton\nclick Canvas/ABQuestionPanel/AButton");
+		GladiabotsPlayerStatManager stats = GladiabotsPlayerStatManager.Instance;
+		Assert.Equal(1, stats.GetStatInt("Canvas/MainMenuScreen_ScreenShow"));
+		Assert.Equal(1, stats.GetStatInt("Canvas/TitleScreen/PlayButton_ButtonClick"));
+		Assert.Equal(0, stats.GetStatInt("AdsDisplayCount"));
+		Play("click Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button");
+		Assert.Equal(1, stats.GetStatInt("AdsDisplayCount"));
+	}
+
+	[Fact]
+	public void StatBarsShowTheBlueprintsStats()
+	{
+		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/BlueprintsButton\nclick Canvas/BlueprintListPanel/BlueprintList/Table/Soldier");
+		string name = Get<Text>("Canvas/BlueprintsScreen/BlueprintName").text;
+		int mobility = PlayerBlueprintStorageManager.Instance.GetObjects().Find(b => b.Name == name).GetStats().Mobility;
+		Image[] cells = StandInEngine.Find("Canvas/BlueprintsScreen/MobilityStatBar/Bar").GetComponentsInChildren<Image>();
+		// Cells stand for -4..-1 and 1..4: lit up to the value, green above 0, grey beyond it.
+		Assert.Equal(mobility, System.Array.FindAll(cells, c => c.color.Equals(Color.green)).Length);
+		Assert.Equal(4 - mobility, System.Array.FindAll(cells, c => c.color.Equals(Color.gray)).Length);
+	}
+}
