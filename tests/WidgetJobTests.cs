@@ -46,6 +46,11 @@ public class WidgetJobTests
 		Play("drag World/Ground World/EntityViewers/P1Bot1");
 		Assert.NotEqual(camera, StandInEngine.Find("World/CameraSupport").transform.position);
 		Assert.NotNull(GladiabotsGame.Instance.SelectedBotViewer);
+		float size = Get<Camera>("World/CameraSupport/Camera").orthographicSize;
+		Quaternion turn = StandInEngine.Find("World/CameraSupport").transform.rotation;
+		Play("scroll 1\nrdrag World/Ground World/EntityViewers/P1Bot1");
+		Assert.NotEqual(size, Get<Camera>("World/CameraSupport/Camera").orthographicSize);
+		Assert.NotEqual(turn, StandInEngine.Find("World/CameraSupport").transform.rotation);
 		Play("click World/Ground");
 		Assert.Null(GladiabotsGame.Instance.SelectedBotViewer);
 	}

@@ -10,8 +10,8 @@ namespace GARVINOR.Games.Gladiabots
 {
     /// <summary>
     /// The start: sets the scenes going on the engine stand-in, as the engine does, then plays the
-    /// typed input: click PATH, drag FROM TO, hover PATH, type PATH TEXT, key KEYCODE, wait SECONDS, show;
-    /// any other line is a command of the in-game console.
+    /// typed input: click PATH, drag FROM TO, rdrag FROM TO (right button), scroll DELTA, hover PATH,
+    /// type PATH TEXT, key KEYCODE, wait SECONDS, show; any other line is a command of the in-game console.
     /// </summary>
     public static class Program
     {
@@ -72,11 +72,12 @@ namespace GARVINOR.Games.Gladiabots
                     break;
                 case "type":
                 case "drag":
-                    // type PATH TEXT, drag FROM TO; a first path with spaces is written "IN QUOTES"
+                case "rdrag":
+                    // type PATH TEXT, drag FROM TO, rdrag FROM TO; a first path with spaces is written "IN QUOTES"
                     int end = argument.StartsWith("\"") ? argument.IndexOf('"', 1) : argument.IndexOf(' ');
                     string path = end < 0 ? argument : argument.Substring(0, end).Trim('"');
                     string rest = end < 0 ? "" : argument.Substring(end + 1).Trim();
-                    Report(command.ToLowerInvariant() == "type" ? StandInEngine.Type(path, rest) : StandInEngine.Drag(path, rest.Trim('"')), path);
+                    Report(command.ToLowerInvariant() == "type" ? StandInEngine.Type(path, rest) : StandInEngine.Drag(path, rest.Trim('"'), command.ToLowerInvariant() == "rdrag" ? 1 : 0), path);
                     break;
                 case "key":
                     KeyCode key;
@@ -93,6 +94,11 @@ namespace GARVINOR.Games.Gladiabots
                     float seconds;
                     float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds);
                     StandInEngine.RunSeconds(seconds);
+                    break;
+                case "scroll":
+                    float delta;
+                    float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out delta);
+                    StandInEngine.Scroll(delta);
                     break;
                 case "show":
                     Console.Write(StandInEngine.Show());

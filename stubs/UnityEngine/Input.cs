@@ -1,4 +1,4 @@
-// Stand-in for the game engine: input state fed by the stand-in's typed input (StandInEngine.Click/PressKey); no real devices.
+// Stand-in for the game engine: input state fed by the stand-in's typed input (StandInEngine.Click/Drag/PressKey/Scroll); no real devices.
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +18,7 @@ namespace UnityEngine
         private static readonly bool[] s_PendingUp = new bool[3];
         private static readonly bool[] s_Down = new bool[3];
         private static readonly bool[] s_Up = new bool[3];
+        private static float s_PendingScroll, s_Scroll;
 
         internal static bool pointerOverUI;
 
@@ -44,7 +45,7 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            return 0f;
+            return axisName == "Mouse ScrollWheel" ? s_Scroll : 0f;
         }
 
         public static Touch GetTouch(int index)
@@ -55,6 +56,11 @@ namespace UnityEngine
         internal static void PressKey(KeyCode key)
         {
             s_PendingKeys.Add(key);
+        }
+
+        internal static void Scroll(float delta)
+        {
+            s_PendingScroll += delta;
         }
 
         internal static void SetMouseButton(int button, bool down)
@@ -74,6 +80,8 @@ namespace UnityEngine
                 s_Up[i] = s_PendingUp[i];
                 s_PendingDown[i] = s_PendingUp[i] = false;
             }
+            s_Scroll = s_PendingScroll;
+            s_PendingScroll = 0f;
         }
 
         internal static void Reset()
@@ -84,6 +92,7 @@ namespace UnityEngine
             Array.Clear(s_PendingUp);
             Array.Clear(s_Down);
             Array.Clear(s_Up);
+            s_Scroll = s_PendingScroll = 0f;
             mousePosition = Vector3.zero;
             pointerOverUI = false;
         }

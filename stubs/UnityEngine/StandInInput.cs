@@ -45,8 +45,9 @@ namespace UnityEngine
 
         // A drag as the engine's event system sends it: pointer down on FROM, begin drag on the first drag handler from FROM
         // up (pointerDrag; the object that took the down gets its pointer up then), the pointer moved to TO over a few frames
-        // with a drag each frame, then pointer up, drop (first drop handler from TO up) and end drag; no click.
-        public static bool Drag(string fromPath, string toPath)
+        // with a drag each frame, then pointer up, drop (first drop handler from TO up) and end drag; no click. Another
+        // button (1 right, 2 middle) only sets Input's button and moves the pointer: the stand-in's pointer events are left-button.
+        public static bool Drag(string fromPath, string toPath, int button = 0)
         {
             GameObject from = Find(fromPath), to = Find(toPath);
             if (from == null || to == null)
@@ -55,9 +56,9 @@ namespace UnityEngine
             }
             PointerEventData data = PointAt(from);
             Vector3 start = Input.mousePosition;
-            Input.SetMouseButton(0, true);
-            GameObject press = Execute<IPointerDownHandler>(from, h => h.OnPointerDown(data));
-            data.pointerDrag = Handler<IDragHandler>(from);
+            Input.SetMouseButton(button, true);
+            GameObject press = button == 0 ? Execute<IPointerDownHandler>(from, h => h.OnPointerDown(data)) : null;
+            data.pointerDrag = button == 0 ? Handler<IDragHandler>(from) : null;
             data.dragging = data.pointerDrag != null;
             Send<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
             if (data.dragging && press != data.pointerDrag)
@@ -75,7 +76,7 @@ namespace UnityEngine
                 Send<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
                 RunClickFrame();
             }
-            Input.SetMouseButton(0, false);
+            Input.SetMouseButton(button, false);
             Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
             if (data.dragging)
             {
@@ -138,6 +139,12 @@ namespace UnityEngine
             {
                 RunFrame();
             }
+        }
+
+        // The mouse wheel turns: Input.GetAxis("Mouse ScrollWheel") gives delta during the next frame.
+        public static void Scroll(float delta)
+        {
+            Input.Scroll(delta);
         }
 
         // Sets the text of the interactable InputField at this path, then ends the edit.
