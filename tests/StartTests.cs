@@ -13,6 +13,12 @@ public class StartTests : IDisposable
 {
 	public StartTests()
 	{
+		Fresh();
+	}
+
+	// A new device: no player data, no admin rights (a static of the console).
+	internal static void Fresh()
+	{
 		StandInEngine.Reset();
 		PlayerPrefs.DeleteAll();
 		typeof(DebugConsoleCommands).GetField("adminMode", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
@@ -30,7 +36,7 @@ public class StartTests : IDisposable
 		Assert.Equal("Game", SceneManager.GetActiveScene().name);
 	}
 
-	static string Play(string input)
+	internal static string Play(string input)
 	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
@@ -161,9 +167,9 @@ public class StartTests : IDisposable
 		Assert.Null(PlayerPrefs.GetString("PlayerAIs_0", null));
 	}
 
-	const string FirstBall = "click Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton\nclick Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button";
+	internal const string FirstBall = "click Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton\nclick Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button";
 
-	static string Label(string path)
+	internal static string Label(string path)
 	{
 		return StandInEngine.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 	}

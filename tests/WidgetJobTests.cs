@@ -1,4 +1,3 @@
-using System.IO;
 using GARVINOR.Games.Gladiabots;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,28 +7,17 @@ using Xunit;
 [Collection("Engine")]
 public class WidgetJobTests
 {
-	const string FirstBall = "click Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton\nclick Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button";
+	const string FirstBall = StartTests.FirstBall;
 
 	public WidgetJobTests()
 	{
-		StandInEngine.Reset();
-		PlayerPrefs.DeleteAll();
-		typeof(DebugConsoleCommands).GetField("adminMode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		StartTests.Fresh();
 		Program.Start();
 	}
 
 	static void Play(string input)
 	{
-		TextWriter console = System.Console.Out;
-		System.Console.SetOut(new StringWriter());
-		try
-		{
-			Program.Play(new StringReader(input));
-		}
-		finally
-		{
-			System.Console.SetOut(console);
-		}
+		StartTests.Play(input);
 	}
 
 	static T Get<T>(string path) where T : Component
