@@ -239,7 +239,7 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void AIListAddsACheckedNameAndDeletesAfterAsking()
+	public void AIListAddsACheckedNameRenamesAndDeletesAfterAsking()
 	{
 		Launch();
 		Play(AIEditor + "\nclick Canvas/AIEditorScreen/AIListPanel/AddAIButton");
@@ -254,10 +254,21 @@ public class StartTests : IDisposable
 		Play("type Canvas/TextInputPanel/InputField My\"Bot\nclick Canvas/TextInputPanel/OKButton");
 		Assert.NotNull(SavedAI("MyBot"));
 
-		Play("click Canvas/AIEditorScreen/AIListPanel/AIList/Table/MyBot\nclick Canvas/AIEditorScreen/AIListPanel/DeleteAIButton");
-		Assert.NotNull(PlayerAIStorageManager.Instance.GetObject("MyBot", false));
+		// A renamed AI is found under its new name only: its old name is free again.
+		Play("click Canvas/AIEditorScreen/AIListPanel/AIList/Table/Fighter\nclick Canvas/AIEditorScreen/AIListPanel/RenameAIButton\n" +
+			"type Canvas/TextInputPanel/InputField Brawler\nclick Canvas/TextInputPanel/OKButton\n" +
+			"click Canvas/AIEditorScreen/AIListPanel/AddAIButton\ntype Canvas/TextInputPanel/InputField Fighter\nclick Canvas/TextInputPanel/OKButton");
+		Assert.NotNull(PlayerAIStorageManager.Instance.GetObject("Brawler", false));
+		Assert.NotNull(SavedAI("Fighter"));
+
+		// Deleting the first AI shows the one that is now first, selected in the list.
+		Play("click Canvas/AIEditorScreen/AIListPanel/AIList/Table/Gladiator\nclick Canvas/AIEditorScreen/AIListPanel/DeleteAIButton");
+		Assert.NotNull(PlayerAIStorageManager.Instance.GetObject("Gladiator", false));
 		Play("click Canvas/ABQuestionPanel/AButton");
-		Assert.Null(SavedAI("MyBot"));
+		Assert.Null(SavedAI("Gladiator"));
+		string first = PlayerAIStorageManager.Instance.GetObjects()[0].Name;
+		Assert.Equal(first, StandInEngine.Find("Canvas/AIEditorScreen/AIViewer").GetComponent<AIViewer>().AI.Name);
+		Assert.True(StandInEngine.Find("Canvas/AIEditorScreen/AIListPanel/AIList/Table/" + first).GetComponent<UnityEngine.UI.Toggle>().isOn);
 	}
 
 	[Fact]

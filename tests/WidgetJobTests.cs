@@ -41,6 +41,14 @@ public class WidgetJobTests
 		Assert.NotEqual(turn, StandInEngine.Find("World/CameraSupport").transform.rotation);
 		Play("click World/Ground");
 		Assert.Null(GladiabotsGame.Instance.SelectedBotViewer);
+
+		// A shake ends: afterwards the wheel's zoom is no longer undone.
+		UnityEngine.Transform cam = StandInEngine.Find("World/CameraSupport/Camera").transform;
+		GARVINOR.Plugins.Camera.ScreenShake.Instance.Shake(1f, 0.25f);
+		Play("wait 1");
+		float z = cam.localPosition.z;
+		Play("scroll 1");
+		Assert.NotEqual(z, cam.localPosition.z);
 	}
 
 	[Fact]
@@ -100,5 +108,9 @@ public class WidgetJobTests
 		// Cells stand for -4..-1 and 1..4: lit up to the value, green above 0, grey beyond it.
 		Assert.Equal(mobility, System.Array.FindAll(cells, c => c.color.Equals(Color.green)).Length);
 		Assert.Equal(4 - mobility, System.Array.FindAll(cells, c => c.color.Equals(Color.gray)).Length);
+		// A malus of 1 (Soldier's rate of fire) shows one malus cell.
+		Image[] rateOfFire = StandInEngine.Find("Canvas/BlueprintsScreen/RateOfFireStatBar/Bar").GetComponentsInChildren<Image>();
+		Assert.Equal(-1, PlayerBlueprintStorageManager.Instance.GetObject(name).GetStats().RateOfFire);
+		Assert.Single(System.Array.FindAll(rateOfFire, c => c.color.Equals(Color.red)));
 	}
 }

@@ -321,7 +321,7 @@ namespace GARVINOR.Games.Gladiabots
                 () =>
                 {
                     selectedAI.Delete();
-                    SelectAI(aiListPanel.AIList.GetElement(0).ElementData);
+                    SelectAI(GladiabotsGame.Instance.GetAIs()[0]);
                 });
             }
         }

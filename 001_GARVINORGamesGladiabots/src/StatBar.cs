@@ -16,7 +16,7 @@ namespace GARVINOR.Games.Gladiabots {
 				Image img = barTable.GetChild(i).GetComponent<Image>();
 				int targetIndex = i < childCount / 2 ? i - childCount / 2 : i + 1 - childCount / 2;
 
-				if(targetIndex <= val) {
+				if(targetIndex < 0 ? targetIndex < val : targetIndex <= val) {
 					img.color = (targetIndex > 0 ) ? bonusColor : onColor;
 				} else {
 					img.color = (targetIndex < 0 ) ? malusColor : offColor;

@@ -38,6 +38,7 @@ public class ScreenShake : MonoBehaviour {
             if (shakeAmount <= 0.0f)
             {
 				camTfm.localPosition = initCamLocalPosition;
+				shakeAmount = 0.0f;
             }
 		}
 	}

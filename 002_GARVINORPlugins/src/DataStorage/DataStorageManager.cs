@@ -181,6 +181,12 @@ public abstract class DataStorageManager<T_DATA> : DataStorageManager_Generic wh
 	{
 				AssertObjectsAreLoaded ();
 
+				// A renamed object is found under its new name only
+				loadedObjectsByName.Clear ();
+				for (int i = 0; i < loadedObjects.Count; i++) {
+						loadedObjectsByName [loadedObjects [i].Name] = loadedObjects [i];
+				}
+
 				string objectsSerial = SerializeObjects (loadedObjects);
 				WriteObjectsSerial (objectsSerial);
 	}

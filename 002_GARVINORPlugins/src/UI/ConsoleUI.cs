@@ -38,6 +38,14 @@ namespace GARVINOR.Plugins.UI
         }
 
         /// <summary>
+        /// Removes the log callback.
+        /// </summary>
+        private void OnDestroy()
+        {
+            UnityEngine.Application.logMessageReceived -= HandleLog;
+        }
+
+        /// <summary>
         /// Callback that is registered when application has a log message.
         /// Adds the new log message to the text along with its type and stack trace if it's an exception or error.
         /// If this text is shown, rebuilds console and removes old messages if maximum log count is reached.
