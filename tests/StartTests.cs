@@ -118,6 +118,9 @@ public class StartTests : IDisposable
 		Assert.True(Button("Canvas/MainMenuScreen/AIEditorButton").interactable);
 		Assert.True(Button("Canvas/MainMenuScreen/BlueprintsButton").interactable);
 
+		// The overlay behind the first panel of a run closes it.
+		Play("click Canvas/MainMenuScreen/QuitButton\nclick Canvas/ScreenOverlay");
+		Assert.Null(StandInEngine.Find("Canvas/ABQuestionPanel"));
 		Play("click Canvas/MainMenuScreen/QuitButton");
 		Assert.False(StandInEngine.QuitRequested);
 		Play("click Canvas/ABQuestionPanel/AButton");
@@ -290,6 +293,15 @@ public class StartTests : IDisposable
 			"click Canvas/AIEditorScreen/SelectionMenu/EditNodeButton\nclick Canvas/AINodeEditorPanel/ConditionGroup/NegativeConditionToggle\n" +
 			"click Canvas/AINodeEditorPanel/ApplyButton");
 		Assert.True(SavedAI("Gladiator").GetNode(2).NegativeCondition);
+
+		// The pointer over a node shows its tooltip; a long press opens its options, which act on it.
+		Play("hover " + Nodes + "AINodeViewer_3");
+		Assert.Equal(SavedAI("Gladiator").GetNode(3).ToString(), Label(Nodes + "AINodeViewer_3/Tooltip/Label"));
+		Play("hover Canvas/AIEditorScreen/AIViewer");
+		Assert.Null(StandInEngine.Find(Nodes + "AINodeViewer_3/Tooltip"));
+		int count = SavedAI("Gladiator").Nodes.Count;
+		Play("press " + Nodes + "AINodeViewer_3 1\nclick Canvas/AINodeOptionsPanel/DuplicateButton");
+		Assert.Equal(count + 1, SavedAI("Gladiator").Nodes.Count);
 	}
 
 	[Fact]
@@ -297,12 +309,17 @@ public class StartTests : IDisposable
 	{
 		Launch();
 		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/BlueprintsButton\n" +
-			"click Canvas/BlueprintListPanel/AddButton\ntype Canvas/TextInputPanel/InputField Sniper\nclick Canvas/TextInputPanel/OKButton\n" +
-			"click Canvas/BlueprintListPanel/BlueprintList/Table/Sniper\nclick Canvas/BlueprintsScreen/LocomotionModuleGroup/NextButton");
+			"click Canvas/BlueprintsScreen/BlueprintListPanel/AddButton\ntype Canvas/TextInputPanel/InputField Sniper\nclick Canvas/TextInputPanel/OKButton\n" +
+			"click Canvas/BlueprintsScreen/BlueprintListPanel/BlueprintList/Table/Sniper\nclick Canvas/BlueprintsScreen/LocomotionModuleGroup/NextButton");
 		Assert.Equal("Sniper", Label("Canvas/BlueprintsScreen/BlueprintName"));
 		Blueprint sniper = System.Array.Find(Newtonsoft.Json.JsonConvert.DeserializeObject<Blueprint[]>(PlayerPrefs.GetString("PlayerBlueprints_0")), b => b.Name == "Sniper");
 		Assert.Equal(Label("Canvas/BlueprintsScreen/LocomotionModuleGroup/ModuleButton/Label"), sniper.locomotionModule.ToString());
 		Assert.NotEqual(default(LocomotionModule), sniper.locomotionModule);
+		Play("click Canvas/BlueprintsScreen/LocomotionModuleGroup/ModuleButton");
+		Assert.NotNull(StandInEngine.Find("Canvas/LocomotionModuleListPanel/ModuleList").GetComponent<LocomotionModuleUIList>());
+
+		Play("click Canvas/BlueprintsScreen/BackButton");
+		Assert.False(BlueprintListPanel.Instance.gameObject.activeInHierarchy);
 	}
 
 	static UnityEngine.UI.Button Button(string path)

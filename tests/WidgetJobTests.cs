@@ -84,6 +84,11 @@ public class WidgetJobTests
 		Assert.Null(StandInEngine.Find("Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/GameType"));
 		Play("hover \"Canvas/OfflineMissionsScreen/MissionList/Table/First Ball\"");
 		Assert.Equal("[GetTheBall]", Get<Text>("Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/GameType").text);
+
+		// The in-game AI debugger keeps its size under the mouse wheel.
+		Play("click Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button\nclick World/EntityViewers/P1Bot1\n" +
+			"click Canvas/GameScreen/DeploymentPhase/ReadyButton\nhover Canvas/GameScreen/AIDebugger/AIViewer\nscroll 1");
+		Assert.Equal(Vector3.one, StandInEngine.Find("Canvas/GameScreen/AIDebugger/AIViewer").transform.localScale);
 	}
 
 	[Fact]
@@ -101,7 +106,7 @@ public class WidgetJobTests
 	[Fact]
 	public void StatBarsShowTheBlueprintsStats()
 	{
-		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/BlueprintsButton\nclick Canvas/BlueprintListPanel/BlueprintList/Table/Soldier");
+		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/BlueprintsButton\nclick Canvas/BlueprintsScreen/BlueprintListPanel/BlueprintList/Table/Soldier");
 		string name = Get<Text>("Canvas/BlueprintsScreen/BlueprintName").text;
 		int mobility = PlayerBlueprintStorageManager.Instance.GetObjects().Find(b => b.Name == name).GetStats().Mobility;
 		Image[] cells = StandInEngine.Find("Canvas/BlueprintsScreen/MobilityStatBar/Bar").GetComponentsInChildren<Image>();

@@ -20,16 +20,17 @@ namespace GARVINOR.Games.Gladiabots
             UnityEngine.Transform t = screen.transform;
             SceneKit.Set(Canvas.Find("MainMenuScreen/BlueprintsButton").GetComponent<AdvancedButton>(), "screen", screen);
 
-            GameObject listPanel = SceneKit.Node("BlueprintListPanel", Canvas);
-            SceneKit.Add<BlueprintListPanel>(listPanel, "hideOnStart", true,
+            // Under its screen, shown and hidden with it (no hideOnStart: its Start would hide it after the screen showed it).
+            GameObject listPanel = SceneKit.Node("BlueprintListPanel", t);
+            SceneKit.Add<BlueprintListPanel>(listPanel,
                 "blueprintList", GroupedList<BlueprintUIList>(listPanel.transform, "BlueprintList", BlueprintElement()));
             SceneKit.Button(listPanel.transform, "AddButton", "ADD", screen.OnAddBlueprintButtonClick);
 
             SceneKit.Set(screen, "nameLabel", SceneKit.Label(t, "BlueprintName"),
-                "locomotionModuleGroupCpnt", ModuleGroup<LocomotionModule, LocomotionModuleListPanel, LocomotionModuleUIListElement>(t, "Locomotion"),
-                "armorModuleGroupCpnt", ModuleGroup<ArmorModule, ArmorModuleListPanel, ArmorModuleUIListElement>(t, "Armor"),
-                "weaponModuleGroupCpnt", ModuleGroup<WeaponModule, WeaponModuleListPanel, WeaponModuleUIListElement>(t, "Weapon"),
-                "capacityModuleGroupCpnt", ModuleGroup<CapacityModule, CapacityModuleListPanel, CapacityModuleUIListElement>(t, "Capacity"),
+                "locomotionModuleGroupCpnt", ModuleGroup<LocomotionModule, LocomotionModuleListPanel, LocomotionModuleUIList, LocomotionModuleUIListElement>(t, "Locomotion"),
+                "armorModuleGroupCpnt", ModuleGroup<ArmorModule, ArmorModuleListPanel, ArmorModuleUIList, ArmorModuleUIListElement>(t, "Armor"),
+                "weaponModuleGroupCpnt", ModuleGroup<WeaponModule, WeaponModuleListPanel, WeaponModuleUIList, WeaponModuleUIListElement>(t, "Weapon"),
+                "capacityModuleGroupCpnt", ModuleGroup<CapacityModule, CapacityModuleListPanel, CapacityModuleUIList, CapacityModuleUIListElement>(t, "Capacity"),
                 "botContainerTfm", SceneKit.Node("BotContainer", t, false).transform);
             StatBars(screen, t);
             SceneKit.Button(t, "PreviousBlueprintButton", "<", screen.OnPreviousBlueprintButtonClick);
@@ -72,8 +73,8 @@ namespace GARVINOR.Games.Gladiabots
         }
 
         /// <summary>A module group (previous / module list / next) with its list panel and element prefab.</summary>
-        private static BlueprintModuleGroupComponent ModuleGroup<TModule, TPanel, TElement>(UnityEngine.Transform parent, string kind)
-            where TPanel : ModuleListPanel<TModule> where TElement : ModuleUIListElement<TModule>
+        private static BlueprintModuleGroupComponent ModuleGroup<TModule, TPanel, TList, TElement>(UnityEngine.Transform parent, string kind)
+            where TPanel : ModuleListPanel<TModule> where TList : ModuleUIList<TModule> where TElement : ModuleUIListElement<TModule>
         {
             TElement element = NamedElement<TElement>(typeof(TElement).Name);
             UnityEngine.Transform e = element.transform;
@@ -89,7 +90,7 @@ namespace GARVINOR.Games.Gladiabots
 
             GameObject panel = SceneKit.Node(kind + "ModuleListPanel", Canvas);
             SceneKit.Add<TPanel>(panel, "hideOnStart", true);
-            GroupedList<ModuleUIList<TModule>>(panel.transform, "ModuleList", null);
+            GroupedList<TList>(panel.transform, "ModuleList", null);
 
             GameObject group = SceneKit.Node(kind + "ModuleGroup", parent);
             BlueprintModuleGroupComponent cpnt = group.AddComponent<BlueprintModuleGroupComponent>();

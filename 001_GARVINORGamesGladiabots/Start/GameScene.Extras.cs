@@ -5,6 +5,7 @@ using GARVINOR.Plugins.UI;
 using GARVINOR.Plugins.VFX;
 using ProBuilder2.Examples;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace GARVINOR.Games.Gladiabots
@@ -124,6 +125,7 @@ namespace GARVINOR.Games.Gladiabots
             UnityEngine.Transform tooltip = node.transform.Find("Tooltip");
             SceneKit.Add<SizePropagator>(tooltip.Find("Label").gameObject, "propagationRectTfm", tooltip, "margin", new Vector2(20f, 10f));
             node.AddComponent<LongTouch>();
+            node.AddComponent<NodeTriggers>();
             GameObject icon = SceneKit.Node("LongTouchIcon", Canvas);
             icon.AddComponent<Image>().fillAmount = 0f;
             icon.AddComponent<LongTouchIcon>();
@@ -133,6 +135,26 @@ namespace GARVINOR.Games.Gladiabots
             {
                 GameObject go = Prefabs.transform.Find(vfx).gameObject;
                 SceneKit.Add<VFXController>(go, "vfxs", new[] { go.AddComponent<ParticleSystem>() });
+            }
+        }
+
+        // Stands for the node prefab's pointer triggers: the tooltip shows while the pointer is over the node, a long press
+        // opens the node's options (events are not copied with a prefab: each copy joins its own).
+        private class NodeTriggers : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+        {
+            private void Awake()
+            {
+                GetComponent<LongTouch>().OnLongTouch += GetComponent<AINodeViewer>().ShowOptionsPanel;
+            }
+
+            public void OnPointerEnter(PointerEventData eventData)
+            {
+                GetComponent<AINodeViewer>().SetTooltipVisibilityFromMouseOver(true);
+            }
+
+            public void OnPointerExit(PointerEventData eventData)
+            {
+                GetComponent<AINodeViewer>().SetTooltipVisibilityFromMouseOver(false);
             }
         }
 

@@ -101,7 +101,7 @@ namespace GARVINOR.Games.Gladiabots
                 "aiDebuggerContainer", container.GetComponent<RectTransform>(),
                 "aiDebuggerAnim", container.AddComponent<Animator>(),
                 "aiDebuggerCorners", SceneKit.Node("Corners", container.transform).GetComponent<RectTransform>(),
-                "aiDebuggerGUIController", SceneKit.Add<GUIController>(debugger.gameObject, "raycastCollider", debugger.RectTfm),
+                "aiDebuggerGUIController", SceneKit.Add<GUIController>(debugger.gameObject, "raycastCollider", debugger.RectTfm, "canZoom", false),
                 "aiListPanel", SceneKit.Add<GameScreenAIListPanel>(aiListPanel, "useOverlay", false, "aiList", aiList),
                 "resumeButton", SceneKit.Button(playback.transform, "PlayButton", "PLAY", screen.OnPlayButtonClick),
                 "pauseButton", SceneKit.Button(playback.transform, "PauseButton", "PAUSE", screen.OnPauseButtonClick),
@@ -113,7 +113,7 @@ namespace GARVINOR.Games.Gladiabots
                 "viewerPrefabs", new List<EntityViewerPrefab>
                 {
                     ViewerPrefab("Bot", BotViewerPrefab()),
-                    ViewerPrefab("Ball", Viewer<BallViewer>("BallViewer").gameObject),
+                    ViewerPrefab("Ball", TutorialMark(Viewer<BallViewer>("BallViewer"), "BALL")),
                     ViewerPrefab("Base", BaseViewerPrefab()),
                     ViewerPrefab("Hotspot", Viewer<HotspotViewer>("HotspotViewer").gameObject),
                     ViewerPrefab("Bullet", Viewer<BulletViewer>("BulletViewer").gameObject),
@@ -183,6 +183,15 @@ namespace GARVINOR.Games.Gladiabots
             GameObject vfx = SceneKit.Node("VFX", viewer.transform, false);
             SceneKit.Set(viewer, "vfxRenderer", vfx.AddComponent<MeshRenderer>(), "vfxAnimator", vfx.AddComponent<Animator>(),
                 "vfxMaterials", new[] { new Material { name = "Base1VFX" }, new Material { name = "Base2VFX" } });
+            return TutorialMark(viewer, "BASE");
+        }
+
+        // The mark (tutorialUI) that tutorial steps show over the balls or the bases.
+        private static GameObject TutorialMark(GladiabotsEntityViewer viewer, string label)
+        {
+            GameObject mark = SceneKit.Node("TutorialUI", viewer.transform);
+            SceneKit.Label(mark.transform, "Label", label);
+            SceneKit.Set(viewer, "tutorialUI", mark.GetComponent<RectTransform>());
             return viewer.gameObject;
         }
 

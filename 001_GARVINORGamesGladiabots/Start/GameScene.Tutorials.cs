@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using GARVINOR.Plugins.UI;
 using UnityEngine;
@@ -13,6 +14,23 @@ namespace GARVINOR.Games.Gladiabots
     public static partial class GameScene
     {
         private static TutorialManager tutorials;
+
+        // What would leave or skip a tutorial: each step disables these buttons and hides the AI list, but for the
+        // button the step asks for; the last step gives back what the game does not set itself (the playback buttons
+        // follow the game state).
+        private static readonly string[] PlaybackButtons =
+        {
+            "GameScreen/Playback/PlayButton", "GameScreen/Playback/PauseButton", "GameScreen/Playback/SlowMotionButton",
+            "GameScreen/Playback/FastForwardButton", "GameScreen/Playback/RestartButton",
+        };
+        private static readonly string[] LeavingButtons =
+        {
+            "GameScreen/BackButton", "GameScreen/EditAIButton", "GameScreen/AIDebugger/EditButton",
+            "AIEditorScreen/TestAIButton", "AIEditorScreen/ResetAIButton", "AIEditorScreen/AIListButton",
+            "AINodeEditorPanel/ApplyButton", "AINodeEditorPanel/CancelButton", "AINodeEditorPanel/ActionGroup/ActionButton",
+            "AINodeEditorPanel/ConditionGroup/ConditionButton", "AINodeEditorPanel/TargetListPanel/TargetTypeGroup/TargetTypeButton",
+            "AINodeEditorPanel/TargetListPanel/TargetSelectorGroup/TargetSelectorButton",
+        };
 
         static partial void BuildTutorials()
         {
@@ -59,16 +77,21 @@ namespace GARVINOR.Games.Gladiabots
             return Canvas.Find(path).GetComponent<Button>();
         }
 
+        private static Selectable[] UIButtons(params string[][] paths)
+        {
+            return paths.SelectMany(p => p).Select(p => (Selectable)UIButton(p)).ToArray();
+        }
+
         // A step: an optional message (its own start callback), then the callbacks given (Start, Late, Exit).
         private static TutorialStep Step(string name, string message = null, UnityAction start = null, UnityAction late = null, UnityAction exit = null)
         {
             TutorialStep step = new TutorialStep
             {
                 Name = name, StartCallback = new UnityEvent(), LateStartCallback = new UnityEvent(), ExitCallback = new UnityEvent(),
-                ShownRectTfm = new RectTransform[0], HiddenRectTfm = new RectTransform[0],
+                ShownRectTfm = new RectTransform[0], HiddenRectTfm = new[] { UI("AIEditorScreen/AIListPanel") },
                 EnabledComponents = new MonoBehaviour[0], DisabledComponents = new MonoBehaviour[0],
                 EnabledColliders = new Collider[0], DisabledColliders = new Collider[0],
-                EnabledButtons = new Selectable[0], DisabledButtons = new Selectable[0],
+                EnabledButtons = new Selectable[0], DisabledButtons = UIButtons(PlaybackButtons, LeavingButtons),
                 UIHighlights = new RectTransform[0], WorldHighlights = new UnityEngine.Transform[0],
             };
             if (message != null)
@@ -103,6 +126,8 @@ namespace GARVINOR.Games.Gladiabots
         {
             TutorialStep step = Step(name, message, start);
             step.TriggerButton = UIButton(buttonPath);
+            step.EnabledButtons = new Selectable[] { step.TriggerButton };
+            step.DisabledButtons = System.Array.FindAll(step.DisabledButtons, b => b != step.TriggerButton);
             step.UIHighlights = new[] { UI(buttonPath) };
             return step;
         }
@@ -116,7 +141,13 @@ namespace GARVINOR.Games.Gladiabots
 
         private static MissionTutorial Tutorial(string name, int missionID, params TutorialStep[] steps)
         {
-            return new MissionTutorial { Name = name, MissionID = missionID, Steps = steps };
+            TutorialStep end = Step("End");
+            end.ShownRectTfm = end.HiddenRectTfm;
+            end.HiddenRectTfm = new RectTransform[0];
+            end.DisabledButtons = new Selectable[0];
+            end.EnabledButtons = UIButtons(LeavingButtons);
+            end.AutoNextStep = true;
+            return new MissionTutorial { Name = name, MissionID = missionID, Steps = steps.Append(end).ToArray() };
         }
 
         private static MissionTutorial GrabTutorial()

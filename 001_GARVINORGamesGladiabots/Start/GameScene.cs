@@ -171,7 +171,9 @@ namespace GARVINOR.Games.Gladiabots
         private static void BuildPanels()
         {
             GameObject overlay = SceneKit.Node("ScreenOverlay", Canvas);
-            SceneKit.Add<ScreenOverlay>(overlay, "image", overlay.AddComponent<Image>(), "hideOnStart", true);
+            // Built hidden: a panel shown before the first frame must not have it hidden by its own Start.
+            SceneKit.Add<ScreenOverlay>(overlay, "image", overlay.AddComponent<Image>());
+            overlay.SetActive(false);
 
             GameObject question = SceneKit.Node("ABQuestionPanel", Canvas);
             ABQuestionPanel questionPanel = SceneKit.Add<ABQuestionPanel>(question, "hideOnStart", true,

@@ -10,7 +10,7 @@ namespace GARVINOR.Games.Gladiabots
 {
     /// <summary>
     /// The start: sets the scenes going on the engine stand-in, as the engine does, then plays the
-    /// typed input: click PATH, drag FROM TO, rdrag FROM TO (right button), scroll DELTA, hover PATH,
+    /// typed input: click PATH, press PATH SECONDS (held down), drag FROM TO, rdrag FROM TO (right button), scroll DELTA, hover PATH,
     /// type PATH TEXT, key KEYCODE, wait SECONDS, show; any other line is a command of the in-game console.
     /// </summary>
     public static class Program
@@ -71,13 +71,25 @@ namespace GARVINOR.Games.Gladiabots
                     Report(StandInEngine.Hover(argument.Trim('"')), argument);
                     break;
                 case "type":
+                case "press":
                 case "drag":
                 case "rdrag":
-                    // type PATH TEXT, drag FROM TO, rdrag FROM TO; a first path with spaces is written "IN QUOTES"
+                    // type PATH TEXT, press PATH SECONDS, drag FROM TO, rdrag FROM TO; a first path with spaces is written "IN QUOTES"
                     int end = argument.StartsWith("\"") ? argument.IndexOf('"', 1) : argument.IndexOf(' ');
                     string path = end < 0 ? argument : argument.Substring(0, end).Trim('"');
                     string rest = end < 0 ? "" : argument.Substring(end + 1).Trim();
-                    Report(command.ToLowerInvariant() == "type" ? StandInEngine.Type(path, rest) : StandInEngine.Drag(path, rest.Trim('"'), command.ToLowerInvariant() == "rdrag" ? 1 : 0), path);
+                    switch (command.ToLowerInvariant())
+                    {
+                        case "type":
+                            Report(StandInEngine.Type(path, rest), path);
+                            break;
+                        case "press":
+                            Report(StandInEngine.Click(path, Number(rest)), path);
+                            break;
+                        default:
+                            Report(StandInEngine.Drag(path, rest.Trim('"'), command.ToLowerInvariant() == "rdrag" ? 1 : 0), path);
+                            break;
+                    }
                     break;
                 case "key":
                     KeyCode key;
@@ -91,14 +103,10 @@ namespace GARVINOR.Games.Gladiabots
                     }
                     break;
                 case "wait":
-                    float seconds;
-                    float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds);
-                    StandInEngine.RunSeconds(seconds);
+                    StandInEngine.RunSeconds(Number(argument));
                     break;
                 case "scroll":
-                    float delta;
-                    float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out delta);
-                    StandInEngine.Scroll(delta);
+                    StandInEngine.Scroll(Number(argument));
                     break;
                 case "show":
                     Console.Write(StandInEngine.Show());
@@ -107,6 +115,14 @@ namespace GARVINOR.Games.Gladiabots
                     CommandHandlers.RunCommand(line);
                     break;
             }
+        }
+
+        // A number typed with a dot (seconds, wheel delta); 0 when it is not one.
+        private static float Number(string number)
+        {
+            float value;
+            float.TryParse(number, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+            return value;
         }
 
         private static void Report(bool done, string path)

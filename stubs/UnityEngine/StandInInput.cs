@@ -14,9 +14,9 @@ namespace UnityEngine
         private static GameObject s_PointerEnter;
 
         // A click as the engine's event system sends it: pointer enter, pointer down (and OnMouseDown on a 3D object), one
-        // frame with the button down, then pointer up to the object that took the down, click (and OnMouseUp) and one frame
+        // frame with the button down (and holdSeconds more: a press), then pointer up to the object that took the down, click (and OnMouseUp) and one frame
         // with the button up. False when no active object has this path.
-        public static bool Click(string path)
+        public static bool Click(string path, float holdSeconds = 0f)
         {
             GameObject go = Find(path);
             if (go == null)
@@ -29,6 +29,7 @@ namespace UnityEngine
             GameObject press = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data)) ?? Handler<IPointerClickHandler>(go);
             SendMouseMessage(go, ui, "OnMouseDown");
             RunClickFrame();
+            RunSeconds(holdSeconds);
             Input.SetMouseButton(0, false);
             Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
             if (go != null && go.activeInHierarchy)
