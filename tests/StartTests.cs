@@ -201,7 +201,11 @@ public class StartTests : IDisposable
 		Assert.False(Button("Canvas/GameScreen/Playback/PauseButton").interactable);
 		Assert.True(Button("Canvas/GameScreen/Playback/PlayButton").interactable);
 
+		// The text view follows the bots.
+		string paused = BotLine();
+		Assert.Contains(" health 100%", paused);
 		Play("click Canvas/GameScreen/Playback/FastForwardButton\nwait 10");
+		Assert.NotEqual(paused, BotLine());
 		long endTime = GladiabotsGame.Instance.GetCurrentTurnTime();
 		Assert.True(GladiabotsGame.Instance.IsGameOver);
 		Assert.Equal("VICTORY", Label("Canvas/GameOverPanel/Title"));
@@ -320,6 +324,11 @@ public class StartTests : IDisposable
 
 		Play("click Canvas/BlueprintsScreen/BackButton");
 		Assert.False(BlueprintListPanel.Instance.gameObject.activeInHierarchy);
+	}
+
+	static string BotLine()
+	{
+		return System.Array.Find(Play("show").Split('\n'), line => line.StartsWith("World/EntityViewers/P1Bot1 ("));
 	}
 
 	static UnityEngine.UI.Button Button(string path)

@@ -39,7 +39,10 @@ public class WidgetJobTests
 		Play("scroll 1\nrdrag World/Ground World/EntityViewers/P1Bot1");
 		Assert.NotEqual(size, Get<Camera>("World/CameraSupport/Camera").orthographicSize);
 		Assert.NotEqual(turn, StandInEngine.Find("World/CameraSupport").transform.rotation);
-		Play("click World/Ground");
+		// A press on the ground released where it began is a click, whatever the pointer did meanwhile.
+		Play("drag World/Ground World/Ground");
+		Assert.Null(GladiabotsGame.Instance.SelectedBotViewer);
+		Play("click World/EntityViewers/P1Bot1\nclick World/Ground");
 		Assert.Null(GladiabotsGame.Instance.SelectedBotViewer);
 
 		// A shake ends: afterwards the wheel's zoom is no longer undone.
@@ -113,9 +116,12 @@ public class WidgetJobTests
 		// Cells stand for -4..-1 and 1..4: lit up to the value, green above 0, grey beyond it.
 		Assert.Equal(mobility, System.Array.FindAll(cells, c => c.color.Equals(Color.green)).Length);
 		Assert.Equal(4 - mobility, System.Array.FindAll(cells, c => c.color.Equals(Color.gray)).Length);
-		// A malus of 1 (Soldier's rate of fire) shows one malus cell.
-		Image[] rateOfFire = StandInEngine.Find("Canvas/BlueprintsScreen/RateOfFireStatBar/Bar").GetComponentsInChildren<Image>();
+		// The text view shows the cells (a malus of 1, Soldier's rate of fire, is one malus cell), the modules' stat deltas
+		// and the bot model built from the modules.
 		Assert.Equal(-1, PlayerBlueprintStorageManager.Instance.GetObject(name).GetStats().RateOfFire);
-		Assert.Single(System.Array.FindAll(rateOfFire, c => c.color.Equals(Color.red)));
+		string show = StartTests.Play("click Canvas/BlueprintsScreen/WeaponModuleGroup/ModuleButton\nshow");
+		Assert.Contains("Canvas/BlueprintsScreen/RateOfFireStatBar [StatBar] on on on malus off off off off\n", show);
+		Assert.Contains("/Railgun [Toggle on] \"Railgun\" MobilityMod=\"-\" ArmorMod=\"-\" DamagesMod=\"+2\" RateOfFireMod=\"-1\" PrecisionMod=\"+1\"\n", show);
+		Assert.Contains("Canvas/BlueprintsScreen/BotContainer [Model] Quadruped WeaponSlot Railgun CapacitySlot Capacity1 Reinforced\n", show);
 	}
 }

@@ -11,6 +11,9 @@ namespace GARVINOR.Games.Gladiabots
     public static partial class GameScene
     {
         private static readonly string[] StatNames = { "Mobility", "Armor", "Damages", "RateOfFire", "Precision" };
+        // A stat bar cell's colours, and what each one means (the text view names them).
+        private static readonly UnityEngine.Color[] CellColors = { UnityEngine.Color.white, UnityEngine.Color.gray, UnityEngine.Color.green, UnityEngine.Color.red };
+        private static readonly string[] CellNames = { "on", "off", "bonus", "malus" };
 
         static partial void BuildBlueprints()
         {
@@ -61,8 +64,8 @@ namespace GARVINOR.Games.Gladiabots
                     SceneKit.Node("Cell" + i, table.transform).AddComponent<Image>();
                 }
                 SceneKit.Set(owner, LowerFirst(stat) + "StatBar", SceneKit.Add<StatBar>(bar,
-                    "barTable", table.GetComponent<RectTransform>(), "onColor", UnityEngine.Color.white, "offColor", UnityEngine.Color.gray,
-                    "bonusColor", UnityEngine.Color.green, "malusColor", UnityEngine.Color.red));
+                    "barTable", table.GetComponent<RectTransform>(), "onColor", CellColors[0], "offColor", CellColors[1],
+                    "bonusColor", CellColors[2], "malusColor", CellColors[3]));
             }
         }
 

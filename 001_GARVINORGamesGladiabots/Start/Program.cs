@@ -11,7 +11,8 @@ namespace GARVINOR.Games.Gladiabots
     /// <summary>
     /// The start: sets the scenes going on the engine stand-in, as the engine does, then plays the
     /// typed input: click PATH, press PATH SECONDS (held down), drag FROM TO, rdrag FROM TO (right button), scroll DELTA, hover PATH,
-    /// type PATH TEXT, key KEYCODE, wait SECONDS, show; any other line is a command of the in-game console.
+    /// type PATH TEXT, key KEYCODE, wait SECONDS, show (the UI, then what GameScene.Show adds); any other line is a command of
+    /// the in-game console.
     /// </summary>
     public static class Program
     {
@@ -109,7 +110,7 @@ namespace GARVINOR.Games.Gladiabots
                     StandInEngine.Scroll(Number(argument));
                     break;
                 case "show":
-                    Console.Write(StandInEngine.Show());
+                    Console.Write(StandInEngine.Show() + GameScene.Show());
                     break;
                 default:
                     CommandHandlers.RunCommand(line);

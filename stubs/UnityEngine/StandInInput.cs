@@ -48,6 +48,7 @@ namespace UnityEngine
         // up (pointerDrag; the object that took the down gets its pointer up then), the pointer moved to TO over a few frames
         // with a drag each frame, then pointer up, drop (first drop handler from TO up) and end drag; no click. Another
         // button (1 right, 2 middle) only sets Input's button and moves the pointer: the stand-in's pointer events are left-button.
+        // A 3D object under FROM gets OnMouseDown at the start and OnMouseUp at the end, as a real left button sends them.
         public static bool Drag(string fromPath, string toPath, int button = 0)
         {
             GameObject from = Find(fromPath), to = Find(toPath);
@@ -59,6 +60,8 @@ namespace UnityEngine
             Vector3 start = Input.mousePosition;
             Input.SetMouseButton(button, true);
             GameObject press = button == 0 ? Execute<IPointerDownHandler>(from, h => h.OnPointerDown(data)) : null;
+            bool mouse = button == 0 && !(from.transform is RectTransform);
+            SendMouseMessage(from, !mouse, "OnMouseDown");
             data.pointerDrag = button == 0 ? Handler<IDragHandler>(from) : null;
             data.dragging = data.pointerDrag != null;
             Send<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
@@ -79,6 +82,7 @@ namespace UnityEngine
             }
             Input.SetMouseButton(button, false);
             Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+            SendMouseMessage(from, !mouse, "OnMouseUp");
             if (data.dragging)
             {
                 Execute<IDropHandler>(to, h => h.OnDrop(data));
@@ -168,7 +172,8 @@ namespace UnityEngine
             Input.PressKey(key);
         }
 
-        // One line per active object holding a Text, Button, Toggle or InputField: path, kind and flags, text.
+        // One line per active object holding a Text, Button, Toggle or InputField: path, kind and flags, text (a control:
+        // its first text, then each other one as NAME="TEXT", but for those of the controls inside it).
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
@@ -200,9 +205,15 @@ namespace UnityEngine
                     flags.Add("not interactable");
                 }
                 InputField field = control as InputField;
-                string text = field != null ? field.text : FirstText(t);
+                List<Text> texts = new List<Text>();
+                if (field == null)
+                {
+                    CollectTexts(t, texts);
+                }
                 sb.Append(GetPath(go)).Append(" [").Append(string.Join(", ", flags)).Append(']');
-                sb.Append(text == null ? "" : " \"" + text + "\"").Append('\n');
+                sb.Append(field != null ? " \"" + field.text + "\"" : texts.Count == 0 ? "" : " \"" + texts[0].text + "\"");
+                texts.Skip(1).Where(l => l.text.Length > 0).ToList().ForEach(l => sb.Append(' ').Append(l.name).Append("=\"").Append(l.text).Append('"'));
+                sb.Append('\n');
                 insideControl = true;
             }
             else if (!insideControl)
@@ -219,26 +230,22 @@ namespace UnityEngine
             }
         }
 
-        private static string FirstText(Transform t)
+        // The active texts of a control, in hierarchy order, without those of the controls inside it.
+        private static void CollectTexts(Transform t, List<Text> texts)
         {
-            if (!t.gameObject.activeInHierarchy)
-            {
-                return null;
-            }
             Text label = Active<Text>(t.gameObject);
             if (label != null)
             {
-                return label.text;
+                texts.Add(label);
             }
-            for (int i = 0; i < t.childCount; i++)
+            foreach (Transform child in Enumerable.Range(0, t.childCount).Select(t.GetChild))
             {
-                string text = FirstText(t.GetChild(i));
-                if (text != null)
+                GameObject go = child.gameObject;
+                if (go.activeInHierarchy && (Active<Button>(go) ?? Active<Toggle>(go) ?? (Selectable)Active<InputField>(go)) == null)
                 {
-                    return text;
+                    CollectTexts(child, texts);
                 }
             }
-            return null;
         }
 
         private static T Active<T>(GameObject go) where T : Behaviour
