@@ -1,69 +1,17 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using GARVINOR.Games.Gladiabots;
-using GARVINOR.Plugins.Analytics;
-using GARVINOR.Plugins.DataStorage;
-using GARVINOR.Plugins.UI;
-using GARVINOR.Plugins.Vector;
 using UnityEngine;
 using Xunit;
 
+// The game's rules (AI trees, node choices, blueprint stats, mission unlocks, a match), on the game as the start
+// builds it with the shipped data.
 [Collection("Engine")]
 public class GameRulesTests
 {
-	const string GameConfigJson = "{\"ArenaSize\":100000,\"DefaultApproachDistance\":1000,\"BulletsMoveSpeed\":30000,\"BotsRepulsionMaxIterations\":5," +
-		"\"ActionConfigs\":[{\"Action\":\"MoveToward\"},{\"Action\":\"Attack\"},{\"Action\":\"Idle\"},{\"Action\":\"DropBall\",\"Disabled\":true}]," +
-		"\"ConditionConfigs\":[{\"Condition\":\"IsAtShortRange\"},{\"Condition\":\"Exists\"},{\"Condition\":\"HasBall\"},{\"Condition\":\"Health0To25Percents\"}]," +
-		"\"TargetTypeConfigs\":[{\"TargetType\":\"Self\"},{\"TargetType\":\"Enemy\"},{\"TargetType\":\"Ball\"}]," +
-		"\"TargetSelectorConfigs\":[{\"TargetSelector\":\"Any\"},{\"TargetSelector\":\"Closest\"},{\"TargetSelector\":\"Weakest\"}]," +
-		"\"TargetFilterCategoryConfigs\":[{\"Category\":\"Range\",\"Filters\":[\"ShortRange\",\"LongRange\"]},{\"Category\":\"Health\",\"Filters\":[\"Health0To25Percents\"]}]," +
-		"\"TargetFilterConfigs\":[{\"TargetFilter\":\"ShortRange\"},{\"TargetFilter\":\"LongRange\"},{\"TargetFilter\":\"Health0To25Percents\"}]}";
-
 	public GameRulesTests()
 	{
-		StandInEngine.Reset();
-		PlayerPrefs.DeleteAll();
-	}
-
-	static T Load<T>(string json) where T : ScriptableObject
-	{
-		T so = ScriptableObject.CreateInstance<T>();
-		JsonUtility.FromJsonOverwrite(json, so);
-		return so;
-	}
-
-	// Gives each unset serialized component field of c a child object holding such a component, as the scene would.
-	static void Wire(Component c)
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-		{
-			if (f.IsDefined(typeof(SerializeField)) && typeof(Component).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null)
-			{
-				GameObject go = new GameObject(f.Name, typeof(RectTransform));
-				go.transform.SetParent(c.transform);
-				f.SetValue(c, typeof(Transform).IsAssignableFrom(f.FieldType) ? go.transform : go.AddComponent(f.FieldType));
-			}
-		}
-	}
-
-	static GladiabotsGame MakeGame(bool wired = false)
-	{
-		GladiabotsGame game = null;
-		StandInEngine.Build(() =>
-		{
-			game = new GameObject("Game", typeof(RectTransform)).AddComponent<GladiabotsGame>();
-			SceneKit.Set(game, "config", Load<GameConfig>(GameConfigJson));
-			if (wired)
-			{
-				Wire(game);
-				Wire(new GameObject("Map").AddComponent<MapManager>());
-				new GameObject("Stats").AddComponent<GladiabotsPlayerStatManager>();
-				new GameObject("Analytics").AddComponent<AnalyticsManager>();
-				new GameObject("Overlay", typeof(RectTransform)).AddComponent<ScreenOverlay>();
-			}
-		});
-		return game;
+		StartTests.Fresh();
+		Program.Start();
 	}
 
 	static AINode Node(AI ai, AINodeType type, float x, AINode parent = null)
@@ -117,24 +65,29 @@ public class GameRulesTests
 	[Fact]
 	public void NodeOffersOnlyValidChoices()
 	{
-		MakeGame();
 		AINode attack = new AINode(AINodeType.Action, Vector2.zero) { Action = AINodeAction.Attack, TargetType = AINodeTargetType.Enemy };
-		Assert.Equal(new[] { AINodeAction.MoveToward, AINodeAction.Attack, AINodeAction.Idle }, attack.GetValidActions());
 		Assert.Equal(new[] { AINodeTargetType.Enemy }, attack.GetValidTargetTypes());
-		Assert.Equal(new[] { AINodeTargetSelector.Closest, AINodeTargetSelector.Weakest }, attack.GetValidTargetSelectors());
+		Assert.Equal(new[] { AINodeTargetSelector.Closest, AINodeTargetSelector.Furthest, AINodeTargetSelector.Weakest, AINodeTargetSelector.Strongest,
+			AINodeTargetSelector.WeakestShield, AINodeTargetSelector.StrongestShield, AINodeTargetSelector.CurrentlyTargeted }, attack.GetValidTargetSelectors());
+		Assert.Equal(new[] { AINodeTargetType.Ally, AINodeTargetType.Enemy, AINodeTargetType.AllyBase, AINodeTargetType.EnemyBase, AINodeTargetType.Ball, AINodeTargetType.Hotspot },
+			new AINode(AINodeType.Action, Vector2.zero) { Action = AINodeAction.FleeFrom }.GetValidTargetTypes());
+		Assert.Empty(new AINode(AINodeType.Action, Vector2.zero) { Action = AINodeAction.Idle }.GetValidTargetTypes());
 
 		AINode onBall = new AINode(AINodeType.Condition, Vector2.zero) { TargetType = AINodeTargetType.Ball };
-		Assert.Equal(new[] { AINodeTargetType.Self, AINodeTargetType.Enemy, AINodeTargetType.Ball }, onBall.GetValidTargetTypes());
-		Assert.Equal(new[] { AINodeCondition.IsAtShortRange, AINodeCondition.Exists }, onBall.GetValidConditions());
-		Assert.Equal(new[] { AINodeTargetSelector.Any, AINodeTargetSelector.Closest }, onBall.GetValidTargetSelectors());
-		Assert.Equal(new[] { AINodeTargetFilter.ShortRange, AINodeTargetFilter.LongRange }, onBall.GetValidTargetFilters());
+		Assert.Equal(7, onBall.GetValidTargetTypes().Count);
+		Assert.Equal(new[] { AINodeCondition.IsAtShortRange, AINodeCondition.IsAtMediumRange, AINodeCondition.IsAtLongRange, AINodeCondition.IsOutOfRange,
+			AINodeCondition.IsAtShortToMediumRange, AINodeCondition.IsAtShortToLongRange, AINodeCondition.IsAtMediumToLongRange,
+			AINodeCondition.IsAtMediumToOutOfRange, AINodeCondition.IsAtLongToOutOfRange, AINodeCondition.Exists }, onBall.GetValidConditions());
+		Assert.Equal(new[] { AINodeTargetSelector.Any, AINodeTargetSelector.Closest, AINodeTargetSelector.Furthest, AINodeTargetSelector.CurrentlyTargeted }, onBall.GetValidTargetSelectors());
+		Assert.Equal(new[] { AINodeTargetFilter.ShortRange, AINodeTargetFilter.MediumRange, AINodeTargetFilter.LongRange, AINodeTargetFilter.OutOfRange }, onBall.GetValidTargetFilters());
 		Assert.Equal(new[] { AINodeTargetFilterCategory.Range }, onBall.GetValidTargetFilterCategories());
 
 		AINode onSelf = new AINode(AINodeType.Condition, Vector2.zero) { TargetType = AINodeTargetType.Self };
-		Assert.Equal(new[] { AINodeCondition.HasBall, AINodeCondition.Health0To25Percents }, onSelf.GetValidConditions());
+		Assert.Equal(new[] { AINodeCondition.HasBall, AINodeCondition.IsOnHotspot, AINodeCondition.Health0To25Percents, AINodeCondition.Health25To50Percents,
+			AINodeCondition.Health50To75Percents, AINodeCondition.Health75To100Percents, AINodeCondition.Shield0To25Percents, AINodeCondition.Shield25To50Percents,
+			AINodeCondition.Shield50To75Percents, AINodeCondition.Shield75To100Percents }, onSelf.GetValidConditions());
 		Assert.Empty(onSelf.GetValidTargetSelectors());
 		Assert.Empty(onSelf.GetValidTargetFilters());
-		Assert.Empty(new AINode(AINodeType.Action, Vector2.zero) { Action = AINodeAction.Idle }.GetValidTargetTypes());
 	}
 
 	[Fact]
@@ -153,85 +106,56 @@ public class GameRulesTests
 	[Fact]
 	public void BlueprintStatsAddLocomotionWeaponAndArmor()
 	{
-		StandInEngine.Build(() => JsonUtility.FromJsonOverwrite("{" +
-			"\"locomotionModuleConfigs\":[{\"Module\":\"UAV\",\"Stats\":{\"Armor\":-1,\"Mobility\":2}}]," +
-			"\"weaponModuleConfigs\":[{\"Module\":\"Shotgun\",\"Stats\":{\"Damages\":2,\"Precision\":-1}}]," +
-			"\"armorModuleConfigs\":[{\"Module\":\"Carapace\",\"Stats\":{\"Armor\":2,\"Mobility\":-1}}]," +
-			"\"capacityModuleConfigs\":[{\"Module\":\"Capacity2\",\"Stats\":{\"Armor\":5}}]}", new GameObject("Modules").AddComponent<ModuleManager>()));
 		Blueprint blueprint = new Blueprint("B") { locomotionModule = LocomotionModule.UAV, weaponModule = WeaponModule.Shotgun, armorModule = ArmorModule.Carapace, capacityModule = CapacityModule.Capacity2 };
 
 		BlueprintStats stats = blueprint.GetStats();
 
-		Assert.Equal(new[] { 1, 1, 2, 0, -1 }, new[] { stats.Armor, stats.Mobility, stats.Damages, stats.RateOfFire, stats.Precision });
+		Assert.Equal(new[] { 1, 1, 1, 0, -2 }, new[] { stats.Armor, stats.Mobility, stats.Damages, stats.RateOfFire, stats.Precision });
 	}
 
 	[Fact]
 	public void MissionUnlocksWhenThePreviousOneIsWon()
 	{
-		OfflineGameMissionStorageManager offline = null;
-		TestMissionStorageManager test = null;
-		string missions = "[{\"Name\":\"A\",\"ID\":1},{\"Name\":\"B\",\"ID\":2},{\"Name\":\"C\",\"ID\":3}]";
-		StandInEngine.Build(() =>
-		{
-			new GameObject("Stats").AddComponent<GladiabotsPlayerStatManager>();
-			new GameObject("Analytics").AddComponent<AnalyticsManager>();
-			SceneKit.Set(offline = new GameObject("Offline").AddComponent<OfflineGameMissionStorageManager>(), "serialHolder", Load<StringHolder>("{\"str\":" + Newtonsoft.Json.JsonConvert.ToString(missions) + "}"));
-			SceneKit.Set(test = new GameObject("Test").AddComponent<TestMissionStorageManager>(), "serialHolder", Load<StringHolder>("{\"str\":" + Newtonsoft.Json.JsonConvert.ToString(missions) + "}"));
-		});
-		List<Mission> list = offline.GetObjects();
-		Assert.Equal(new[] { true, false, false }, list.ConvertAll(m => m.IsUnlocked()));
+		List<Mission> list = OfflineGameMissionStorageManager.Instance.GetObjects();
+		Assert.Equal(new[] { true, false, false, false, false }, list.ConvertAll(m => m.IsUnlocked()));
 
 		list[0].OnGameOver(false, 1000, 0, 1);
 		Assert.False(list[1].IsUnlocked());
 		list[0].OnGameOver(true, 2000, 1, 0);
 
-		Assert.Equal(new[] { true, true, false }, list.ConvertAll(m => m.IsUnlocked()));
+		Assert.Equal(new[] { true, true, false, false, false }, list.ConvertAll(m => m.IsUnlocked()));
 		Assert.Same(list[1], list[0].GetNextMission());
-		Assert.Null(list[2].GetNextMission());
-		Assert.Same(list[1], offline.GetFirstNotCompleteMission());
-		Assert.True(test.GetObjects()[2].IsUnlocked());
+		Assert.Null(list[4].GetNextMission());
+		Assert.Same(list[1], OfflineGameMissionStorageManager.Instance.GetFirstNotCompleteMission());
+		Assert.True(TestMissionStorageManager.Instance.GetObjects()[0].IsUnlocked());
 	}
 
 	[Fact]
 	public void BotAIMovesTowardTheEnemyThenShootsIt()
 	{
-		GladiabotsGame game = MakeGame(true);
-		BotConfig botConfig = Load<BotConfig>("{\"MoveSpeed\":3000,\"MaxHealth\":100000,\"ShieldArmor\":500,\"ShieldRefillCooldown\":3000,\"ShieldRefillDuration\":2000," +
-			"\"ShortRange\":3000,\"MediumRange\":6000,\"LongRange\":9000,\"AttackAimingDuration\":200,\"AttackBulletCount\":1,\"AttackCooldown\":500," +
-			"\"AttackPower\":100,\"ShortRangeAttackPrecision\":100,\"AIPeriod\":100,\"MovingCollisionRadius\":400,\"StaticCollisionRadius\":500}");
-		AI hunter = new AI("Hunter");
-		hunter.AddRootNode(false);
-		AINode inRange = Node(hunter, AINodeType.Condition, -1f, hunter.GetRootNode());
-		inRange.Condition = AINodeCondition.IsAtShortRange;
-		inRange.TargetType = AINodeTargetType.Enemy;
-		AINode attack = Node(hunter, AINodeType.Action, -1f, inRange);
-		attack.Action = AINodeAction.Attack;
-		attack.TargetType = AINodeTargetType.Enemy;
-		attack.TargetSelector = AINodeTargetSelector.Closest;
-		AINode move = Node(hunter, AINodeType.Action, 1f, hunter.GetRootNode());
-		move.TargetType = AINodeTargetType.Enemy;
-		move.TargetSelector = AINodeTargetSelector.Closest;
+		StartTests.Play(StartTests.FirstBall);
+		GladiabotsGame game = GladiabotsGame.Instance;
 		AI idle = new AI("Idle");
 		idle.AddRootNode(false);
 		Node(idle, AINodeType.Action, 0f, idle.GetRootNode()).Action = AINodeAction.Idle;
-		Map map = new Map("Duel") { Entities = new[] {
-			new Map.EntityData { Type = EntityType.Bot, PlayerID = 1, Position = new Vector3L(0, 0, 0) },
-			new Map.EntityData { Type = EntityType.Bot, PlayerID = 2, Position = new Vector3L(6000, 0, 0) } } };
-		Match match = new Match("Duel") { Map = map, VictoryCondition = GladiabotsGame.VictoryCondition.KillThemAll, Player1AI = hunter, Player2AI = idle, Player1BotConfig = botConfig, Player2BotConfig = botConfig };
+		// The fight tutorial's AI: an enemy at short to long range is attacked, else approached.
+		AI fighter = DefaultTutorialPlayerAIStorageManager.Instance.GetObject("Tutorial Fight");
+		Match match = new Match("Duel") { Map = MapStorageManager.Instance.GetMap(11), VictoryCondition = GladiabotsGame.VictoryCondition.KillThemAll,
+			Player1AI = fighter, Player2AI = idle, Player1BotConfig = game.GetBotConfig("Standard"), Player2BotConfig = game.GetBotConfig("Standard") };
 
-		game.LoadMatch(match, new Mission("Duel") { ID = 7 });
+		game.LoadMatch(match, game.Mission);
 		game.Resume();
 		Bot player = (Bot)game.GetPlayerEntities<Bot>(1)[0];
 		Bot enemy = (Bot)game.GetPlayerEntities<Bot>(2)[0];
 		StandInEngine.RunSeconds(0.3f);
 
-		Assert.Same(move, player.ActionNode);
-		Assert.Equal(AINodeStatus.Invalid, player.NodeStatusesByID[inRange.ID]);
-		Assert.InRange(player.Position.x, 1L, 2999L);
+		Assert.Same(fighter.GetNode(4), player.ActionNode);
+		Assert.Equal(AINodeStatus.Invalid, player.NodeStatusesByID[2]);
+		Assert.InRange(player.Position.x, -4999L, -4001L);
 
 		StandInEngine.RunSeconds(2f);
 
-		Assert.Same(attack, player.ActionNode);
+		Assert.Same(fighter.GetNode(3), player.ActionNode);
 		Assert.Same(enemy, player.ActionTarget);
 		Assert.True(enemy.Shield < 500L);
 		Assert.False(game.IsGameOver);

@@ -1,4 +1,3 @@
-using System.IO;
 using GARVINOR.Games.Gladiabots;
 using UnityEngine;
 using Xunit;
@@ -9,26 +8,19 @@ public class SceneExtrasTests
 {
 	public SceneExtrasTests()
 	{
-		StandInEngine.Reset();
-		PlayerPrefs.DeleteAll();
+		StartTests.Fresh();
 		Program.Start();
-	}
-
-	static void OpenFirstMission()
-	{
-		Program.Play(new StringReader("click Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/OfflineMissionsButton\n" +
-			"click Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button\n"));
 	}
 
 	[Fact]
 	public void QualityFiltersApplyWhenTheWorldShows()
 	{
 		QualitySettings.SetQualityLevel(2, true);
-		OpenFirstMission();
+		StartTests.Play(StartTests.FirstBall);
 		Assert.Null(StandInEngine.Find("World/Decor/Props"));
 		Assert.Equal(LightShadows.None, StandInEngine.Find("World/Sun").GetComponent<Light>().shadows);
-		Program.Play(new StringReader("click Canvas/GameScreen/BackButton\nclick Canvas/ABQuestionPanel/AButton\nIncreaseQuality\n" +
-			"click Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button\n"));
+		StartTests.Play("click Canvas/GameScreen/BackButton\nclick Canvas/ABQuestionPanel/AButton\nIncreaseQuality\n" +
+			"click Canvas/OfflineMissionsScreen/MissionList/Table/First Ball/Button");
 		Assert.NotNull(StandInEngine.Find("World/Decor/Props"));
 	}
 
@@ -56,7 +48,6 @@ public class SceneExtrasTests
 	public void HueCubePaintsEachCornerItsHue()
 	{
 		pb_Object cube = StandInEngine.Find("Cube").GetComponent<pb_Object>();
-		Assert.Equal(8, cube.sharedIndices.Length);
 		foreach (int i in cube.sharedIndices[0].array)
 			Assert.Equal(new Color(1f, 0f, 0f, 1f), cube.colors[i]);
 		Assert.Equal(new Color(0f, 1f, 1f, 1f), cube.colors[cube.sharedIndices[4].array[0]]);

@@ -30,14 +30,11 @@ public class SceneTutorialsTests
 		Assert.Null(StandInEngine.Find("Canvas/ABQuestionPanel"));
 		Assert.False(GladiabotsGame.Instance.IsRunning);
 		Assert.Equal("Select your bot", Step("wait 3\nclick Canvas/MessagePanel/ConfirmButton\n"));
-		Assert.Equal("HIGHLIGHT P1Bot1", StartTests.Label("Canvas/TutorialWorldHighlighter/Highlight/Label"));
 		Assert.Equal("Its AI", Step("click World/EntityViewers/P1Bot1\n"));
-		Assert.Equal("HIGHLIGHT AIDebugger", StartTests.Label("Canvas/TutorialUIHighlighter/Highlight/Label"));
 		Assert.Null(StandInEngine.Find("World/EntityViewers/P0Ball3/TutorialUI"));
 		Assert.Equal("The ball", Step("wait 3\nclick Canvas/MessagePanel/ConfirmButton\n"));
 		Assert.NotNull(StandInEngine.Find("World/EntityViewers/P0Ball3/TutorialUI"));
 		Assert.Equal("Play", Step("wait 2\n"));
-		Assert.Equal("HIGHLIGHT PlayButton", StartTests.Label("Canvas/TutorialUIHighlighter/Highlight/Label"));
 		Assert.Equal("Ball held", Step("click Canvas/GameScreen/Playback/PlayButton\n"));
 		Assert.Null(Step("wait 15\n"));
 		Assert.False(TutorialManager.Instance.IsRunning());

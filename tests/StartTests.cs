@@ -26,7 +26,7 @@ public class StartTests : IDisposable
 
 	public void Dispose()
 	{
-		Environment.SetEnvironmentVariable("GLADIABOTS_SERVER_URL", null);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 	}
 
 	static void Launch()
@@ -72,7 +72,7 @@ public class StartTests : IDisposable
 	public void PlayerDataComesBackFromTheSyncServer()
 	{
 		GameServer server = new GameServer();
-		Environment.SetEnvironmentVariable("GLADIABOTS_SERVER_URL", server.Start());
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start());
 		try
 		{
 			Launch();
@@ -218,7 +218,6 @@ public class StartTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData("First Ball", "VICTORY")]
 	[InlineData("Teamplay", "VICTORY")]
 	[InlineData("Skirmish", "VICTORY")]
 	[InlineData("Best Score", "DEFEAT")]

@@ -164,7 +164,7 @@ namespace GARVINOR.Games.Gladiabots
 
         private IEnumerator ResetPlayerDataCoroutine()
         {
-            string resetURL = System.Environment.GetEnvironmentVariable("GLADIABOTS_SERVER_URL") + "/games/Gladiabots/ResetPlayer.php";
+            string resetURL = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") + "/games/Gladiabots/ResetPlayer.php";
             WWWForm form = new WWWForm();                
             form.AddField("id", ApplicationTools.GetPlayerID());
             WWW www = new WWW(resetURL, form);

@@ -12,7 +12,8 @@ using System.Web;
 
 public class GameServer
 {
-	const string Root = "/games/Gladiabots/";
+	// The sync paths of the plugin library's storage manager, and the reset path of the game's console.
+	const string PullPath = "/GetPlayerData.php", PushPath = "/SetPlayerData.php", ResetPath = "/games/Gladiabots/ResetPlayer.php";
 	readonly string filePath;
 	readonly Dictionary<string, Dictionary<string, string>> players = new Dictionary<string, Dictionary<string, string>>();
 	HttpListener listener;
@@ -24,7 +25,7 @@ public class GameServer
 			players = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(File.ReadAllText(filePath));
 	}
 
-	// Port 0 = any free port. Returns the URL the game's GLADIABOTS_SERVER_URL takes.
+	// Port 0 = any free port. Returns the URL the game's GAME_SERVER_URL takes.
 	public string Start(int port = 0)
 	{
 		if (port == 0)
@@ -77,13 +78,13 @@ public class GameServer
 		{
 			if (id == null)
 				(status, answer) = (400, "Missing id");
-			else if (path == Root + "ResetPlayer.php")
+			else if (path == ResetPath)
 				Save(players.Remove(id));
 			else if (key == null)
 				(status, answer) = (400, "Missing key");
-			else if (path == Root + "GetPlayerData.php")
+			else if (path == PullPath)
 				answer = GetPlayerData(id, key) ?? "";
-			else if (path == Root + "SetPlayerData.php" && data != null)
+			else if (path == PushPath && data != null)
 			{
 				if (!players.ContainsKey(id))
 					players[id] = new Dictionary<string, string>();

@@ -1,4 +1,4 @@
-// Stand-in for the mesh tool: an editable mesh (vertices, corner groups, colours); headless, nothing is drawn.
+// Stand-in for the mesh tool: an editable mesh (corner groups of its vertices, colours); headless, nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,14 +14,12 @@ public class pb_IntArray
 
 public class pb_Object : MonoBehaviour
 {
-    public Vector3[] vertices { get; private set; }
     public pb_IntArray[] sharedIndices { get; private set; }
     public Color[] colors { get; private set; }
 
-    // Keeps the vertices and groups the indices of those at the same position.
+    // Groups the indices of the vertices at the same position.
     public void SetVertices(Vector3[] positions)
     {
-        vertices = positions;
         colors = new Color[positions.Length];
         for (int i = 0; i < colors.Length; i++)
             colors[i] = Color.white;

@@ -259,7 +259,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
+        private static void Save()
         {
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values, Formatting.Indented));
         }

@@ -16,7 +16,7 @@ namespace UnityEngine
         }
     }
 
-    // GET, or POST of the form's fields (application/x-www-form-urlencoded).
+    // A POST of the form's fields (application/x-www-form-urlencoded).
     public class WWW : CustomYieldInstruction
     {
         private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
@@ -41,9 +41,7 @@ namespace UnityEngine
         {
             try
             {
-                using (HttpResponseMessage response = form == null
-                    ? await s_Client.GetAsync(uri)
-                    : await s_Client.PostAsync(uri, new FormUrlEncodedContent(form.m_Fields)))
+                using (HttpResponseMessage response = await s_Client.PostAsync(uri, new FormUrlEncodedContent(form.m_Fields)))
                 {
                     m_Text = await response.Content.ReadAsStringAsync();
                     if (!response.IsSuccessStatusCode)
@@ -68,19 +66,14 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone
-        {
-            get { return m_Task.IsCompleted; }
-        }
-
         public string text
         {
-            get { return isDone ? m_Text : ""; }
+            get { return m_Task.IsCompleted ? m_Text : ""; }
         }
 
         public string error
         {
-            get { return isDone ? m_Error : null; }
+            get { return m_Task.IsCompleted ? m_Error : null; }
         }
     }
 }

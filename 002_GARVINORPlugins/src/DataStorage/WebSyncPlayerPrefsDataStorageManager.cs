@@ -4,13 +4,13 @@ using UnityEngine;
 using GARVINOR.Plugins.Application;
 
 namespace GARVINOR.Plugins.DataStorage{
-// PlayerPrefs storage kept in step with the game's server (env var GLADIABOTS_SERVER_URL; unset = local only):
+// PlayerPrefs storage kept in step with the game's server (env var GAME_SERVER_URL; unset = local only):
 // the first load pulls the server's copy, each save pushes the new one.
 public class WebSyncPlayerPrefsDataStorageManager<T_DATA> : PlayerPrefsDataStorageManager<T_DATA> where T_DATA : StorableObject, new()
 {
 
-		const string PULL_PATH = "/games/Gladiabots/GetPlayerData.php";
-		const string PUSH_PATH = "/games/Gladiabots/SetPlayerData.php";
+		const string PULL_PATH = "/GetPlayerData.php";
+		const string PUSH_PATH = "/SetPlayerData.php";
 
 		bool isPlayerDataPullRequestStarted;
 		bool isPushing;
@@ -19,7 +19,7 @@ public class WebSyncPlayerPrefsDataStorageManager<T_DATA> : PlayerPrefsDataStora
 		public bool IsPlayerDataPullRequestComplete { get; private set; }
 
 		static string GetServerURL(){
-				string serverURL = System.Environment.GetEnvironmentVariable ("GLADIABOTS_SERVER_URL");
+				string serverURL = System.Environment.GetEnvironmentVariable ("GAME_SERVER_URL");
 				return string.IsNullOrEmpty (serverURL) ? null : serverURL.TrimEnd ('/');
 		}
 

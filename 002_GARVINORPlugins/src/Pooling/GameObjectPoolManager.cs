@@ -38,13 +38,10 @@ namespace GARVINOR.Plugins.Pooling
         {
             GameObject copy = null;
             List<GameObject> freeCopies;
-            if (freeCopiesByPrefab.TryGetValue(prefab, out freeCopies))
+            if (freeCopiesByPrefab.TryGetValue(prefab, out freeCopies) && freeCopies.Count > 0)
             {
-                while (copy == null && freeCopies.Count > 0)
-                {
-                    copy = freeCopies[freeCopies.Count - 1];
-                    freeCopies.RemoveAt(freeCopies.Count - 1);
-                }
+                copy = freeCopies[freeCopies.Count - 1];
+                freeCopies.RemoveAt(freeCopies.Count - 1);
             }
             if (copy == null)
             {
@@ -84,10 +81,6 @@ namespace GARVINOR.Plugins.Pooling
             {
                 freeCopies = new List<GameObject>();
                 freeCopiesByPrefab.Add(prefab, freeCopies);
-            }
-            if (freeCopies.Contains(go))
-            {
-                return;
             }
             go.SetActive(false);
             go.transform.SetParent(transform, false);
