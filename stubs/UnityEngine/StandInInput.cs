@@ -14,8 +14,8 @@ namespace UnityEngine
         private static GameObject s_PointerEnter;
 
         // A click as the engine's event system sends it: pointer enter, pointer down (and OnMouseDown on a 3D object), one
-        // frame with the button down (and holdSeconds more: a press), then pointer up to the object that took the down, click (and OnMouseUp) and one frame
-        // with the button up. False when no active object has this path.
+        // frame with the button down (and holdSeconds more: a press), then pointer up to the object that took the down,
+        // click (and OnMouseUp) and one frame with the button up. False when no active object has this path.
         public static bool Click(string path, float holdSeconds = 0f)
         {
             GameObject go = Find(path);
