@@ -191,7 +191,7 @@ namespace UnityEngine
             {
                 return;
             }
-            Selectable control = Active<Button>(go) ?? Active<Toggle>(go) ?? (Selectable)Active<InputField>(go);
+            Selectable control = Control(go);
             if (control != null)
             {
                 List<string> flags = new List<string> { control.GetType().Name };
@@ -241,11 +241,17 @@ namespace UnityEngine
             foreach (Transform child in Enumerable.Range(0, t.childCount).Select(t.GetChild))
             {
                 GameObject go = child.gameObject;
-                if (go.activeInHierarchy && (Active<Button>(go) ?? Active<Toggle>(go) ?? (Selectable)Active<InputField>(go)) == null)
+                if (go.activeInHierarchy && Control(go) == null)
                 {
                     CollectTexts(child, texts);
                 }
             }
+        }
+
+        // The enabled Button, Toggle or InputField on this object: a control of the text view.
+        private static Selectable Control(GameObject go)
+        {
+            return Active<Button>(go) ?? Active<Toggle>(go) ?? (Selectable)Active<InputField>(go);
         }
 
         private static T Active<T>(GameObject go) where T : Behaviour
