@@ -311,18 +311,23 @@ public class StartTests : IDisposable
 	public void BlueprintsAreAddedAndTheirModulesChanged()
 	{
 		Launch();
-		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/BlueprintsButton\n" +
-			"click Canvas/BlueprintsScreen/BlueprintListPanel/AddButton\ntype Canvas/TextInputPanel/InputField Sniper\nclick Canvas/TextInputPanel/OKButton\n" +
+		// Entering shows the hidden list panel, filled, through UIPanel.Show: it is counted and a click beside it closes it.
+		Play("Admin ADMIN_PASSWORD_PLACEHOLDER\nDebug\nclick Canvas/TitleScreen/PlayButton\nclick Canvas/MainMenuScreen/BlueprintsButton");
+		Assert.Equal(1, GladiabotsPlayerStatManager.Instance.GetStatInt("Canvas/BlueprintsScreen/BlueprintListPanel_PanelShow"));
+		Assert.NotNull(StandInEngine.Find("Canvas/BlueprintsScreen/BlueprintListPanel/BlueprintList/Table/Scout"));
+		Play("click Canvas/BlueprintsScreen/ScreenOverlay");
+		Assert.False(BlueprintListPanel.Instance.gameObject.activeSelf);
+		Play("click Canvas/BlueprintsScreen/BlueprintListButton\nclick Canvas/BlueprintsScreen/BlueprintListPanel/AddButton\ntype Canvas/TextInputPanel/InputField Sniper\nclick Canvas/TextInputPanel/OKButton\n" +
 			"click Canvas/BlueprintsScreen/BlueprintListPanel/BlueprintList/Table/Sniper\nclick Canvas/BlueprintsScreen/LocomotionModuleGroup/NextButton");
 		Assert.Equal("Sniper", Label("Canvas/BlueprintsScreen/BlueprintName"));
 		Blueprint sniper = System.Array.Find(Newtonsoft.Json.JsonConvert.DeserializeObject<Blueprint[]>(PlayerPrefs.GetString("PlayerBlueprints_0")), b => b.Name == "Sniper");
 		Assert.Equal(Label("Canvas/BlueprintsScreen/LocomotionModuleGroup/ModuleButton/Label"), sniper.locomotionModule.ToString());
 		Assert.NotEqual(default(LocomotionModule), sniper.locomotionModule);
 		Play("click Canvas/BlueprintsScreen/LocomotionModuleGroup/ModuleButton");
-		Assert.NotNull(StandInEngine.Find("Canvas/LocomotionModuleListPanel/ModuleList").GetComponent<LocomotionModuleUIList>());
+		Assert.NotNull(StandInEngine.Find("Canvas/BlueprintsScreen/LocomotionModuleListPanel/ModuleList").GetComponent<LocomotionModuleUIList>());
 
-		Play("click Canvas/BlueprintsScreen/BackButton");
-		Assert.False(BlueprintListPanel.Instance.gameObject.activeInHierarchy);
+		// BACK leaves neither the list panel nor a module list shown.
+		Assert.DoesNotContain("ListPanel", Play("click Canvas/BlueprintsScreen/BackButton\nshow"));
 	}
 
 	static string BotLine()

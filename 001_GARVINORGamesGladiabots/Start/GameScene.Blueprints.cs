@@ -19,27 +19,38 @@ namespace GARVINOR.Games.Gladiabots
         {
             MainMenuScreen mainMenu = Canvas.Find("MainMenuScreen").GetComponent<MainMenuScreen>();
             Screen<BotEditorScreen>("BOT EDITOR");
+
+            // The screen's panels are made before it and placed under it at the end, to hide with it. Made first, their Start
+            // (hideOnStart) hides them at load, after their Awake. Made after it, their Start would wait for its first show (its
+            // own Start hides it first) and then hide the list just shown, or the overlay behind it. Built inactive, the list's
+            // Awake would empty it after the screen had filled it.
+            GameObject listPanel = SceneKit.Node("BlueprintListPanel", Canvas);
+            SceneKit.Add<BlueprintListPanel>(listPanel, "hideOnStart", true,
+                "blueprintList", GroupedList<BlueprintUIList>(listPanel.transform, "BlueprintList", BlueprintElement()));
+            GameObject[] panels = { listPanel, ModuleListPanel<LocomotionModuleListPanel, LocomotionModuleUIList>("Locomotion"),
+                ModuleListPanel<ArmorModuleListPanel, ArmorModuleUIList>("Armor"), ModuleListPanel<WeaponModuleListPanel, WeaponModuleUIList>("Weapon"),
+                ModuleListPanel<CapacityModuleListPanel, CapacityModuleUIList>("Capacity") };
+
             BlueprintsScreen screen = Screen<BlueprintsScreen>("BLUEPRINTS");
             UnityEngine.Transform t = screen.transform;
             SceneKit.Set(Canvas.Find("MainMenuScreen/BlueprintsButton").GetComponent<AdvancedButton>(), "screen", screen);
-
-            // Under its screen, shown and hidden with it (no hideOnStart: its Start would hide it after the screen showed it).
-            GameObject listPanel = SceneKit.Node("BlueprintListPanel", t);
-            SceneKit.Add<BlueprintListPanel>(listPanel,
-                "blueprintList", GroupedList<BlueprintUIList>(listPanel.transform, "BlueprintList", BlueprintElement()));
             SceneKit.Button(listPanel.transform, "AddButton", "ADD", screen.OnAddBlueprintButtonClick);
 
             SceneKit.Set(screen, "nameLabel", SceneKit.Label(t, "BlueprintName"),
-                "locomotionModuleGroupCpnt", ModuleGroup<LocomotionModule, LocomotionModuleListPanel, LocomotionModuleUIList, LocomotionModuleUIListElement>(t, "Locomotion"),
-                "armorModuleGroupCpnt", ModuleGroup<ArmorModule, ArmorModuleListPanel, ArmorModuleUIList, ArmorModuleUIListElement>(t, "Armor"),
-                "weaponModuleGroupCpnt", ModuleGroup<WeaponModule, WeaponModuleListPanel, WeaponModuleUIList, WeaponModuleUIListElement>(t, "Weapon"),
-                "capacityModuleGroupCpnt", ModuleGroup<CapacityModule, CapacityModuleListPanel, CapacityModuleUIList, CapacityModuleUIListElement>(t, "Capacity"),
+                "locomotionModuleGroupCpnt", ModuleGroup<LocomotionModule, LocomotionModuleUIListElement>(t, "Locomotion"),
+                "armorModuleGroupCpnt", ModuleGroup<ArmorModule, ArmorModuleUIListElement>(t, "Armor"),
+                "weaponModuleGroupCpnt", ModuleGroup<WeaponModule, WeaponModuleUIListElement>(t, "Weapon"),
+                "capacityModuleGroupCpnt", ModuleGroup<CapacityModule, CapacityModuleUIListElement>(t, "Capacity"),
                 "botContainerTfm", SceneKit.Node("BotContainer", t, false).transform);
             StatBars(screen, t);
             SceneKit.Button(t, "PreviousBlueprintButton", "<", screen.OnPreviousBlueprintButtonClick);
             SceneKit.Button(t, "NextBlueprintButton", ">", screen.OnNextBlueprintButtonClick);
             ScreenButton(t, "BlueprintListButton", "BLUEPRINTS", null, listPanel.GetComponent<BlueprintListPanel>());
             ScreenButton(t, "BackButton", "BACK", mainMenu);
+            foreach (GameObject panel in panels)
+            {
+                panel.transform.SetParent(t, false);
+            }
         }
 
         private static GameObject BlueprintElement()
@@ -75,9 +86,18 @@ namespace GARVINOR.Games.Gladiabots
             return char.ToLowerInvariant(stat[0]) + stat.Substring(1);
         }
 
-        /// <summary>A module group (previous / module list / next) with its list panel and element prefab.</summary>
-        private static BlueprintModuleGroupComponent ModuleGroup<TModule, TPanel, TList, TElement>(UnityEngine.Transform parent, string kind)
-            where TPanel : ModuleListPanel<TModule> where TList : ModuleUIList<TModule> where TElement : ModuleUIListElement<TModule>
+        /// <summary>A module list panel (hidden on start) with its list.</summary>
+        private static GameObject ModuleListPanel<TPanel, TList>(string kind) where TPanel : UIPanel where TList : Component
+        {
+            GameObject panel = SceneKit.Node(kind + "ModuleListPanel", Canvas);
+            SceneKit.Add<TPanel>(panel, "hideOnStart", true);
+            GroupedList<TList>(panel.transform, "ModuleList", null);
+            return panel;
+        }
+
+        /// <summary>A module group (previous / module list / next) with its element prefab, for the list panel made before it.</summary>
+        private static BlueprintModuleGroupComponent ModuleGroup<TModule, TElement>(UnityEngine.Transform parent, string kind)
+            where TElement : ModuleUIListElement<TModule>
         {
             TElement element = NamedElement<TElement>(typeof(TElement).Name);
             UnityEngine.Transform e = element.transform;
@@ -91,13 +111,9 @@ namespace GARVINOR.Games.Gladiabots
             }
             element.GetComponent<Toggle>().onValueChanged.AddPersistentListener(element.OnValueChanged);
 
-            GameObject panel = SceneKit.Node(kind + "ModuleListPanel", Canvas);
-            SceneKit.Add<TPanel>(panel, "hideOnStart", true);
-            GroupedList<TList>(panel.transform, "ModuleList", null);
-
             GameObject group = SceneKit.Node(kind + "ModuleGroup", parent);
             BlueprintModuleGroupComponent cpnt = group.AddComponent<BlueprintModuleGroupComponent>();
-            return SceneKit.Set(cpnt, "listElementPfb", element.gameObject, "moduleListPanelGO", panel,
+            return SceneKit.Set(cpnt, "listElementPfb", element.gameObject, "moduleListPanelGO", Canvas.Find(kind + "ModuleListPanel").gameObject,
                 "previousButton", SceneKit.Button(group.transform, "PreviousButton", "<", cpnt.OnPreviousModuleButtonClick),
                 "nameLabel", SceneKit.Button(group.transform, "ModuleButton", "", cpnt.OnModuleButtonClick).GetComponentInChildren<Text>(),
                 "nextButton", SceneKit.Button(group.transform, "NextButton", ">", cpnt.OnNextModuleButtonClick));
