@@ -33,10 +33,15 @@ public class GameRulesTests
 		root.OutputIDs.AddRange(new[] { right.ID, 99 });
 		left.LinkTo(root);
 
+		// Children at the same x keep their order.
+		AINode first = Node(ai, AINodeType.Action, 2f, right);
+		AINode second = Node(ai, AINodeType.Action, 2f, right);
+
 		ai.Save();
 
 		Assert.Equal(new[] { left.ID, right.ID }, root.OutputIDs);
 		Assert.Empty(left.OutputIDs);
+		Assert.Equal(new[] { first.ID, second.ID }, right.OutputIDs);
 	}
 
 	[Fact]
@@ -130,18 +135,35 @@ public class GameRulesTests
 		Assert.True(TestMissionStorageManager.Instance.GetObjects()[0].IsUnlocked());
 	}
 
+	// An AI whose one action is Idle, aimed at the target type given (Idle finds no target: an ally in a duel).
+	static AI Idle(AINodeTargetType targetType = AINodeTargetType.Self)
+	{
+		AI idle = new AI("Idle");
+		idle.AddRootNode(false);
+		AINode node = Node(idle, AINodeType.Action, 0f, idle.GetRootNode());
+		node.Action = AINodeAction.Idle;
+		node.TargetType = targetType;
+		return idle;
+	}
+
+	// A one against one match on the tutorial ring; the fight tutorial's AI attacks an enemy at short to long
+	// range, else approaches it.
+	static Match Duel(AI player2AI, GladiabotsGame.VictoryCondition victoryCondition = GladiabotsGame.VictoryCondition.KillThemAll, long timeout = 0)
+	{
+		GladiabotsGame game = GladiabotsGame.Instance;
+		return new Match("Duel") { Map = MapStorageManager.Instance.GetMap(11), VictoryCondition = victoryCondition, Timeout = timeout,
+			Player1AI = DefaultTutorialPlayerAIStorageManager.Instance.GetObject("Tutorial Fight"), Player2AI = player2AI,
+			Player1BotConfig = game.GetBotConfig("Standard"), Player2BotConfig = game.GetBotConfig("Standard") };
+	}
+
 	[Fact]
 	public void BotAIMovesTowardTheEnemyThenShootsIt()
 	{
 		StartTests.Play(StartTests.FirstBall);
 		GladiabotsGame game = GladiabotsGame.Instance;
-		AI idle = new AI("Idle");
-		idle.AddRootNode(false);
-		Node(idle, AINodeType.Action, 0f, idle.GetRootNode()).Action = AINodeAction.Idle;
-		// The fight tutorial's AI: an enemy at short to long range is attacked, else approached.
-		AI fighter = DefaultTutorialPlayerAIStorageManager.Instance.GetObject("Tutorial Fight");
-		Match match = new Match("Duel") { Map = MapStorageManager.Instance.GetMap(11), VictoryCondition = GladiabotsGame.VictoryCondition.KillThemAll,
-			Player1AI = fighter, Player2AI = idle, Player1BotConfig = game.GetBotConfig("Standard"), Player2BotConfig = game.GetBotConfig("Standard") };
+		AI idle = Idle(AINodeTargetType.Ally);
+		Match match = Duel(idle);
+		AI fighter = match.Player1AI;
 
 		game.LoadMatch(match, game.Mission);
 		game.Resume();
@@ -149,6 +171,8 @@ public class GameRulesTests
 		Bot enemy = (Bot)game.GetPlayerEntities<Bot>(2)[0];
 		StandInEngine.RunSeconds(0.3f);
 
+		Assert.Same(idle.GetNode(2), enemy.ActionNode);
+		Assert.Null(enemy.ActionTarget);
 		Assert.Same(fighter.GetNode(4), player.ActionNode);
 		Assert.Equal(AINodeStatus.Invalid, player.NodeStatusesByID[2]);
 		Assert.InRange(player.Position.x, -4999L, -4001L);
@@ -159,5 +183,31 @@ public class GameRulesTests
 		Assert.Same(enemy, player.ActionTarget);
 		Assert.True(enemy.Shield < 500L);
 		Assert.False(game.IsGameOver);
+	}
+
+	[Fact]
+	public void AMatchEndsOnceAtItsTimeoutAndNeedsNoMission()
+	{
+		StartTests.Play(StartTests.FirstBall);
+		GladiabotsGame game = GladiabotsGame.Instance;
+		Mission mission = game.Mission;
+		game.LoadMatch(Duel(Idle()), mission);
+		game.Resume();
+		StandInEngine.RunSeconds(30f);
+		Assert.Equal("VICTORY", StartTests.Label("Canvas/GameOverPanel/Title"));
+		// Time runs out on the turn the enemy falls: the timeout alone ends the match, once.
+		game.LoadMatch(Duel(Idle(), GladiabotsGame.VictoryCondition.KillThemAll, game.GetCurrentTurnTime() - game.TurnDuration), mission);
+		game.Resume();
+		StandInEngine.RunSeconds(30f);
+		Assert.Equal("DEFEAT", StartTests.Label("Canvas/GameOverPanel/Title"));
+		Assert.Equal(1, GladiabotsPlayerStatManager.Instance.GetStatInt(mission.GetVictoryCountStatKey()));
+
+		// A match with no mission: its bots are selected in deployment, then it plays to its end.
+		GARVINOR.Plugins.UI.UIScreenManager.Instance.GetScreen<GameScreen>().Init(Duel(Idle()));
+		StartTests.Play("wait 0.1\nclick World/EntityViewers/P1Bot1");
+		Assert.NotNull(StandInEngine.Find("Canvas/GameScreen/GameScreenAIListPanel/List/Table/Fighter"));
+		Assert.Equal("DUEL", StartTests.Label("Canvas/ScreenTitle/Label"));
+		StartTests.Play("click Canvas/GameScreen/DeploymentPhase/ReadyButton\nclick Canvas/GameScreen/Playback/FastForwardButton\nwait 30");
+		Assert.Equal("VICTORY", StartTests.Label("Canvas/GameOverPanel/Title"));
 	}
 }

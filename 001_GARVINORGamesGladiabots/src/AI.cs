@@ -219,7 +219,7 @@ namespace GARVINOR.Games.Gladiabots
                 {
                     // Children end up left to right. Outputs at x = 3 and x = -1 sort to the -1
                     // child first. Every remaining ID now has a node.
-                    return GetNode(id1).Position.x < GetNode(id2).Position.x ? -1 : 1;
+                    return GetNode(id1).Position.x.CompareTo(GetNode(id2).Position.x);
                 });
             }
             // Cleanup runs before the base save, so stored links hold no repeats and no missing

@@ -157,7 +157,7 @@ namespace GARVINOR.Games.Gladiabots
 						this.NodeStatusesByID[node.ID] = AINodeStatus.Invalid;
 						return (this.AI.ContinueOnInvalidAction ? null : node);
 					}
-					this.ActionTarget = this.targetSearchEntities[0];
+					this.ActionTarget = (this.targetSearchEntities.Count > 0 ? this.targetSearchEntities[0] : null);
 				}
 				switch(node.Action)
 				{

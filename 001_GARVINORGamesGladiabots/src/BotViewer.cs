@@ -97,7 +97,7 @@ namespace GARVINOR.Games.Gladiabots
         {
             bool showIndicators = GladiabotsGame.Instance.IsRunning ||
                                   GladiabotsGame.Instance.IsGameOver ||
-                                  GladiabotsGame.Instance.Mission.HidePlayerBotAINames;
+                                  (GladiabotsGame.Instance.Mission != null && GladiabotsGame.Instance.Mission.HidePlayerBotAINames);
             healthBarGroup.SetVisibility(showIndicators);
             shieldBarGroup.SetVisibility(showIndicators && Bot.Config.ShieldArmor > 0);
 
@@ -154,7 +154,7 @@ namespace GARVINOR.Games.Gladiabots
             // Target line
             EntityViewer targetViewer = null;
             if (IsSelected() && Bot.ActionNode != null && Bot.ActionNode.HasTargeting()
-                            && Bot.NodeStatusesByID[Bot.ActionNode.ID] == AINodeStatus.Valid)
+                            && Bot.NodeStatusesByID[Bot.ActionNode.ID] == AINodeStatus.Valid && Bot.ActionTarget != null)
             {
                 targetViewer = GladiabotsGame.Instance.GetEntityViewer(Bot.ActionTarget.ID);
             }

@@ -164,11 +164,18 @@ namespace GARVINOR.Games.Gladiabots
 
         private IEnumerator ResetPlayerDataCoroutine()
         {
-            string resetURL = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") + "/games/Gladiabots/ResetPlayer.php";
+            string serverURL = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            string resetURL = serverURL + "/games/Gladiabots/ResetPlayer.php";
             WWWForm form = new WWWForm();                
             form.AddField("id", ApplicationTools.GetPlayerID());
             WWW www = new WWW(resetURL, form);
             yield return www;
+            // With no server set, player data lives in PlayerPrefs only.
+            if (!string.IsNullOrEmpty(serverURL) && !string.IsNullOrEmpty(www.error))
+            {
+                Debug.LogErrorFormat("Player data reset failed: {0}", www.error);
+                yield break;
+            }
             PlayerPrefs.DeleteAll();
             Debug.Log("Player data reset, application needs to be restarted");
             ApplicationTools.Quit();

@@ -39,11 +39,11 @@ namespace GARVINOR.Games.Gladiabots
             messageLabel.text   = (victory ? victoryMessage : defeatMessage);
 
             // Interactability
-            nextLevelButton.interactable = (victory && (currentMission.IsTutorialMission() || (nextMission != null && nextMission.IsUnlocked())));
+            nextLevelButton.interactable = (victory && ((currentMission != null && currentMission.IsTutorialMission()) || (nextMission != null && nextMission.IsUnlocked())));
 
             // Visibility
             retryButton.SetVisibility(!victory);
-            replayButton.SetVisibility(victory && !currentMission.IsTutorialMission());
+            replayButton.SetVisibility(victory && currentMission != null && !currentMission.IsTutorialMission());
 
             Show();
         }

@@ -83,7 +83,7 @@ namespace GARVINOR.Games.Gladiabots
             this.match = match;
             GladiabotsGame.Instance.LoadMatch(this.match, this.mission);
 
-            string objective = !this.mission.IntroductionOverride.IsNullOrEmpty() ? this.mission.IntroductionOverride : this.match.VictoryCondition.ToString();
+            string objective = this.mission != null && !this.mission.IntroductionOverride.IsNullOrEmpty() ? this.mission.IntroductionOverride : this.match.VictoryCondition.ToString();
 
             // Objectives display.
             objectiveLabel.text = objective;
@@ -99,7 +99,7 @@ namespace GARVINOR.Games.Gladiabots
             scoreRectTfm.SetVisibility(this.match.VictoryCondition == GladiabotsGame.VictoryCondition.BestScore);
             GameOverPanel.Instance.Hide();
 
-            if (this.mission.IsTutorialMission())
+            if (this.mission != null && this.mission.IsTutorialMission())
             {
                 deploymentPhaseGroup.Hide(false);
                 playbackGroup.Show(false);
@@ -111,9 +111,9 @@ namespace GARVINOR.Games.Gladiabots
             }
 
             Show();
-            ScreenTitle.Instance.SetTitle(mission.Name);
+            ScreenTitle.Instance.SetTitle(this.match.Name);
 
-            if (!this.mission.IsTutorialMission() && this.mission.GetMap().GetPlayerBotCount() > 1 && !GladiabotsPlayerStatManager.Instance.AssertStatAlreadySet("DeployPhaseMessageWatchCount", 1))
+            if ((this.mission == null || !this.mission.IsTutorialMission()) && this.match.Map.GetPlayerBotCount() > 1 && !GladiabotsPlayerStatManager.Instance.AssertStatAlreadySet("DeployPhaseMessageWatchCount", 1))
             {
                 MessagePanel.Instance.ShowFor("DEPLOYMENT PHASE", "You can affect [Highlighted]a specific AI[/Highlighted] to [Highlighted]each one of your bots[/Highlighted] before the game starts.\n" + 
                                               "Select one of your bots and choose the AI you want it to run.\n" +

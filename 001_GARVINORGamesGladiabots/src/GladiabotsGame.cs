@@ -166,7 +166,7 @@ namespace GARVINOR.Games.Gladiabots
                 Bot bot = bots[i] as Bot;
                 bot.SetConfig(bot.PlayerID == 1 ? Match.Player1BotConfig : Match.Player2BotConfig);
                 AI botAI = (bot.PlayerID == 1 ? Match.Player1AI : Match.Player2AI);
-                if (bot.PlayerID == 1)
+                if (bot.PlayerID == 1 && Mission != null)
                 {
                     TryGetBotAIFromPlayerPref(bot, ref botAI);
                 }
@@ -401,12 +401,14 @@ namespace GARVINOR.Games.Gladiabots
             if (Match.Timeout > 0 && GetCurrentTurnTime() >= Match.Timeout)
             {
                 GameOver();
+                return;
             }
 
             // Kill bots game over condition check
             if (GetPlayerEntities<Bot>(Constants.PLAYER_ID).Count < 1)
             {
                 GameOver();
+                return;
             }
 
 
@@ -574,7 +576,7 @@ namespace GARVINOR.Games.Gladiabots
             aiDebuggerContainer.Show(false, RectTransformHidingMethod.GameObject);
             SelectedBotViewer.SetRangesVisibility(selectedBotViewerRangesVisibility);
 
-            if (!IsRunning && !Mission.HidePlayerBotAINames)
+            if (!IsRunning && (Mission == null || !Mission.HidePlayerBotAINames))
             {
                 aiDebuggerAnim.enabled = true;
                 aiDebuggerGUIController.enabled = false;
@@ -759,7 +761,7 @@ namespace GARVINOR.Games.Gladiabots
             aiDebugger.LoadAI(selectedAI);
 
             // Player AI choice memorization
-            if (bot.PlayerID == Constants.PLAYER_ID)
+            if (bot.PlayerID == Constants.PLAYER_ID && Mission != null)
             {
                 SaveBotAIPlayerPref(bot);
             }

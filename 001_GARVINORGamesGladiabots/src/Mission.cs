@@ -64,6 +64,7 @@ namespace GARVINOR.Games.Gladiabots
 			base.CopyData(originalObject);
 
 			var mission = (Mission)originalObject;
+			MapID = mission.MapID;
 			VictoryCondition = mission.VictoryCondition;
 			PlayerTutorialAIName = mission.PlayerTutorialAIName;
 			CPUAIName = mission.CPUAIName;
@@ -71,6 +72,10 @@ namespace GARVINOR.Games.Gladiabots
 			CPUBotConfigName = mission.CPUBotConfigName;
 			Timeout = mission.Timeout;
 			IntroductionOverride = mission.IntroductionOverride;
+			SetPlayerAIOnFirstLaunch = mission.SetPlayerAIOnFirstLaunch;
+			IsTutorial = mission.IsTutorial;
+			HidePlayerBotAINames = mission.HidePlayerBotAINames;
+			UseTutorialBGM = mission.UseTutorialBGM;
 		}
 
 

@@ -475,13 +475,17 @@ namespace GARVINOR.Games.Gladiabots
 
 		private IEnumerator WaitForVisibilityCoroutine(RectTransform rectTfm, bool visibility)
 		{
+			TutorialStep step = GetCurrentStep();
 			yield return null;
-			while (rectTfm.IsShownInHierarchy() != visibility)
+			while (GetCurrentStep() == step && rectTfm.IsShownInHierarchy() != visibility)
 			{
 				yield return null;
 			}
 
-			NextStep();
+			if (GetCurrentStep() == step)
+			{
+				NextStep();
+			}
 		}
 
 		#endregion
@@ -868,8 +872,8 @@ namespace GARVINOR.Games.Gladiabots
 		{
 			if (doNextStepAtLateUpdate)
 			{
-				DoNextStep();
 				doNextStepAtLateUpdate = false;
+				DoNextStep();
 			}
 		}
 
