@@ -209,5 +209,7 @@ public class GameRulesTests
 		Assert.Equal("DUEL", StartTests.Label("Canvas/ScreenTitle/Label"));
 		StartTests.Play("click Canvas/GameScreen/DeploymentPhase/ReadyButton\nclick Canvas/GameScreen/Playback/FastForwardButton\nwait 30");
 		Assert.Equal("VICTORY", StartTests.Label("Canvas/GameOverPanel/Title"));
+		StartTests.Play("click World/Ground\nclick Canvas/GameScreen/EditAIButton");
+		Assert.NotNull(StandInEngine.Find("Canvas/AIEditorScreen/AIListPanel"));
 	}
 }

@@ -192,7 +192,7 @@ namespace GARVINOR.Games.Gladiabots
             {
                 aiEditorScreen.ShowForAIEditionFromGame(GladiabotsGame.Instance.SelectedBotViewer.Bot.AI, mission);
             }
-            else if (mission.IsTutorialMission())
+            else if (mission != null && mission.IsTutorialMission())
             {
                 aiEditorScreen.ShowForAIEditionFromGame(TutorialPlayerAIStorageManager.Instance.GetObjects()[0], mission);
             }

@@ -71,6 +71,10 @@ namespace GARVINOR.Plugins.Audio
         /// </summary>
         private void Update()
         {
+            if (audioSrc == null)
+            {
+                return;
+            }
             if (followTimeScale)
             {
                 float target = Mathf.Clamp(Time.timeScale, minPitch, maxPitch);

@@ -116,8 +116,8 @@ public abstract class DataStorageManager<T_DATA> : DataStorageManager_Generic wh
 				AssertObjectsAreLoaded ();
 
 				serializableObject.SetManager (this);
-				loadedObjects.Add (serializableObject);
 				loadedObjectsByName.Add (serializableObject.Name, serializableObject);
+				loadedObjects.Add (serializableObject);
 
 				if (save)
 				{
@@ -128,7 +128,10 @@ public abstract class DataStorageManager<T_DATA> : DataStorageManager_Generic wh
 		public void DeleteObject (string objName, bool save = true)
 		{
 				T_DATA serializableObject = GetObject(objName);
-				DeleteObject (serializableObject, save);
+				if (serializableObject != null)
+				{
+						DeleteObject (serializableObject, save);
+				}
 		}
 
 	public override void DeleteObject_Generic (object serializableObject, bool save = true)

@@ -42,6 +42,10 @@ namespace GARVINOR.Plugins.UI
             {
                 SetLocalizationKey(label.text);
             }
+            else
+            {
+                previousLocalizedText = label.text;
+            }
         }
 
         public void SetLocalizationKey(string locKey)

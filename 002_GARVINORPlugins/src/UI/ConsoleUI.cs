@@ -71,7 +71,7 @@ namespace GARVINOR.Plugins.UI
 
             if (shouldDisplayStackTrace)
             {
-                string condensedStackTrace = stackTrace.Substring(0, stackTrace.Length - 1);
+                string condensedStackTrace = stackTrace.Length > 0 ? stackTrace.Substring(0, stackTrace.Length - 1) : stackTrace;
                 consoleTextBuilder.AppendFormat("<color={0}>{1}\n{2}</color>\n", colorStr, condition, condensedStackTrace);
             }
             else

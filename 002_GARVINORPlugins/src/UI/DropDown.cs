@@ -124,6 +124,10 @@ namespace GARVINOR.Plugins.UI
         {
             this.optionStrs = optionStrs;
 
+            foreach (DropDownOption oldOption in optionsTableRT.GetComponentsInChildren<DropDownOption>(true))
+            {
+                Destroy(oldOption.gameObject);
+            }
             for (int i = 0; i < this.optionStrs.Length; i++)
             {
                 GameObject optionGO = GameObject.Instantiate(optionPfb, Vector3.zero, Quaternion.identity) as GameObject;

@@ -70,6 +70,14 @@ namespace GARVINOR.Plugins.UI
         }
 
         /// <summary>
+        /// Counts from the frame this component is enabled in.
+        /// </summary>
+        private void OnEnable()
+        {
+            previousRealtimeSinceStartup = Time.realtimeSinceStartup;
+        }
+
+        /// <summary>
         /// Update method to update the FPS display.
         /// </summary>
         private void Update()

@@ -329,7 +329,7 @@ namespace GARVINOR.Plugins.UI
 
             if (hit)
             {
-                singleTouchStartScreenPos = worldPos;
+                singleTouchStartScreenPos = Input.mousePosition;
             }
 
             isDragging = false;
@@ -385,7 +385,7 @@ namespace GARVINOR.Plugins.UI
             {
                 if (!isDragging)
                 {
-                    float mouseDeltaSquared = Vector3.SqrMagnitude(worldPos - singleTouchStartScreenPos);
+                    float mouseDeltaSquared = Vector3.SqrMagnitude(Input.mousePosition - singleTouchStartScreenPos);
                     float minDeltaSquared = dragMinScreenPosDelta * dragMinScreenPosDelta;
                     if (mouseDeltaSquared >= minDeltaSquared)
                     {
@@ -462,6 +462,11 @@ namespace GARVINOR.Plugins.UI
         public void SetActive(bool active)
         {
             this.isActive = active;
+            if (!active)
+            {
+                StopDragging();
+                isDragEventRunning = false;
+            }
         }
 
         /// <summary>
@@ -508,7 +513,7 @@ namespace GARVINOR.Plugins.UI
         /// </summary>
         private void OnDisable()
         {
-            isDragging = false;
+            StopDragging();
             isDragEventRunning = false;
             isZooming = false;
         }

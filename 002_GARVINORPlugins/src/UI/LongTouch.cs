@@ -43,6 +43,7 @@ namespace GARVINOR.Plugins.UI
 		{
 			if (eventData.dragging)
 			{
+				StopLongTouch();
 				return;
 			}
 
@@ -79,8 +80,8 @@ namespace GARVINOR.Plugins.UI
 			}
 
 			// Moving more than maxScreenPosDelta pixels from the start stops the fill and clears
-			// the icon.
-			if (Vector3.Distance(touchStartScreenPos, Input.mousePosition) > maxScreenPosDelta)
+			// the icon, until the icon is full.
+			if (LongTouchIcon.Instance.Icon.fillAmount < 1f && Vector3.Distance(touchStartScreenPos, Input.mousePosition) > maxScreenPosDelta)
 			{
 				StopLongTouch();
 				return;

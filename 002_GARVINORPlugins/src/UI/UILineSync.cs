@@ -39,6 +39,10 @@ namespace GARVINOR.Plugins.UI
 
 		private void Sync()
 		{
+			if (startRectTfm == null || endRectTfm == null)
+			{
+				return;
+			}
 			Vector3 startToEnd = endRectTfm.position - startRectTfm.position;
 			float vectorLength = startToEnd.ToXYVector2().magnitude / lineRectTfm.lossyScale.x;
 

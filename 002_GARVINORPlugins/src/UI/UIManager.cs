@@ -81,9 +81,10 @@ namespace GARVINOR.Plugins.UI
 		public void UnegisterShortcutHandler(IUIShortcutHandler shortcutHandler)
 		{
 			KeyCode shortcut = shortcutHandler.GetShortcut();
-			List<IUIShortcutHandler> handlers = shortcutHandlers[shortcut];
+			List<IUIShortcutHandler> handlers = null;
+			shortcutHandlers.TryGetValue(shortcut, out handlers);
 
-			if (!handlers.Contains(shortcutHandler))
+			if (handlers == null || !handlers.Contains(shortcutHandler))
 			{
 				Debug.LogWarningFormat(
 					"{0} not registered for {1} shortcut!",

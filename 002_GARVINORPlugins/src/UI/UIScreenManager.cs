@@ -38,6 +38,7 @@ namespace GARVINOR.Plugins.UI
 		public void SetCurrentScreen(UIScreen screen)
 		{
 			if (CurrentScreen != null
+			&&  CurrentScreen != screen
 			&&  PreviousScreen != CurrentScreen)
 			{
 				PreviousScreen = CurrentScreen;
