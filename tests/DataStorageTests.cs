@@ -12,12 +12,6 @@ public class DataStorageTests
 		Program.Start();
 	}
 
-	static void Relaunch()
-	{
-		StandInEngine.Reset();
-		Program.Start();
-	}
-
 	[Fact]
 	public void DuplicateAndDeleteAreSaved()
 	{
@@ -26,7 +20,7 @@ public class DataStorageTests
 		Assert.Equal(fighter.Nodes.Count, copy.Nodes.Count);
 		fighter.Delete();
 
-		Relaunch();
+		StartTests.Launch();
 		Assert.Null(PlayerAIStorageManager.Instance.GetObject("Fighter", false));
 		Assert.Equal(copy.Nodes.Count, PlayerAIStorageManager.Instance.GetObject("Fighter Copy").Nodes.Count);
 	}
@@ -35,7 +29,7 @@ public class DataStorageTests
 	public void NameLoadedTwiceIsKeptOnce()
 	{
 		PlayerPrefs.SetString("PlayerBlueprints_0", "[{\"Name\":\"a\",\"weaponModule\":\"Shotgun\"},{\"Name\":\"a\",\"weaponModule\":\"Railgun\"}]");
-		Relaunch();
+		StartTests.Launch();
 		Assert.Equal(1, PlayerBlueprintStorageManager.Instance.GetObjectsCount());
 		Assert.Equal(WeaponModule.Shotgun, PlayerBlueprintStorageManager.Instance.GetObject("a").weaponModule);
 	}

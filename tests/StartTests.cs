@@ -29,7 +29,7 @@ public class StartTests : IDisposable
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 	}
 
-	static void Launch()
+	internal static void Launch()
 	{
 		StandInEngine.Reset();
 		Program.Start();
