@@ -145,11 +145,11 @@ namespace GARVINOR.Games.Gladiabots {
 					break;
 				case AINodeType.Action:
 					actionIcon.sprite = GladiabotsGame.Instance.GetActionSprite(Node.Action);
-					((Graphic) actionIcon).rectTransform.SetVisibility(actionIcon.sprite != null);
+					actionIcon.rectTransform.SetVisibility(actionIcon.sprite != null);
 					break;
 				case AINodeType.Condition:
 					conditionIcon.sprite = GladiabotsGame.Instance.GetConditionSprite(Node.Condition);
-					((Graphic) conditionIcon).rectTransform.SetVisibility(conditionIcon.sprite != null);
+					conditionIcon.rectTransform.SetVisibility(conditionIcon.sprite != null);
 					negativeConditionIcon.enabled = Node.NegativeCondition;
 					break;
 			}
@@ -160,7 +160,7 @@ namespace GARVINOR.Games.Gladiabots {
 				if (isTargetTypeIconVisible) {
 					targetTypeIcon.sprite = GladiabotsGame.Instance.GetTargetTypeSprite(Node.TargetType);
 				}
-				((Graphic) targetTypeIcon).rectTransform.SetVisibility(isTargetTypeIconVisible && targetTypeIcon.sprite != null);
+				targetTypeIcon.rectTransform.SetVisibility(isTargetTypeIconVisible && targetTypeIcon.sprite != null);
 
 				if (Node.TargetSelector != AINodeTargetSelector.Undefined) {
 					targetSelectorIcon.sprite = GladiabotsGame.Instance.GetTargetSelectorSprite(Node.TargetSelector);

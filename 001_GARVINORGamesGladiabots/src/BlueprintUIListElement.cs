@@ -46,7 +46,7 @@ namespace GARVINOR.Games.Gladiabots
             List<string> usedBPNames = new List<string>();
             for (int i = 0; i < blueprints.Count; i++)
             {
-                if ((object)blueprints[i] == (object)ElementData) continue;
+                if (blueprints[i] == ElementData) continue;
                 usedBPNames.Add(blueprints[i].Name);
             }
             TextInputPanel.Instance.ShowFor("ENTER BLUEPRINT NAME", "<Blueprint name>", ElementData.Name,

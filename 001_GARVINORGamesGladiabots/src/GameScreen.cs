@@ -251,7 +251,7 @@ namespace GARVINOR.Games.Gladiabots
                     remainingTime -= GladiabotsGame.Instance.GetCurrentTurnTime();
                 }
 
-                double remainingTimeD = (double)remainingTime / 1000.0;
+                double remainingTimeD = remainingTime / 1000.0;
                 remainingTimeD += 0.999;
                 TimeSpan remainingTimeTS = TimeSpan.FromSeconds(remainingTimeD);
 

@@ -68,7 +68,7 @@ namespace GARVINOR.Games.Gladiabots
 
 		public void StopHighlight()
 		{
-			this.SetModel((RectTransform)null);
+			this.SetModel(null);
 		}
 	}
 
@@ -95,7 +95,7 @@ namespace GARVINOR.Games.Gladiabots
 
 		public void StopHighlight()
 		{
-			this.SetModel((Transform)null);
+			this.SetModel(null);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace ProBuilder2.Examples
 			Color[] hue = new Color[smCount];
 
 			for(int i = 0; i < smCount; i++)
-				hue[i] = HSVtoRGB( (float)i/(float)smCount * 360f, 1f, 1f );
+				hue[i] = HSVtoRGB( (float)i/smCount * 360f, 1f, 1f );
 
 			Color[] colors = pb.colors;
 
