@@ -21,8 +21,7 @@ namespace GARVINOR.Games.Gladiabots
 		{
 			var selectedElementIndex = this.aiList.GetSelectedElementIndex();
 
-			var AIs = GladiabotsGame.Instance.GetAIs();
-			this.aiList.SetData(AIs);
+			this.aiList.SetData(GladiabotsGame.Instance.GetAIs());
 
 			if (keepSelection)
 			{

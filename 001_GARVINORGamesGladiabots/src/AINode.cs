@@ -258,8 +258,7 @@ namespace GARVINOR.Games.Gladiabots
                     break;
 
                 case AINodeType.Action:
-                    string act = Action.ToString();
-                    nodeString = string.Format("{0} {1}", act, filtersString);
+                    nodeString = string.Format("{0} {1}", Action.ToString(), filtersString);
                     break;
             }
 

@@ -239,8 +239,7 @@ namespace GARVINOR.Games.Gladiabots {
 			Plugins.Collection.CollectionTools.Init(ref selectedFilters, null);
 			for (int i=0; i<filterCategoryList.GetElementCount(); i++) {
 				AINodeTargetFilterCategoryUIListElement element = filterCategoryList.GetElement(i) as AINodeTargetFilterCategoryUIListElement;
-				List<AINodeTargetFilter> elementSelectedFilter = element.GetSelectedFilters();
-				selectedFilters.AddRange(elementSelectedFilter);
+				selectedFilters.AddRange(element.GetSelectedFilters());
 			}
 			return selectedFilters;
 		}

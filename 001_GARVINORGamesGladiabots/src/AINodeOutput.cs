@@ -52,9 +52,7 @@ namespace GARVINOR.Games.Gladiabots {
 			iconRT.SetVisibility(linkedNodeViewer == null);
 			linkRT.SetVisibility(linkedNodeViewer != null);
 
-			bool linkDeleteButtonVisibility = (linkedNodeViewer != null && !aiViewer.ReadOnly);
-
-			SetDeleteButtonVisibility(linkDeleteButtonVisibility);
+			SetDeleteButtonVisibility(linkedNodeViewer != null && !aiViewer.ReadOnly);
 			UpdateLinkVector(true);
 			SetDraggability(linkedNodeViewer == null);
 		}

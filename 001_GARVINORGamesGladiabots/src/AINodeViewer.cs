@@ -169,17 +169,15 @@ namespace GARVINOR.Games.Gladiabots {
 					targetSelectorIconContainer.Hide();
 				}
 
-				int iconIndex = 0;
 				int filtersCount = 0;
 				for (int i = 0; i < targetParamsIcons.Length; i++) {
-					bool iconVisibility = (iconIndex < Node.TargetFilters.Count);
+					bool iconVisibility = (i < Node.TargetFilters.Count);
 
 					targetParamsIcons[i].gameObject.SetActive(iconVisibility);
 					if (iconVisibility) {
-						targetParamsIcons[i].sprite = GladiabotsGame.Instance.GetTargetFilterSprite(Node.TargetFilters[iconIndex]);
+						targetParamsIcons[i].sprite = GladiabotsGame.Instance.GetTargetFilterSprite(Node.TargetFilters[i]);
 						filtersCount++;
 					}
-					iconIndex++;
 				}
 				targetParamsIconsRectTfm.SetVisibility(filtersCount > 0);
 			}
@@ -291,9 +289,7 @@ namespace GARVINOR.Games.Gladiabots {
 				return -1;
 			}
 			Vector2 position = Node.Position + duplicatePositionOffset;
-			int nodeID = aiViewer.DuplicateNode(Node, position);
-
-			return nodeID;
+			return aiViewer.DuplicateNode(Node, position);
 		}
 		public void Delete() {
 			if (aiViewer.ReadOnly) {

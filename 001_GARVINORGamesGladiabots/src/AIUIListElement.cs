@@ -13,8 +13,7 @@ namespace GARVINOR.Games.Gladiabots {
 			base.SetData(ai);
 
 			// Set the ui elements according to the AI
-			string name = ElementData.Name;
-			nameLabel.text = name;
+			nameLabel.text = ElementData.Name;
 		}
 
 		protected override void OnToggleClicked() {

@@ -25,8 +25,7 @@ namespace GARVINOR.Games.Gladiabots
         */
         public void UpdateAIList()
         {
-            System.Collections.Generic.List<AI> ais = GladiabotsGame.Instance.GetAIs();
-            aiList.SetData(ais);
+            aiList.SetData(GladiabotsGame.Instance.GetAIs());
         }
     }
 }

@@ -36,8 +36,7 @@ namespace GARVINOR.Games.Gladiabots
 
         public BlueprintStats GetStats()
         {
-            BlueprintStats stats;
-            stats = new BlueprintStats();
+            BlueprintStats stats = new BlueprintStats();
             stats += ModuleManager.Instance.GetLocomotionModuleConfig(this.locomotionModule).Stats;
             stats += ModuleManager.Instance.GetWeaponModuleConfig(this.weaponModule).Stats;
             stats += ModuleManager.Instance.GetArmorModuleConfig(this.armorModule).Stats;

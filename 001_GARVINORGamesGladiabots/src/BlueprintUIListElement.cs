@@ -20,8 +20,7 @@ namespace GARVINOR.Games.Gladiabots
 			base.SetData(blueprint);
 
 			// Set the ui elements according to the blueprint
-			string name = ElementData.Name;
-			nameLabel.text = name;
+			nameLabel.text = ElementData.Name;
 
 			BlueprintStats stats = ElementData.GetStats();
 			mobilityStatBar.SetValue(stats.Mobility);

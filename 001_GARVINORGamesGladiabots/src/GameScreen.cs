@@ -62,8 +62,7 @@ namespace GARVINOR.Games.Gladiabots
                 }
             }
 
-            Match match = new Match(mission, canChangeAI, keepSameAI);
-            Init(match, mission, displayIntro);
+            Init(new Match(mission, canChangeAI, keepSameAI), mission, displayIntro);
         }
         public void ReplayMission()
         {

@@ -7,8 +7,7 @@ namespace GARVINOR.Games.Gladiabots
 	{
 		private void Start()
 		{
-			var txt = GetComponent<Text>();
-			txt.text = "Alpha 3.2";
+			GetComponent<Text>().text = "Alpha 3.2";
 		}
 	}
 }

@@ -106,8 +106,7 @@ namespace GARVINOR.Games.Gladiabots
 
         public AI GetAI(string aiName)
         {
-            AI ai = PlayerAIStorageManager.Instance.GetObject(aiName);
-            return ai;
+            return PlayerAIStorageManager.Instance.GetObject(aiName);
         }
 
         public void SaveAIs()
@@ -124,8 +123,7 @@ namespace GARVINOR.Games.Gladiabots
 
         public Blueprint GetBlueprint(string blueprintName)
         {
-            Blueprint blueprint = PlayerBlueprintStorageManager.Instance.GetObject(blueprintName);
-            return blueprint;
+            return PlayerBlueprintStorageManager.Instance.GetObject(blueprintName);
         }
 
         public void SaveBlueprints()
