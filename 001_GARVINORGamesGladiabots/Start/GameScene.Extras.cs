@@ -30,9 +30,9 @@ namespace GARVINOR.Games.Gladiabots
             UnityEngine.Transform title = Canvas.Find("TitleScreen");
             SceneKit.Label(title, "GameVersion").gameObject.AddComponent<GameVersionLabel>();
             SceneKit.Set(title.Find("PlayButton").GetComponent<AdvancedButton>(), "shortcut", KeyCode.Return);
-            foreach (string list in new[] { "OfflineMissionsScreen", "TutorialMissionsScreen" })
+            foreach (string missionsScreen in new[] { "OfflineMissionsScreen", "TutorialMissionsScreen" })
             {
-                SceneKit.Set(Canvas.Find(list + "/BackButton").GetComponent<AdvancedButton>(), "shortcut", KeyCode.Escape);
+                SceneKit.Set(Canvas.Find(missionsScreen + "/BackButton").GetComponent<AdvancedButton>(), "shortcut", KeyCode.Escape);
             }
 
             // Click sounds (clip names of the audio manager) on every button and toggle, prefabs included.

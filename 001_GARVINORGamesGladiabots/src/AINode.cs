@@ -79,11 +79,11 @@ namespace GARVINOR.Games.Gladiabots
         /// Duplicates the settings for a new node: OutputIDs is not copied and keeps its empty
         /// initial list, while the copied ID and position are overwritten right after.
         /// </summary>
-        public AINode(AINode originalNode, int ID, Vector2 position)
+        public AINode(AINode originalNode, int id, Vector2 position)
         {
             Copy(originalNode, false);
 
-            this.ID = ID;
+            ID = id;
             Position = position;
         }
 
@@ -502,9 +502,9 @@ namespace GARVINOR.Games.Gladiabots
 
                 for (int f = 0; f < categoryConfig.Filters.Length; f++)
                 {
-                    AINodeTargetFilter validFilter = categoryConfig.Filters[f];
+                    AINodeTargetFilter categoryFilter = categoryConfig.Filters[f];
 
-                    if (validFilters != null && validFilters.Contains(validFilter))
+                    if (validFilters != null && validFilters.Contains(categoryFilter))
                     {
                         validFilterCategories.Add(categoryConfig.Category);
                         break;

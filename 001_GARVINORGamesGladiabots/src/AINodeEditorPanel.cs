@@ -143,10 +143,10 @@ namespace GARVINOR.Games.Gladiabots {
 				}
 			}
 			if (nodeCopy.Type == AINodeType.Condition) {
-				List<AINodeCondition> validCondition = nodeCopy.GetValidConditions();
-				if (!validCondition.Contains(nodeCopy.Condition)) {
-					if (validCondition.Count > 0) {
-						nodeCopy.Condition = validCondition[0];
+				List<AINodeCondition> validConditions = nodeCopy.GetValidConditions();
+				if (!validConditions.Contains(nodeCopy.Condition)) {
+					if (validConditions.Count > 0) {
+						nodeCopy.Condition = validConditions[0];
 					} else {
 						nodeCopy.Condition = AINodeCondition.Exists;
 					}
@@ -203,9 +203,9 @@ namespace GARVINOR.Games.Gladiabots {
 					targetTypeIcon.rectTransform.SetVisibility(targetTypeIcon.sprite != null, false);
 				}
 			}
-			bool hastargetSelector = nodeCopy.GetValidTargetSelectors().Count > 0;
-			targetSelectorGroupRectTfm.SetVisibility(hastargetSelector, false);
-			if (hastargetSelector) {
+			bool hasTargetSelector = nodeCopy.GetValidTargetSelectors().Count > 0;
+			targetSelectorGroupRectTfm.SetVisibility(hasTargetSelector, false);
+			if (hasTargetSelector) {
 				selectTargetSelectorLabel.SetVisibility(!isTargetSelectorSelected, false);
 				targetSelectorLabel.rectTransform.SetVisibility(isTargetSelectorSelected, false);
 				targetSelectorIcon.rectTransform.SetVisibility(isTargetSelectorSelected, false);
@@ -225,7 +225,7 @@ namespace GARVINOR.Games.Gladiabots {
 			}
 			applyButton.interactable = 
 				(isTargetTypeSelected || !hasTargetType) && 
-				(isTargetSelectorSelected || !hastargetSelector) &&
+				(isTargetSelectorSelected || !hasTargetSelector) &&
 				((nodeCopy.Type == AINodeType.Action && isActionSelected) || (nodeCopy.Type == AINodeType.Condition && isConditionSelected));
 		}
 

@@ -13,10 +13,10 @@ namespace GARVINOR.Games.Gladiabots {
 		// PUBLIC METHODS
 		// --------------------------------------------------------------
 
-		public override void SetData(AINodeTargetSelector type) {	
-			base.SetData(type);
-			label.text = type.ToString();
-			Sprite iconSprite = GladiabotsGame.Instance.GetTargetSelectorSprite(type);
+		public override void SetData(AINodeTargetSelector selector) {	
+			base.SetData(selector);
+			label.text = selector.ToString();
+			Sprite iconSprite = GladiabotsGame.Instance.GetTargetSelectorSprite(selector);
 			if (iconSprite != null) {
 				icon.sprite = iconSprite;
 			}

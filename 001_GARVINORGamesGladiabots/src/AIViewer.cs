@@ -298,10 +298,10 @@ namespace GARVINOR.Games.Gladiabots
             Zoom(this.zoomSpeed);
         }
 
-        private void Zoom(float zoomSpeed)
+        private void Zoom(float factor)
         {
-            this.nodesContainer.localScale *= zoomSpeed;
-            this.nodesContainer.localPosition *= zoomSpeed;
+            this.nodesContainer.localScale *= factor;
+            this.nodesContainer.localPosition *= factor;
         }
 
         public void SaveAI()

@@ -80,7 +80,7 @@ namespace GARVINOR.Games.Gladiabots
 						this.ScoreBall(this.ActionTarget as Base);
 					}
 
-					if(this.ActionNode.Action == AINodeAction.Capture && this.ActionTarget is Hotspot && !this.CapturedHotspot())
+					if(this.ActionNode.Action == AINodeAction.Capture && this.ActionTarget is Hotspot && !this.HasCapturedHotspot())
 					{
 						this.TryCaptureHotspot(this.ActionTarget as Hotspot);
 					}
@@ -244,7 +244,7 @@ namespace GARVINOR.Games.Gladiabots
 				switch(conditionNode.Condition)
 				{
 				case AINodeCondition.HasBall: result = (targetBot != null && targetBot.HasBall()); break;
-				case AINodeCondition.IsOnHotspot: result = (targetBot != null && targetBot.CapturedHotspot()); break;
+				case AINodeCondition.IsOnHotspot: result = (targetBot != null && targetBot.HasCapturedHotspot()); break;
 				case AINodeCondition.IsAtShortRange: result = this.IsAtShortRange(target); break;
 				case AINodeCondition.IsAtMediumRange: result = this.IsAtMediumRange(target); break;
 				case AINodeCondition.IsAtLongRange: result = this.IsAtLongRange(target); break;
@@ -276,7 +276,7 @@ namespace GARVINOR.Games.Gladiabots
 		{
 			if(actionNode.RequireTarget() && this.ActionTarget == null) return;
 
-			if(actionNode.IsMoveAction() && this.CapturedHotspot())
+			if(actionNode.IsMoveAction() && this.HasCapturedHotspot())
 			{
 				this.FreeHotspot();
 			}
@@ -494,7 +494,7 @@ namespace GARVINOR.Games.Gladiabots
 		}
 		private bool OnHotspotEntityFilterMethod(Entity entity)
 		{
-			return (entity is Bot && (entity as Bot).CapturedHotspot());
+			return (entity is Bot && (entity as Bot).HasCapturedHotspot());
 		}
 		private bool NotOnHotspotEntityFilterMethod(Entity entity)
 		{
@@ -761,7 +761,7 @@ namespace GARVINOR.Games.Gladiabots
 			}
 
 			long power = Config.AttackPower;
-			if(targetBot.CapturedHotspot())
+			if(targetBot.HasCapturedHotspot())
 			{
 				power /= 2L;
 			}
@@ -825,7 +825,7 @@ namespace GARVINOR.Games.Gladiabots
 			GladiabotsGame.Instance.IncPlayerScore(this.PlayerID);
 		}
 
-		public bool CapturedHotspot()
+		public bool HasCapturedHotspot()
 		{
 			return (this.capturedHotspot != null);
 		}
@@ -848,7 +848,7 @@ namespace GARVINOR.Games.Gladiabots
 
 		public void FreeHotspot()
 		{
-			if(!this.CapturedHotspot()) return;
+			if(!this.HasCapturedHotspot()) return;
 
 			this.capturedHotspot.Free();
 			this.capturedHotspot = null;
@@ -922,7 +922,7 @@ namespace GARVINOR.Games.Gladiabots
 			{
 				this.DropBall();
 			}
-			if(this.CapturedHotspot())
+			if(this.HasCapturedHotspot())
 			{
 				this.FreeHotspot();
 			}

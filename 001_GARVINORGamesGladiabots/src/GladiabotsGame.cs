@@ -653,8 +653,8 @@ namespace GARVINOR.Games.Gladiabots
                 indexedTargetTypeSprites = new Dictionary<int, Sprite>();
                 for (int i = 0; i < config.TargetTypeConfigs.Length; i++)
                 {
-                    AINodeTargetTypeConfig conditionConfig = config.TargetTypeConfigs[i];
-                    indexedTargetTypeSprites.Add((int)conditionConfig.TargetType, conditionConfig.Sprite);
+                    AINodeTargetTypeConfig targetTypeConfig = config.TargetTypeConfigs[i];
+                    indexedTargetTypeSprites.Add((int)targetTypeConfig.TargetType, targetTypeConfig.Sprite);
                 }
             }
             indexedTargetTypeSprites.TryGetValue((int)targetType, out targetTypeSprite);
@@ -669,8 +669,8 @@ namespace GARVINOR.Games.Gladiabots
                 indexedTargetFilterSprites = new Dictionary<int, Sprite>();
                 for (int i = 0; i < config.TargetFilterConfigs.Length; i++)
                 {
-                    AINodeTargetFilterConfig conditionConfig = config.TargetFilterConfigs[i];
-                    indexedTargetFilterSprites.Add((int)conditionConfig.TargetFilter, conditionConfig.Sprite);
+                    AINodeTargetFilterConfig targetFilterConfig = config.TargetFilterConfigs[i];
+                    indexedTargetFilterSprites.Add((int)targetFilterConfig.TargetFilter, targetFilterConfig.Sprite);
                 }
             }
             indexedTargetFilterSprites.TryGetValue((int)targetFilter, out targetFilterSprite);
@@ -685,8 +685,8 @@ namespace GARVINOR.Games.Gladiabots
                 indexedTargetSelectorSprites = new Dictionary<int, Sprite>();
                 for (int i = 0; i < config.TargetSelectorConfigs.Length; i++)
                 {
-                    AINodeTargetSelectorConfig conditionConfig = config.TargetSelectorConfigs[i];
-                    indexedTargetSelectorSprites.Add((int)conditionConfig.TargetSelector, conditionConfig.Sprite);
+                    AINodeTargetSelectorConfig targetSelectorConfig = config.TargetSelectorConfigs[i];
+                    indexedTargetSelectorSprites.Add((int)targetSelectorConfig.TargetSelector, targetSelectorConfig.Sprite);
                 }
             }
             indexedTargetSelectorSprites.TryGetValue((int)targetSelector, out targetSelectorSprite);

@@ -16,8 +16,8 @@ namespace GARVINOR.Games.Gladiabots {
 			moduleList = GetComponentInChildren<ModuleUIList<T_MODULE>>();
 		}
 
-		public void ShowFor(T_MODULE[] moduleNames, GameObject elementPfb, int currentModuleIndex) {
-			moduleList.SetData(moduleNames, elementPfb);
+		public void ShowFor(T_MODULE[] modules, GameObject elementPfb, int currentModuleIndex) {
+			moduleList.SetData(modules, elementPfb);
 			moduleList.SelectElementByIndex(currentModuleIndex);
 			Show();
 		}

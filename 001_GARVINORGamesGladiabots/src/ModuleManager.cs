@@ -34,7 +34,7 @@ namespace GARVINOR.Games.Gladiabots
 
 		#region METHODS
 
-		private void AssertModuleConfigIndexation<T_MODULE>(ref ModuleConfig<T_MODULE>[] moduleConfigs, ref Dictionary<T_MODULE, ModuleConfig<T_MODULE>> indexedModuleConfigs)
+		private void AssertModuleConfigIndexation<T_MODULE>(ModuleConfig<T_MODULE>[] moduleConfigs, ref Dictionary<T_MODULE, ModuleConfig<T_MODULE>> indexedModuleConfigs)
 		{
 			if (indexedModuleConfigs == null)
 			{
@@ -49,29 +49,25 @@ namespace GARVINOR.Games.Gladiabots
 
 		public LocomotionModuleConfig GetLocomotionModuleConfig(LocomotionModule module)
 		{
-			ModuleConfig<LocomotionModule>[] tmp = this.locomotionModuleConfigs;
-			AssertModuleConfigIndexation(ref tmp, ref this.indexedLocomotionModuleConfigs);
+			AssertModuleConfigIndexation(this.locomotionModuleConfigs, ref this.indexedLocomotionModuleConfigs);
 			return (LocomotionModuleConfig)this.indexedLocomotionModuleConfigs[module];
 		}
 
 		public ArmorModuleConfig GetArmorModuleConfig(ArmorModule module)
 		{
-			ModuleConfig<ArmorModule>[] tmp = this.armorModuleConfigs;
-			AssertModuleConfigIndexation(ref tmp, ref this.indexedArmorModuleConfigs);
+			AssertModuleConfigIndexation(this.armorModuleConfigs, ref this.indexedArmorModuleConfigs);
 			return (ArmorModuleConfig)this.indexedArmorModuleConfigs[module];
 		}
 
 		public WeaponModuleConfig GetWeaponModuleConfig(WeaponModule module)
 		{
-			ModuleConfig<WeaponModule>[] tmp = this.weaponModuleConfigs;
-			AssertModuleConfigIndexation(ref tmp, ref this.indexedWeaponModuleConfigs);
+			AssertModuleConfigIndexation(this.weaponModuleConfigs, ref this.indexedWeaponModuleConfigs);
 			return (WeaponModuleConfig)this.indexedWeaponModuleConfigs[module];
 		}
 
 		public CapacityModuleConfig GetCapacityModuleConfig(CapacityModule module)
 		{
-			ModuleConfig<CapacityModule>[] tmp = this.capacityModuleConfigs;
-			AssertModuleConfigIndexation(ref tmp, ref this.indexedCapacityModuleConfigs);
+			AssertModuleConfigIndexation(this.capacityModuleConfigs, ref this.indexedCapacityModuleConfigs);
 			return (CapacityModuleConfig)this.indexedCapacityModuleConfigs[module];
 		}
 

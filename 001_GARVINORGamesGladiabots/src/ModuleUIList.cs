@@ -4,7 +4,7 @@ using GARVINOR.Plugins.UI;
 using GARVINOR.Plugins.Enum;
 
 namespace GARVINOR.Games.Gladiabots {
-	public class ModuleUIList<MODULE_T> : ToggleList<MODULE_T> {
+	public class ModuleUIList<T_MODULE> : ToggleList<T_MODULE> {
 		
 	}
 }
