@@ -32,7 +32,7 @@ namespace GARVINOR.Games.Gladiabots
 			{
 				case EntityEventType.Base_Score :
 					vfxAnimator.SetTrigger("Score");
-					AudioManager.Instance.PlaySFX((Entity.PlayerID == 1) ? "Player1Score" : "Player2Score");
+					AudioManager.Instance.PlaySFX((Entity.PlayerID == Constants.PLAYER_ID) ? "Player1Score" : "Player2Score");
 					break;
 				
 				default :

@@ -55,7 +55,7 @@ namespace GARVINOR.Games.Gladiabots
                     ElementData.Save();
                     BlueprintListPanel.Instance.UpdateList();
                 },
-                null, "'\"");            
+                null, TextInputPanel.SQL_UNSAFE_CHARS);            
         }
 
         public void OnDuplicateButtonClick()
@@ -72,7 +72,7 @@ namespace GARVINOR.Games.Gladiabots
                     ElementData.Duplicate(blueprintName);
                     BlueprintListPanel.Instance.UpdateList();
                 },
-                null, "'\"");
+                null, TextInputPanel.SQL_UNSAFE_CHARS);
         }
 
         public void OnDeleteButtonClick()

@@ -25,7 +25,7 @@ namespace GARVINOR.Games.Gladiabots
 
 		public Bot(int playerID, Vector3L position) : base(playerID, position)
 		{
-			this.forwardDirection = (this.PlayerID == 1 ? Vector3L.right : Vector3L.left);
+			this.forwardDirection = (this.PlayerID == Constants.PLAYER_ID ? Vector3L.right : Vector3L.left);
 		}
 
 		public override void PreTurn ()

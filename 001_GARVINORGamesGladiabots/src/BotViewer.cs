@@ -74,8 +74,8 @@ namespace GARVINOR.Games.Gladiabots
             Bot = Entity as Bot;
 
             // Visual
-            actionIcon.enabled          = (Bot.PlayerID == 1);
-            actionTargetIcon.enabled    = (Bot.PlayerID == 1);
+            actionIcon.enabled          = (Bot.PlayerID == Constants.PLAYER_ID);
+            actionTargetIcon.enabled    = (Bot.PlayerID == Constants.PLAYER_ID);
             shortRangeRectTfm.sizeDelta = Bot.Config.ShortRange * 2f / 1000f * Vector2.one;
             mediumRangeRectTfm.sizeDelta = Bot.Config.MediumRange * 2f / 1000f * Vector2.one;
             longRangeRectTfm.sizeDelta  = Bot.Config.LongRange * 2f / 1000f * Vector2.one;
@@ -101,7 +101,7 @@ namespace GARVINOR.Games.Gladiabots
             healthBarGroup.SetVisibility(showIndicators);
             shieldBarGroup.SetVisibility(showIndicators && Bot.Config.ShieldArmor > 0);
 
-            bool showNameLabel = (!showIndicators && Bot.PlayerID == 1);
+            bool showNameLabel = (!showIndicators && Bot.PlayerID == Constants.PLAYER_ID);
             aiNameLabel.rectTransform.SetVisibility(showNameLabel);
             if (showNameLabel)
             {
@@ -127,7 +127,7 @@ namespace GARVINOR.Games.Gladiabots
             base.UpdateViewer();
             UpdateAINameLabel();
 
-            if (Bot.PlayerID == 1)
+            if (Bot.PlayerID == Constants.PLAYER_ID)
             {
                 actionIcon.enabled          = (Bot.ActionNode != null);
                 actionTargetIcon.enabled    = (Bot.ActionNode != null);
@@ -280,7 +280,7 @@ namespace GARVINOR.Games.Gladiabots
             if (IsSelected()) return;
 
             // Only player bots can be user-selected
-            if (Bot.PlayerID != 1 && GladiabotsGame.Instance.DebugMode == false)
+            if (Bot.PlayerID != Constants.PLAYER_ID && GladiabotsGame.Instance.DebugMode == false)
             {
                 return;
             }

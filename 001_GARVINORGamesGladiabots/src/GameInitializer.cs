@@ -56,7 +56,7 @@ namespace GARVINOR.Games.Gladiabots
 			}
 			Debug.Log("Game Object pool manager initialized");
 			
-			var launchCount = GladiabotsPlayerStatManager.Instance.GetStatInt("GameLaunchCount", 0);
+			var launchCount = GladiabotsPlayerStatManager.Instance.GetStatInt(GladiabotsPlayerStatManager.GameLaunchCount, 0);
 			// Clean up player data only on first launch.
 			// This needs to be done after the initilizations of the player data managers, because they
 			// sync themselves from the web either initially or on successive loads.
@@ -71,13 +71,13 @@ namespace GARVINOR.Games.Gladiabots
 			}
 
 			// Increment game launch count
-			GladiabotsPlayerStatManager.Instance.IncrementStat("GameLaunchCount", 1);
-			GladiabotsPlayerStatManager.Instance.SetStat("GameVersion", "Alpha 3.2");
+			GladiabotsPlayerStatManager.Instance.IncrementStat(GladiabotsPlayerStatManager.GameLaunchCount, 1);
+			GladiabotsPlayerStatManager.Instance.SetStat(GladiabotsPlayerStatManager.GameVersion, GladiabotsGame.Version);
 
 			// Record current device info
-			GladiabotsPlayerStatManager.Instance.SetStat("DeviceModel", SystemInfo.deviceModel);
-			GladiabotsPlayerStatManager.Instance.SetStat("DeviceResolution", string.Format("{0}x{1}@{2}fps ({3})", Screen.currentResolution.width, Screen.currentResolution.height, Screen.currentResolution.refreshRate, Screen.fullScreen ? "Fullscreen" : "Windowed"));
-			GladiabotsPlayerStatManager.Instance.SetStat("DeviceOS", SystemInfo.operatingSystem);
+			GladiabotsPlayerStatManager.Instance.SetStat(GladiabotsPlayerStatManager.DeviceModel, SystemInfo.deviceModel);
+			GladiabotsPlayerStatManager.Instance.SetStat(GladiabotsPlayerStatManager.DeviceResolution, string.Format("{0}x{1}@{2}fps ({3})", Screen.currentResolution.width, Screen.currentResolution.height, Screen.currentResolution.refreshRate, Screen.fullScreen ? "Fullscreen" : "Windowed"));
+			GladiabotsPlayerStatManager.Instance.SetStat(GladiabotsPlayerStatManager.DeviceOS, SystemInfo.operatingSystem);
 
 			Debug.Log("Initialization complete, load game scene...");
 			this.IsInitialized = true;

@@ -47,8 +47,8 @@ namespace GARVINOR.Games.Gladiabots
         public void PlayMission(Mission mission, bool canChangeAI = true, bool displayIntro = true, bool keepSameAI = false)
         {
             int missionLaunchCount = mission.GetLaunchCount();
-            int gameTotalMissionLaunchCount = GladiabotsPlayerStatManager.Instance.GetStatInt("TotalMissionLaunchCount");
-            int gamePreviousAdsDisplayTotalMissionLaunchCount = GladiabotsPlayerStatManager.Instance.GetStatInt("PreviousAdsDisplayTotalMissionLaunchCount");
+            int gameTotalMissionLaunchCount = GladiabotsPlayerStatManager.Instance.GetStatInt(GladiabotsPlayerStatManager.TotalMissionLaunchCount);
+            int gamePreviousAdsDisplayTotalMissionLaunchCount = GladiabotsPlayerStatManager.Instance.GetStatInt(GladiabotsPlayerStatManager.PreviousAdsDisplayTotalMissionLaunchCount);
 
             bool hasGameEnoughLaunch = gameTotalMissionLaunchCount >= gamePreviousAdsDisplayTotalMissionLaunchCount + adsMissionLaunchPeriod;
             bool hasMissionEnoughLaunch = missionLaunchCount >= 1;
@@ -56,8 +56,8 @@ namespace GARVINOR.Games.Gladiabots
             {
                 if (AdvertisementManager.Instance.DisplayAds())
                 {
-                    GladiabotsPlayerStatManager.Instance.SetStat("PreviousAdsDisplayTotalMissionLaunchCount", gameTotalMissionLaunchCount);
-                    GladiabotsPlayerStatManager.Instance.IncrementStat("AdsDisplayCount", 1);
+                    GladiabotsPlayerStatManager.Instance.SetStat(GladiabotsPlayerStatManager.PreviousAdsDisplayTotalMissionLaunchCount, gameTotalMissionLaunchCount);
+                    GladiabotsPlayerStatManager.Instance.IncrementStat(GladiabotsPlayerStatManager.AdsDisplayCount, 1);
                     AnalyticsManager.Instance.CustomEvent("AdsDisplay", null);
                 }
             }
@@ -112,7 +112,7 @@ namespace GARVINOR.Games.Gladiabots
             Show();
             ScreenTitle.Instance.SetTitle(this.match.Name);
 
-            if ((this.mission == null || !this.mission.IsTutorialMission()) && this.match.Map.GetPlayerBotCount() > 1 && !GladiabotsPlayerStatManager.Instance.AssertStatAlreadySet("DeployPhaseMessageWatchCount", 1))
+            if ((this.mission == null || !this.mission.IsTutorialMission()) && this.match.Map.GetPlayerBotCount() > 1 && !GladiabotsPlayerStatManager.Instance.AssertStatAlreadySet(GladiabotsPlayerStatManager.DeployPhaseMessageWatchCount, 1))
             {
                 MessagePanel.Instance.ShowFor("DEPLOYMENT PHASE", "You can affect [Highlighted]a specific AI[/Highlighted] to [Highlighted]each one of your bots[/Highlighted] before the game starts.\n" + 
                                               "Select one of your bots and choose the AI you want it to run.\n" +
@@ -267,7 +267,7 @@ namespace GARVINOR.Games.Gladiabots
 
             if (GladiabotsGame.Instance.Match.VictoryCondition == GladiabotsGame.VictoryCondition.BestScore)
             {
-                int p1Score = GladiabotsGame.Instance.GetPlayerScore(1);
+                int p1Score = GladiabotsGame.Instance.GetPlayerScore(Constants.PLAYER_ID);
                 if (p1Score != previousP1Score)
                 {
                     team1Score.text = p1Score.ToString();

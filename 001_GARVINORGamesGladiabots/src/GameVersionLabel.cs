@@ -7,7 +7,7 @@ namespace GARVINOR.Games.Gladiabots
 	{
 		private void Start()
 		{
-			GetComponent<Text>().text = "Alpha 3.2";
+			GetComponent<Text>().text = GladiabotsGame.Version;
 		}
 	}
 }

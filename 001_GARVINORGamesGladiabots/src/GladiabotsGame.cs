@@ -162,9 +162,9 @@ namespace GARVINOR.Games.Gladiabots
             for (int i = 0; i < bots.Count; i++)
             {
                 Bot bot = bots[i] as Bot;
-                bot.SetConfig(bot.PlayerID == 1 ? Match.Player1BotConfig : Match.Player2BotConfig);
-                AI botAI = (bot.PlayerID == 1 ? Match.Player1AI : Match.Player2AI);
-                if (bot.PlayerID == 1 && Mission != null)
+                bot.SetConfig(bot.PlayerID == Constants.PLAYER_ID ? Match.Player1BotConfig : Match.Player2BotConfig);
+                AI botAI = (bot.PlayerID == Constants.PLAYER_ID ? Match.Player1AI : Match.Player2AI);
+                if (bot.PlayerID == Constants.PLAYER_ID && Mission != null)
                 {
                     TryGetBotAIFromPlayerPref(bot, ref botAI);
                 }
@@ -529,7 +529,7 @@ namespace GARVINOR.Games.Gladiabots
 
             if (Mission != null)
             {
-                Mission.OnGameOver(victory, GetCurrentTurnTime(), GetPlayerScore(1), GetPlayerScore(2));
+                Mission.OnGameOver(victory, GetCurrentTurnTime(), GetPlayerScore(Constants.PLAYER_ID), GetPlayerScore(2));
             }
 
             restartButton.interactable = false;

@@ -136,7 +136,7 @@ namespace GARVINOR.Games.Gladiabots
 			for (int i = 0; i < Entities.Length; i++)
 			{
 				var entity = Entities[i];
-				if (entity.Type == EntityType.Bot && entity.PlayerID == 1)
+				if (entity.Type == EntityType.Bot && entity.PlayerID == Constants.PLAYER_ID)
 				{
 					botCount++;
 				}

@@ -81,17 +81,17 @@ namespace GARVINOR.Games.Gladiabots
 
 		private string GetLaunchCountStatKey()
 		{
-			return string.Format("#{0}MissionLaunchCount", ID);
+			return string.Format(GladiabotsPlayerStatManager.MissionLaunchCount, ID);
 		}
 
 		public string GetVictoryCountStatKey()
 		{
-			return string.Format("#{0}MissionVictoryCount", ID);
+			return string.Format(GladiabotsPlayerStatManager.MissionVictoryCount, ID);
 		}
 
 		string GetDefeatCountStatKey()
 		{
-			return string.Format("#{0}MissionDefeatCount", ID);
+			return string.Format(GladiabotsPlayerStatManager.MissionDefeatCount, ID);
 		}
 
 		public int GetLaunchCount()
@@ -103,7 +103,7 @@ namespace GARVINOR.Games.Gladiabots
 		{
 			GladiabotsPlayerStatManager.Instance.IncrementStat(GetLaunchCountStatKey(), 1);
 			// global launch
-			GladiabotsPlayerStatManager.Instance.IncrementStat("TotalMissionLaunchCount", 1);
+			GladiabotsPlayerStatManager.Instance.IncrementStat(GladiabotsPlayerStatManager.TotalMissionLaunchCount, 1);
 
 			AnalyticsManager.Instance.CustomEvent("MissionLaunch", new Dictionary<string, object>{ {"ID", ID } });
 		}

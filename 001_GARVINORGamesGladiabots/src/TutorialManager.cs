@@ -395,7 +395,7 @@ namespace GARVINOR.Games.Gladiabots
 			for (int i = 0; i < botViewers.Length; i++)
 			{
 				BotViewer botViewer = botViewers[i];
-				if (botViewer.Bot.PlayerID != 1) continue;
+				if (botViewer.Bot.PlayerID != Constants.PLAYER_ID) continue;
 				HighlightWorldElement(botViewer.Tfm);
 			}
 		}
