@@ -47,19 +47,18 @@ namespace GARVINOR.Games.Gladiabots
         public AINodeTargetSelector TargetSelector;
 
         //  Optimization only, to avoid re-creating those every time there is a call in the PopUp GUI
+        //  Each of these list fields is assigned only by its matching GetValid method, which then
+        //  returns it to the caller.
         List<AINodeAction> validActions;
-        /// <summary>
-        /// Each of these list fields is assigned only by its matching GetValid method, which then
-        /// returns it to the caller.
-        /// </summary>
         List<AINodeCondition> validConditions;
         List<AINodeTargetType> validTypes;
         List<AINodeTargetFilter> validFilters;
         List<AINodeTargetFilterCategory> validFilterCategories;
         List<AINodeTargetSelector> validSelectors;
         /// <summary>
-        /// Child node IDs in the order they were linked. The field initializer runs before every
-        /// constructor body, so a node that skips copying links still starts with an empty list.
+        /// Child node IDs, ordered by the children's x position each time the AI is saved. The field
+        /// initializer runs before every constructor body, so a node that skips copying links still
+        /// starts with an empty list.
         /// </summary>
         public List<int> OutputIDs = new List<int>();
 

@@ -255,7 +255,7 @@ namespace GARVINOR.Games.Gladiabots
             Vector3 clickPosition;
             RectTransformUtility.ScreenPointToWorldPointInRectangle(this.nodesContainer, screenPoint, null, out clickPosition);
             clickPosition -= new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-            clickPosition /= RectTransformExtensions.GetParentCanvas(this.nodesContainer).scaleFactor;
+            clickPosition /= this.nodesContainer.GetParentCanvas().scaleFactor;
             Vector2 newNodePosition = (clickPosition - this.nodesContainer.localPosition).DivideBy(this.nodesContainer.localScale).ToXYVector2();
             AINode newNode = new AINode(AINodeType.Undefined, newNodePosition);
             if (this.SelectedNodeViewer != null)
