@@ -31,8 +31,7 @@ namespace GARVINOR.Plugins.Analytics
         /// <param name="eventData"></param>
         public bool CustomEvent(string customEventName, IDictionary<string, object> eventData = null)
         {
-            UnityEngine.Analytics.AnalyticsResult analyticsResult = UnityEngine.Analytics.AnalyticsResult.AnalyticsDisabled;
-            analyticsResult = UnityEngine.Analytics.Analytics.CustomEvent(customEventName, eventData);
+            UnityEngine.Analytics.AnalyticsResult analyticsResult = UnityEngine.Analytics.Analytics.CustomEvent(customEventName, eventData);
             // Every result other than Ok, including AnalyticsDisabled, is logged as a warning
             // naming the event and returned as false; nothing is retried.
             if(analyticsResult != UnityEngine.Analytics.AnalyticsResult.Ok)

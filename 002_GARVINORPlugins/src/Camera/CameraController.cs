@@ -353,9 +353,7 @@ namespace GARVINOR.Plugins.Camera
 
         private Vector2 GetTouchScreenPosition(int touchIndex)
         {
-            Vector2 mainScreenPos = Vector2.zero;
-            mainScreenPos = Input.GetTouch(touchIndex).position;
-            return mainScreenPos;
+            return Input.GetTouch(touchIndex).position;
         }
 
         /// <summary>
@@ -363,18 +361,16 @@ namespace GARVINOR.Plugins.Camera
         /// </summary>
         private float GetDoubleTouchScreenDistance()
         {
-            Vector2 mainScreenPos1 = GetTouchScreenPosition(0);
-            Vector2 mainScreenPos2 = GetTouchScreenPosition(1);
-            float result = Vector2.Distance(mainScreenPos1, mainScreenPos2);
-            return result;
+            Vector2 touch0ScreenPos = GetTouchScreenPosition(0);
+            Vector2 touch1ScreenPos = GetTouchScreenPosition(1);
+            return Vector2.Distance(touch0ScreenPos, touch1ScreenPos);
         }
 
         private Vector2 GetDoubleTouchAverageScreenPosition()
         {
-            Vector2 mainScreenPos1 = GetTouchScreenPosition(0);
-            Vector2 mainScreenPos2 = GetTouchScreenPosition(1);
-            Vector2 result = (mainScreenPos1 + mainScreenPos2) / 2f;
-            return result;
+            Vector2 touch0ScreenPos = GetTouchScreenPosition(0);
+            Vector2 touch1ScreenPos = GetTouchScreenPosition(1);
+            return (touch0ScreenPos + touch1ScreenPos) / 2f;
         }
 
         /// <summary>
@@ -384,13 +380,13 @@ namespace GARVINOR.Plugins.Camera
         /// </summary>
         private float GetDoubleTouchScreenAngle()
         {
-            Vector2 mainScreenPos1 = GetTouchScreenPosition(0);
-            Vector2 mainScreenPos2 = GetTouchScreenPosition(1);
+            Vector2 touch0ScreenPos = GetTouchScreenPosition(0);
+            Vector2 touch1ScreenPos = GetTouchScreenPosition(1);
             float result = 0;
-            if (mainScreenPos2 != mainScreenPos1)
+            if (touch1ScreenPos != touch0ScreenPos)
             {
-                result = Vector2.Angle(Vector2.right, mainScreenPos2 - mainScreenPos1);
-                if (mainScreenPos2.y < mainScreenPos1.y)
+                result = Vector2.Angle(Vector2.right, touch1ScreenPos - touch0ScreenPos);
+                if (touch1ScreenPos.y < touch0ScreenPos.y)
                 {
                     result *= -1;
                 }

@@ -3,9 +3,9 @@ namespace GARVINOR.Plugins.Color {
 
     public class ColorTools {
 
-        public static Color MixRGBAndA(Color color1, Color color2)
+        public static Color MixRGBAndA(Color rgb, Color alphaSource)
         {
-            return new Color(color1.r, color1.g, color1.b, color2.a);
+            return new Color(rgb.r, rgb.g, rgb.b, alphaSource.a);
         }
         
         private static char IntToHex(int base10Value)
@@ -28,9 +28,7 @@ namespace GARVINOR.Plugins.Color {
             var hex5 = IntToHex(Mathf.FloorToInt(b / 16));
             var hex6 = IntToHex(Mathf.RoundToInt(b % 16));
 
-            var hex = string.Format("{0}{1}{2}{3}{4}{5}", hex1, hex2, hex3, hex4, hex5, hex6);
-
-            return hex;
+            return string.Format("{0}{1}{2}{3}{4}{5}", hex1, hex2, hex3, hex4, hex5, hex6);
         }
     }
 }

@@ -15,20 +15,12 @@ public abstract class JsonDataStorageManager<T_DATA> : DataStorageManager<T_DATA
 
 		protected override string SerializeObjects(List<T_DATA> objects)
 		{
-				string serial = null;
-
-				serial = JsonConvert.SerializeObject(objects, jsonFormat, jsonSettings);
-
-				return serial;
+				return JsonConvert.SerializeObject(objects, jsonFormat, jsonSettings);
 		}
 
 		protected override T_DATA[] DeserializeObjects(string objectsSerial)
 		{
-				T_DATA[] serializableObjects = null;
-
-				serializableObjects = JsonConvert.DeserializeObject<T_DATA[]>(objectsSerial, jsonSettings);
-
-				return serializableObjects;
+				return JsonConvert.DeserializeObject<T_DATA[]>(objectsSerial, jsonSettings);
 		}
     }
 }

@@ -8,8 +8,7 @@ public class PersistentFileDataStorageManager<T_DATA> : JsonDataStorageManager<T
 
 		string GetStorageFilePath(){
 				string fileName = typeof(T_DATA).Name + ".json";
-				string filePath = Path.Combine(UnityEngine.Application.persistentDataPath, fileName);
-				return filePath;
+				return Path.Combine(UnityEngine.Application.persistentDataPath, fileName);
 		}
 
 		protected override string ReadObjectsSerial ()

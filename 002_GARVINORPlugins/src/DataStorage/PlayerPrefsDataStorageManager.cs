@@ -10,22 +10,17 @@ public class PlayerPrefsDataStorageManager<T_DATA> : JsonDataStorageManager<T_DA
 		[SerializeField] bool differentForEditor = true;
 
 		protected string GetStoragePlayerPrefKey(){
-				string playerPrefKey = string.Format("{0}_{1}", storagePlayerPrefKey, serializationVersion);
-
-				return playerPrefKey;
+				return string.Format("{0}_{1}", storagePlayerPrefKey, serializationVersion);
 		}
 
 		protected override string ReadObjectsSerial ()
 		{
-				string storagePlayerPrefKeyalue = GetStoragePlayerPrefKey();
-				string objectsSerial = PlayerPrefs.GetString (storagePlayerPrefKeyalue);
-				return objectsSerial;
+				return PlayerPrefs.GetString (GetStoragePlayerPrefKey());
 		}
 
 		protected override void WriteObjectsSerial (string objectsSerial)
 		{
-				string storagePlayerPrefKeyalue = GetStoragePlayerPrefKey();
-				PlayerPrefs.SetString (storagePlayerPrefKeyalue, objectsSerial);
+				PlayerPrefs.SetString (GetStoragePlayerPrefKey(), objectsSerial);
     }
 }
 }

@@ -31,7 +31,7 @@ namespace GARVINOR.Plugins.UI
         /// </summary>
         private bool previousDoubleTouch = false;
         /// <summary>
-        /// The screen distance between the double touch points when pinch zoom starts.
+        /// The screen distance between the double touch points when the double touch starts.
         /// </summary>
         private float doubleTouchStartScreenDist = 0;
         /// <summary>
@@ -86,9 +86,7 @@ namespace GARVINOR.Plugins.UI
         /// </summary>
         private Vector2 GetTouchScreenPosition(int touchIndex)
         {
-            Vector2 touchPos = Vector2.zero;
-            touchPos = Input.GetTouch(touchIndex).position;
-            return touchPos;
+            return Input.GetTouch(touchIndex).position;
         }
         /// <summary>
         /// The minimum screen distance between two mouse clicks before pinch zoom starts.
@@ -105,8 +103,7 @@ namespace GARVINOR.Plugins.UI
         {
             Vector2 touch0Pos = GetTouchScreenPosition(0);
             Vector2 touch1Pos = GetTouchScreenPosition(1);
-            float touchDist = Vector2.Distance(touch0Pos, touch1Pos);
-            return touchDist;
+            return Vector2.Distance(touch0Pos, touch1Pos);
         }
         
         /// <summary>
