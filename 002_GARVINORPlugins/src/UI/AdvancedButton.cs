@@ -147,7 +147,7 @@ namespace GARVINOR.Plugins.UI
         {
             if (shortcut != KeyCode.None)
             {
-                UIManager.Instance.UnegisterShortcutHandler(this);
+                UIManager.Instance.UnregisterShortcutHandler(this);
             }
         }
 
@@ -164,7 +164,7 @@ namespace GARVINOR.Plugins.UI
         {
             if (shortcut != KeyCode.None)
             {
-                UIManager.Instance.UnegisterShortcutHandler(this);
+                UIManager.Instance.UnregisterShortcutHandler(this);
             }
         }
 

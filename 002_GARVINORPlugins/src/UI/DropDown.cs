@@ -246,10 +246,10 @@ namespace GARVINOR.Plugins.UI
         /// </summary>
         public void SelectOptionByEnum<T>(T option, bool triggerEvent = true)
         {
-            T[] flavors = EnumTools.GetEnumValues<T>();
-            for (int i = 0; i < flavors.Length; i++)
+            T[] values = EnumTools.GetEnumValues<T>();
+            for (int i = 0; i < values.Length; i++)
             {
-                if (flavors[i].ToString() == (option.ToString()))
+                if (values[i].ToString() == (option.ToString()))
                 {
                     SelectOptionByIndex(i, triggerEvent);
                     return;

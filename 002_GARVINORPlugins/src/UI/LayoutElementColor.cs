@@ -30,10 +30,10 @@ namespace GARVINOR.Plugins.UI
         public void Start()
         {
             button = GetComponent<Button>();
-            RectTransform RectTfm = GetComponent<RectTransform>();
+            RectTransform rectTfm = GetComponent<RectTransform>();
             ColorBlock cBlock = button.colors;
 
-            if (RectTfm.GetSiblingIndex() % 2 == 0)
+            if (rectTfm.GetSiblingIndex() % 2 == 0)
             {
                 cBlock.normalColor = evenColor;
             }

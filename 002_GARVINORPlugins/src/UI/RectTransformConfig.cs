@@ -3,7 +3,7 @@ using System;
 namespace GARVINOR.Plugins.UI
 {
     /// <summary>
-    /// Serialized layout settings of a RectTransform (kept by tutorial steps; nothing reads them yet).
+    /// Serialized layout settings of a RectTransform, kept by tutorial steps.
     /// </summary>
     [Serializable]
     public class RectTransformConfig

@@ -3,7 +3,7 @@ namespace GARVINOR.Plugins.UI
     /// <summary>
     /// How RectTransformExtensions hides a RectTransform. Every method deactivates the GameObject
     /// (hiding its children and stopping its scripts); Auto, the callers' default, therefore always
-    /// picks that way. The three names are those the components and prefabs use.
+    /// picks that way.
     /// </summary>
     public enum RectTransformHidingMethod
     {

@@ -42,23 +42,23 @@ namespace GARVINOR.Plugins.UI
 		{
 			if (sizeDelta)
 			{
-				Vector2 sizeDelta = new Vector2(RectTfm.sizeDelta.x * RectTfm.localScale.x, RectTfm.sizeDelta.y * RectTfm.localScale.y) + margin;
+				Vector2 propagatedSizeDelta = new Vector2(RectTfm.sizeDelta.x * RectTfm.localScale.x, RectTfm.sizeDelta.y * RectTfm.localScale.y) + margin;
 
 				if (minSize.x > 0
-				&&  sizeDelta.x < minSize.x)
+				&&  propagatedSizeDelta.x < minSize.x)
 				{
-					sizeDelta.x = minSize.x;
+					propagatedSizeDelta.x = minSize.x;
 				}
 
 				if (minSize.y > 0
-				&&  sizeDelta.y < minSize.y)
+				&&  propagatedSizeDelta.y < minSize.y)
 				{
-					sizeDelta.y = minSize.y;
+					propagatedSizeDelta.y = minSize.y;
 				}
 
-				if (propagationRectTfm.sizeDelta != sizeDelta)
+				if (propagationRectTfm.sizeDelta != propagatedSizeDelta)
 				{
-					propagationRectTfm.sizeDelta = sizeDelta;
+					propagationRectTfm.sizeDelta = propagatedSizeDelta;
 				}
 			}
 

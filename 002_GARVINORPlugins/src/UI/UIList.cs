@@ -34,7 +34,7 @@ public class UIList<T_DATA> : AdvancedUIMonoBehaviour
 	/// Width delta of the scroll view, captured in Awake and restored whenever the scrollbar is
 	/// visible.
 	/// </summary>
-	private float initscrollRectRight;
+	private float initScrollRectRight;
 
     protected List<UIListElement<T_DATA>> uiElements = new List<UIListElement<T_DATA>>();
 
@@ -42,7 +42,7 @@ public class UIList<T_DATA> : AdvancedUIMonoBehaviour
     {
         base.Awake();
 
-        initscrollRectRight = scrollRectRT.sizeDelta.x;
+        initScrollRectRight = scrollRectRT.sizeDelta.x;
 
         // Removes children placed under the table beforehand, so the table holds only the elements
         // tracked in uiElements.
@@ -140,7 +140,7 @@ public class UIList<T_DATA> : AdvancedUIMonoBehaviour
 
         bool scrollbarVisible = elementTableRT.rect.height > scrollRectRT.rect.height;
         scrollbarRT.SetVisibility(scrollbarVisible);
-        scrollRectRT.sizeDelta = scrollRectRT.sizeDelta.SetX(scrollbarVisible ? initscrollRectRight : 0f); 
+        scrollRectRT.sizeDelta = scrollRectRT.sizeDelta.SetX(scrollbarVisible ? initScrollRectRight : 0f); 
     }
 
 	public int GetElementCount()

@@ -78,7 +78,7 @@ namespace GARVINOR.Plugins.UI
 			handlers.Add(shortcutHandler);
 		}
 
-		public void UnegisterShortcutHandler(IUIShortcutHandler shortcutHandler)
+		public void UnregisterShortcutHandler(IUIShortcutHandler shortcutHandler)
 		{
 			KeyCode shortcut = shortcutHandler.GetShortcut();
 			List<IUIShortcutHandler> handlers = null;

@@ -60,7 +60,7 @@ namespace GARVINOR.Plugins.UI
 			isLoaded = false;
 		}
 
-		private void AssetIsLoaded()
+		private void AssertIsLoaded()
 		{
 			if (!isLoaded)
 			{
@@ -71,7 +71,7 @@ namespace GARVINOR.Plugins.UI
 		[ContextMenu("Play")]
 		public void Play()
 		{
-			AssetIsLoaded();
+			AssertIsLoaded();
 			Show();
 			movie.Play();
 			audioSrc.Play();
